@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class script_categoriaTemplate : MonoBehaviour {
+	public Color corCenario, corCenarioTomEscuro, corEscada, corMenu;
+}

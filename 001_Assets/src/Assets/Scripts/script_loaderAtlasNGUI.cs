@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class script_loaderAtlasNGUI : script_loader {
+	
+}
