@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using System.Linq;
-using P31RestKit;
-using Glow;
 
 public partial class script_gerenciadorGameShow : MonoBehaviour
 {
-	private string[] perguntasPartida;
 	
 	public void receberMensagemChat(string id, string codigo, string mensagem)
 	{

@@ -7,8 +7,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using P31RestKit;
-using P31RestKit.MiniJSON;
+using ICSharpCode.SharpZipLib.GZip;
 using Glow11;
 
 
@@ -779,7 +778,7 @@ public class fug : MonoBehaviour {
 	}
 	
 	
-	public static String itemAleatorio(String[] opcoes) {
+	public static String itemAleatorio(params String[] opcoes) {
 		int item = UnityEngine.Random.Range(0, opcoes.Length);
 		return opcoes[item];
 	}

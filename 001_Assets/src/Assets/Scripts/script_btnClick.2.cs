@@ -1,5 +1,4 @@
 using Glow11;
-using P31RestKit;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System;
 
 using UnityEngine;
 
-using P31RestKit; //https://github.com/p31/P31RestKit/wiki
 
 public partial class script_btnClick : MonoBehaviour
 {

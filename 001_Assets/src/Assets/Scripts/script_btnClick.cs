@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Xml.Linq;
 using System.Collections.Generic;
-using vellevan;
 
 public partial class script_btnClick : MonoBehaviour {
         private IEnumerator carregarEquipeAmigosFacebook_parte1() {

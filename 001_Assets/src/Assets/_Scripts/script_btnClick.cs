@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic; 
 using System.Xml.Linq; 
 using System.Linq; 
-using iphonegear; 
 using System;
-using P31RestKit;
 
 public partial class script_btnClick : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using Glow11;
-using P31.ThreadSafe;
 
 public partial class script_gerenciadorGameShow : MonoBehaviour
 {

@@ -81,8 +81,8 @@ public partial class script_btnClick : MonoBehaviour {
 
         btnPanelConfiguracoesVoltarClick();
 
-        int idCod = script_fb.codificarId(int.Parse(Usuario.id));
-        string urlDB = script_fb.retornarUrlComunicacaoExterna();
+        int idCod = fug.codificarId(int.Parse(Usuario.id));
+        string urlDB = fug.retornarUrlComunicacaoExterna();
 
         urlDB += "db2.aspx?mtd=76";
         urlDB += "&s=" + Seguranca.Encrypt(Usuario.id);
@@ -91,7 +91,7 @@ public partial class script_btnClick : MonoBehaviour {
         urlDB += "&g=" + Usuario.campoValor("guidTemp");
         urlDB += "&id=" + Seguranca.Encrypt(Usuario.campoValor("interagirComDesconhecidos"));
 
-        CoroutineWithData cd = new CoroutineWithData(this, script_fb.w(urlDB, null));
+        CoroutineWithData cd = new CoroutineWithData(this, fug.w(urlDB, null));
     }
 
 
@@ -122,11 +122,11 @@ public partial class script_btnClick : MonoBehaviour {
         GameObject.Find("btnpanelPerfilMensagensRecebidasClick/lblConversas").GetComponent<UILabel>().color = corNaoClicado;
         GameObject.Find("btnpanelPerfilMensagensRecebidasClick/bg").GetComponent<UISprite>().color = corNaoClicadoBg;
 
-        script_fb.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelEnviarMensagem"), true, true);
-        script_fb.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelConversas"), false, true);
+        fug.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelEnviarMensagem"), true, true);
+        fug.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelConversas"), false, true);
 
         GameObject.Find("itemDragPanelEnviarMensagem").GetComponent<Collider>().enabled = true;
-        script_fb.ativarDesativarPanel(GameObject.Find("panelEnviarMensagemControles"), true, true);
+        fug.ativarDesativarPanel(GameObject.Find("panelEnviarMensagemControles"), true, true);
 
         GameObject.Find("mensagemPerfil/panelEnviarMensagem").GetComponent<script_gerenciadorScrollView>().atualizarImagens();
     }
@@ -162,10 +162,10 @@ public partial class script_btnClick : MonoBehaviour {
         GameObject.Find("btnpanelPerfilMensagensRecebidasClick/lblConversas").GetComponent<UILabel>().color = corClicado;
         GameObject.Find("btnpanelPerfilMensagensRecebidasClick/bg").GetComponent<UISprite>().color = corClicadoBg;
 
-        script_fb.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelEnviarMensagem"), false, true);
-        script_fb.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelConversas"), true, true);
+        fug.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelEnviarMensagem"), false, true);
+        fug.ativarDesativarPanel(GameObject.Find("mensagemPerfil/panelConversas"), true, true);
         // Emoticons
-        script_fb.ativarDesativarPanel(GameObject.Find("panelEnviarMensagemControles"), false, true);
+        fug.ativarDesativarPanel(GameObject.Find("panelEnviarMensagemControles"), false, true);
     }
 
     void abrirPerfilAmigoClick() {
@@ -195,7 +195,7 @@ public partial class script_btnClick : MonoBehaviour {
         WWW www = new WWW(urlImagem);
         yield return www;
 
-        ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil")).GetComponent<UITexture>().mainTexture = script_fb.retornarImagemQuadrada(www.texture);
+        ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil")).GetComponent<UITexture>().mainTexture = fug.retornarImagemQuadrada(www.texture);
     }
 
     IEnumerator abrirPerfilPessoaClick_coroutine(
@@ -263,7 +263,7 @@ public partial class script_btnClick : MonoBehaviour {
 
                 yield return wwwFB;
 
-                string retorno = script_fb.processarWebReq(wwwFB);
+                string retorno = fug.processarWebReq(wwwFB);
 
                 wwwFB.Dispose();
 
@@ -285,8 +285,8 @@ public partial class script_btnClick : MonoBehaviour {
 
         String xmlRetorno = string.Empty;
 
-        string url = script_fb.retornarUrlComunicacaoExterna();
-        int idCod = script_fb.codificarId(int.Parse(Usuario.id));
+        string url = fug.retornarUrlComunicacaoExterna();
+        int idCod = fug.codificarId(int.Parse(Usuario.id));
         string usuarioId_donoPerfil_antesEnvio = usuarioId_donoPerfil;
 
         url += "db2.aspx?mtd=85";
@@ -303,11 +303,11 @@ public partial class script_btnClick : MonoBehaviour {
         url += "&gn=" + Seguranca.Encrypt(fb_gender);
         url += "&l=" + Seguranca.Encrypt(fb_locale);
 
-        CoroutineWithData cd = new CoroutineWithData(this, script_fb.w(url, null));
+        CoroutineWithData cd = new CoroutineWithData(this, fug.w(url, null));
         yield return cd.coroutine;
         string retornoWeb = cd.text;
 
-        xmlRetorno = Seguranca.Decrypt(script_fb.retornarValorSeparacao(retornoWeb, "xml", ";").Replace("!", "="));
+        xmlRetorno = Seguranca.Decrypt(fug.retornarValorSeparacao(retornoWeb, "xml", ";").Replace("!", "="));
         print(xmlRetorno);
         panel.Find("panelPerfilOnline", "xmlConfronto").GetComponent<script_text>().texto = xmlRetorno;
 

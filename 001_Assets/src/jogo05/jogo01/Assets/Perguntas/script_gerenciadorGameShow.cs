@@ -9,7 +9,6 @@ using System.Xml.Linq;              //xml
 
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using egs;
 
 public partial class script_gerenciadorGameShow : MonoBehaviour
 {

@@ -404,7 +404,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 
 
 
-    IEnumerator recuperarPerguntas(bool considerarPerguntasExclusivasIdioma, string callback)
+    IEnumerator recuperarPerguntas(bool considerarPerguntasExclusivasIdioma = true, string callback = "")
     {
 
 

@@ -1,0 +1,56 @@
+// Stand-in for the Google Mobile Ads Unity plug-in (namespace GoogleMobileAds.Api: InterstitialAd,
+// AdRequest and its Builder, AdFailedToLoadEventArgs, Gender). Ads are a paid outside service: no ad
+// ever loads. LoadAd answers at once through AdFailedToLoad ("No fill"), IsLoaded is false, Show
+// shows nothing.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+	public enum Gender { Unknown, Male, Female }
+
+	public class AdRequest
+	{
+		public readonly List<string> palavrasChave = new List<string>();
+		public Gender genero = Gender.Unknown;
+
+		public class Builder
+		{
+			readonly AdRequest pedido = new AdRequest();
+
+			public Builder AddKeyword(string keyword) { pedido.palavrasChave.Add(keyword); return this; }
+			public Builder SetGender(Gender gender) { pedido.genero = gender; return this; }
+			public AdRequest Build() { return pedido; }
+		}
+	}
+
+	public class AdFailedToLoadEventArgs : EventArgs
+	{
+		public string Message { get; set; }
+	}
+
+	public class InterstitialAd
+	{
+		public readonly string unidadeAnuncio;
+
+		public event EventHandler<EventArgs> AdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
+		public event EventHandler<EventArgs> AdOpened;
+		public event EventHandler<EventArgs> AdClosing;
+		public event EventHandler<EventArgs> AdClosed;
+		public event EventHandler<EventArgs> AdLeftApplication;
+
+		public InterstitialAd(string adUnitId) { unidadeAnuncio = adUnitId; }
+
+		public void LoadAd(AdRequest request)
+		{
+			Debug.Log("[GoogleMobileAds] LoadAd " + unidadeAnuncio + ": no fill");
+			if (AdFailedToLoad != null) AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+		}
+
+		public bool IsLoaded() { return false; }
+		public void Show() { Debug.Log("[GoogleMobileAds] Show " + unidadeAnuncio + ": no ad loaded"); }
+		public void Destroy() { }
+	}
+}
