@@ -114,6 +114,9 @@ public abstract class Cena : IDisposable
 
 	protected void Rodar(float segundos) { Motor.Rodar(segundos); }
 
+	// no exception was logged by the game's code
+	protected void SemErros() { Assert.True(erros.Count == 0, string.Join("\n", erros)); }
+
 	// the requests the server stand-in answered, by mtd
 	protected List<servidor.Requisicao> Pedidos(int mtd) { return servidor.loja.requisicoes.Where(r => r.mtd == mtd).ToList(); }
 }
