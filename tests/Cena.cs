@@ -24,6 +24,22 @@ public abstract class Cena : IDisposable
 
 	protected Cena()
 	{
+		NovaExecucao();
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int porta = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		servidor = new servidor.Servidor(porta, Path.Combine(AppContext.BaseDirectory, "dados.xml"));
+		servidor.Iniciar();
+		Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", "http://127.0.0.1:" + porta + "/");
+		Application.logMessageReceived = (texto, pilha, tipo) => { if (tipo == LogType.Exception) erros.Add(texto + "\n" + pilha); };
+	}
+
+	// a new run of the game (as on another device): an empty scene, the game's static state as at a start;
+	// the server stand-in and its store go on
+	protected void NovaExecucao()
+	{
+		criados.Clear();
 		Motor.Reiniciar();
 		Input.Limpar();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "maxquiz-testes", Guid.NewGuid().ToString("N"));
@@ -37,14 +53,6 @@ public abstract class Cena : IDisposable
 		script_tecla.ativo = true;
 		script_tecla.permitirNivelZero = false;
 		panel.htPanelAberto.Clear();
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int porta = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		servidor = new servidor.Servidor(porta, Path.Combine(AppContext.BaseDirectory, "dados.xml"));
-		servidor.Iniciar();
-		Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", "http://127.0.0.1:" + porta + "/");
-		Application.logMessageReceived = (texto, pilha, tipo) => { if (tipo == LogType.Exception) erros.Add(texto + "\n" + pilha); };
 	}
 
 	public void Dispose()

@@ -143,9 +143,9 @@ public partial class script_btnClick : MonoBehaviour {
 		}else
 		{
 			panel.fechar("panelEquipeTrocaLider");
-			Usuario.equipe.Remove();
 			string url = fug.retornarUrlComunicacaoExterna();
 			url+="db2.aspx?mtd=12&s="+Seguranca.Encrypt(Usuario.id)+"&eqid="+Seguranca.Encrypt(Usuario.equipe.Element("equipeId").Value)+"&s2="+Seguranca.Encrypt(p);
+			Usuario.equipe.Remove();
 			CoroutineWithData cd = new CoroutineWithData(this, fug.w(url));
 			yield return cd.coroutine;
 			panel.abrir("panelMenuInicial2");
