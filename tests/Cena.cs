@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
@@ -26,6 +27,9 @@ public abstract class Cena : IDisposable
 	{
 		Motor.Reiniciar();
 		Input.Limpar();
+		Application.loadedLevelName = "desafioBiblico_mobile";
+		Application.niveisCarregados.Clear();
+		foreach (FieldInfo f in typeof(FacebookManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "maxquiz-testes", Guid.NewGuid().ToString("N"));
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Usuario.xdoc = new XDocument();

@@ -310,7 +310,7 @@ public partial class script_btnClick : MonoBehaviour
 		// Salvar informações antes de mudar de scene
 		PlayerPrefs.SetString("LoginEmail_EMAIL",panel.Find("panelPerfilLoginEmailNovo","cabecalho/lblTitulo").GetComponent<UILabel>().text);
 		PlayerPrefs.SetString("LoginEmail_NOME",panel.Find("panelPerfilLoginEmailNovo","txtLoginNovoNome").GetComponent<UIInput>().value);
-		PlayerPrefs.SetString("LoginEmail_SOBRENOME",panel.Find("panelPerfilLoginEmailNovo","txtLoginNovoNome").GetComponent<UIInput>().value);
+		PlayerPrefs.SetString("LoginEmail_SOBRENOME",panel.Find("panelPerfilLoginEmailNovo","txtLoginNovoSobreNome").GetComponent<UIInput>().value);
 		PlayerPrefs.SetInt("LoginEmail_ANO",panel.Find("panelPerfilLoginEmailNovo","seletorAnoMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue);
 		PlayerPrefs.SetInt("LoginEmail_MES",panel.Find("panelPerfilLoginEmailNovo","seletorMesMaxQuiz").GetComponent<IPTextPicker>().SelectedIndex);
 		PlayerPrefs.SetInt("LoginEmail_DIA",panel.Find("panelPerfilLoginEmailNovo","seletorDiaMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue);

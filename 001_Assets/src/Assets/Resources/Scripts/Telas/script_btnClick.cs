@@ -358,6 +358,7 @@ public partial class script_btnClick : MonoBehaviour
 			panel.abrir("panelPerfilLoginEmailAlterarSenha", 1);
 			yield break;
 		}
+		Usuario.senha = senha;
 		panel.retornarPanel("panelMsgbox").GetComponent<script_msgbox>().msgbox(GameObject.Find("txtMsgSenhaAlterada").GetComponent<script_text>().texto,string.Empty,1.5f,"bump2");
 		yield return new WaitForSeconds(2.0f);
 		btnPanelLoginEmailAlterarSenhaVoltarClick();
