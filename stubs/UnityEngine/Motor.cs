@@ -198,12 +198,10 @@ namespace UnityEngine
 				if (r is IEnumerator) return mb.StartCoroutine((IEnumerator)r);
 				return r;
 			}
-			catch (TargetInvocationException e)
-			{
-				Debug.LogException(e.InnerException ?? e);
-			}
 			catch (Exception e)
 			{
+				// the script's own exception, as Unity shows it (calls by name wrap it)
+				while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
 				Debug.LogException(e);
 			}
 			return null;
