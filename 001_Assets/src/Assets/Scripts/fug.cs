@@ -268,8 +268,8 @@ public class fug : MonoBehaviour {
 		Texture2D texturaFinal = new Texture2D(textura1.width, textura1.height, textura1.format, true);
 		texturaFinal.wrapMode = textura1.wrapMode;
 		texturaFinal.SetPixels(textura1.GetPixels());
-		for (int x = 1; x <= textura1.width; x++) {
-			for (int y = 1; y <= textura1.height; y++) {
+		for (int x = 0; x < textura1.width; x++) {
+			for (int y = 0; y < textura1.height; y++) {
 				Color cor1 = textura1.GetPixel(x, y);
 				Color cor2 = textura2.GetPixel(x, y);
 				
