@@ -134,7 +134,7 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 					Int32 mes = Convert.ToInt32(dataSeparada[1]);
 					Int32 dia = Convert.ToInt32(dataSeparada[0]);
 					
-					dataInclusao       = fug.dataFormatada(dataInclusao);
+					dataInclusao       = fug.dataFormatada(dataSeparada[0], dataSeparada[1], dataSeparada[2]);
 
 					if( ano == DateTime.Today.Year){
 						if(mes == DateTime.Today.Month){
@@ -187,7 +187,7 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 
 	//psp - carregar amigos ativos no gameshow - panelPerfilAmigos
 	public void carregarMaisAmigos_panelPerfilAmigos(String filtro){
-		carregarMaisAmigos(filtro, panel.Find("panelPartidaDesafio","panelNovaPartida").GetComponent<UIScrollView>(), panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView/table"), panel.Find("panelPerfilAmigos","itemRefAmigo").GetComponent<script_itemReferencia>().item,"abrirPerfilAmigoClick", 18, 30, 2); 			
+		carregarMaisAmigos(filtro, panel.Find("panelPartidaDesafio","panelNovaPartida").GetComponent<UIScrollView>(), panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView/table"), panel.Find("panelPerfilAmigos","itemRefAmigo").GetComponent<script_itemReferencia>().item,"abrirPerfilAmigoClick", 18, 30, 0); 			
 	}
 
 	bool listaPossuiItem(Transform table, String nomeItemProcurado){//verifica se o item procurado por ja existe na lista

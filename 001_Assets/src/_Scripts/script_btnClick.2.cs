@@ -22,7 +22,6 @@ public partial class script_btnClick : MonoBehaviour
             EventDelegate.Add(GameObject.Find("txtPesquisar_panelPerfilAmigos").GetComponent<UIInput>().onSubmit, btnPesquisar_panelPerfilAmigosClick); 
         }
         btnComunidade_panelPerfilAmigosClick();
-        btnPesquisar_panelPerfilAmigosClick();
     }
 
     private void btnPanelPerfilAmigosVoltarClick()

@@ -269,10 +269,10 @@ public class script_comunicacaoExterna : MonoBehaviour {
 			gerenciadorGameShow.jogadorConectado = true;
 		} else if (msg.Contains("=chat_")) {
 			parametros = parametros.Replace("§", string.Empty).Replace("____", "§");
-			string nome = parametros.Split('§')[0];
-			string id = parametros.Split('§')[1];
+			string id = parametros.Split('§')[0];
+			string codigo = parametros.Split('§')[1];
 			string mensagem = Seguranca.Decrypt(parametros.Split('§')[2].Replace("!", "="));
-			gerenciadorGameShow.receberMensagemChat(nome, id, mensagem);
+			gerenciadorGameShow.receberMensagemChat(id, codigo, mensagem);
 		} else if (msg.Contains("sair")) {
 			fecharNavegador();
 			gerenciadorGameShow.camera1_cenario.gameObject.SetActive(true);
