@@ -6,9 +6,14 @@ using System.Reflection;
 public partial class script_btnClick : MonoBehaviour {
 	public float ultimoEnvioInstrucoesSenhaEmail;
 
-	// O NGUI manda OnClick ao objeto do botao clicado: roda o metodo com o nome do botao (corrotina quando devolve IEnumerator)
+	// O NGUI manda OnClick ao objeto do botao clicado: roda o metodo com o nome do botao (corrotina quando devolve IEnumerator);
+	// linhas ordenadas por um sufixo ("...Click_0000012") vao ao mesmo metodo
 	void OnClick() {
-		MethodInfo metodo = GetType().GetMethod(gameObject.name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		string nome = gameObject.name;
+		if (nome.Contains("Click")) {
+			nome = nome.Substring(0, nome.LastIndexOf("Click") + 5);
+		}
+		MethodInfo metodo = GetType().GetMethod(nome, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 		if (metodo == null) {
 			return;
 		}
