@@ -53,6 +53,7 @@ public abstract class Cena : IDisposable
 		Usuario.categoriaId = 0;
 		Usuario.imagem = null;
 		Usuario.imagemBytes = null;
+		Usuario.recarregouEnergia = false;
 		script_tecla.reset();
 		script_tecla.ativo = true;
 		script_tecla.permitirNivelZero = false;

@@ -115,6 +115,7 @@ namespace UnityEngine
 		internal Component AdicionarSemCiclo(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Clonagem.ValoresSerializados(c);
 			c._gameObject = this;
 			componentes.Add(c);
 			return c;
@@ -401,6 +402,20 @@ namespace UnityEngine
 					bool serializado = f.IsPublic || f.IsDefined(typeof(SerializeField), false) || t.Assembly == montagemStubs;
 					if (!serializado || f.IsNotSerialized || f.IsInitOnly) continue;
 					f.SetValue(para, Copiar(f.GetValue(de), mapa));
+				}
+			}
+		}
+
+		// as Unity's serializer leaves a script's serialized fields: no null string or array
+		internal static void ValoresSerializados(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly != montagemStubs; t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(c) != null) continue;
+					if (f.FieldType == typeof(string)) f.SetValue(c, "");
+					else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 				}
 			}
 		}

@@ -45,5 +45,6 @@ namespace servidor
 		}
 
 		public static string Campo(XElement e, string campo) { return (string)e.Attribute(campo) ?? ""; }
+		public static string Nome(XElement u) { return (Campo(u, "first_name") + " " + Campo(u, "last_name")).Trim(); }
 	}
 }

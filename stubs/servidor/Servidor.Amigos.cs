@@ -15,14 +15,13 @@ namespace servidor
 	{
 		static readonly string[] camposPessoa = { "usuarioId", "usuarioOrigemId", "imagemEstiloId", "imagemPersonalizada", "redeSocialId", "personagemGuid", "codigo" };
 
-		static string Nome(XElement u) { return (Loja.Campo(u, "first_name") + " " + Loja.Campo(u, "last_name")).Trim(); }
 		static string Masculino(XElement u) { string g = Loja.Campo(u, "gender"); return g == "0" || g == "female" ? "0" : "1"; }
 
 		// the person's public fields, as the lists of friends and people read them
 		static IEnumerable<XElement> Pessoa(XElement u)
 		{
 			return camposPessoa.Select(c => new XElement(c, Loja.Campo(u, c)))
-				.Concat(new[] { new XElement("nome", Nome(u)), new XElement("masculino", Masculino(u)), new XElement("prsp", "0") });
+				.Concat(new[] { new XElement("nome", Loja.Nome(u)), new XElement("masculino", Masculino(u)), new XElement("prsp", "0") });
 		}
 
 		XElement Pedido(string de, string para)
@@ -175,7 +174,7 @@ namespace servidor
 		{
 			string id = r["s"], p = r["p"].Trim();
 			XElement raiz = new XElement("root", loja.Registros("usuario")
-				.Where(u => Loja.Campo(u, "usuarioId") != id && Nome(u).IndexOf(p, StringComparison.OrdinalIgnoreCase) >= 0)
+				.Where(u => Loja.Campo(u, "usuarioId") != id && Loja.Nome(u).IndexOf(p, StringComparison.OrdinalIgnoreCase) >= 0)
 				.Select(u => new XElement("pessoa", Pessoa(u))));
 			return Resposta("xml", Cifrar(raiz.ToString(SaveOptions.DisableFormatting)));
 		}

@@ -16,7 +16,7 @@ namespace servidor
 			"timezone", "locale", "redeSocialId", "imagemEstiloId", "urlImagem", "interagirComDesconhecidos" };
 		static readonly string[] camposRetorno = { "usuarioId", "guidTemp", "usuarioOrigemId", "first_name", "last_name", "username", "email",
 			"gender", "birthDay", "timezone", "locale", "redeSocialId", "imagemEstiloId", "urlImagem", "interagirComDesconhecidos", "territorioId",
-			"narrador", "codigo", "personagemGuid", "imagemPersonalizada", "quantidadeEnergia", "quantidadeMinutosProximaEnergia", "slam" };
+			"narrador", "codigo", "personagemGuid", "imagemPersonalizada", "quantidadeEnergia", "quantidadeMinutosProximaEnergia", "slam", "chaveAleatoria", "avaliacaoAppFornecedorId" };
 
 		string Mtd1(Requisicao r)
 		{
@@ -36,6 +36,7 @@ namespace servidor
 			foreach (string c in camposPerfil)
 				if (enviado.Element(c) != null && enviado.Element(c).Value != "") u.SetAttributeValue(c, enviado.Element(c).Value);
 			u.SetAttributeValue("guidTemp", Guid.NewGuid().ToString());
+			if (Loja.Campo(u, "chaveAleatoria") == "") u.SetAttributeValue("chaveAleatoria", Guid.NewGuid().ToString("N"));
 			return Resposta("xmlRetorno", XmlRetorno(u).ToString(SaveOptions.DisableFormatting), "ok", "1");
 		}
 
@@ -45,18 +46,19 @@ namespace servidor
 			XElement usuario = new XElement("usuario", camposRetorno.Select(c => new XElement(c, Loja.Campo(u, c))));
 			usuario.Element("quantidadeMinutosProximaEnergia").Value = "0";
 			usuario.Element("slam").Value = "0";
+			if (usuario.Element("avaliacaoAppFornecedorId").Value == "") usuario.Element("avaliacaoAppFornecedorId").Value = "0";
 			usuario.Add(new XElement("dicionario", loja.dicionario));
 			XElement raiz = new XElement("root", usuario,
 				new XElement("acessoIlimitado",
 					new XElement("acessoIlimitado", Loja.Campo(u, "acessoIlimitado") == "1" ? "1" : "0"),
 					new XElement("acessoIlimitadoDataLimite", Loja.Campo(u, "acessoIlimitadoDataLimite")),
-					new XElement("acessoIlimitadoPromoCode", "0"),
+					new XElement("acessoIlimitadoPromoCode", Loja.Campo(u, "acessoIlimitadoPromoCode") == "1" ? "1" : "0"),
 					new XElement("assinante", Loja.Campo(u, "assinante") == "1" ? "1" : "0"),
-					new XElement("assinantePedidoOrigemId", "0"),
+					new XElement("assinantePedidoOrigemId", Loja.Campo(u, "assinantePedidoOrigemId") == "" ? "0" : Loja.Campo(u, "assinantePedidoOrigemId")),
 					new XElement("pagante", "0"),
 					new XElement("inscritoNoCanal", "0"),
 					new XElement("inscritoNoCanal_precisaRevalidar", "0"),
-					new XElement("promoCodeRemoverInterstitial", "0")),
+					new XElement("promoCodeRemoverInterstitial", Loja.Campo(u, "promoCodeRemoverInterstitial") == "1" ? "1" : "0")),
 				new XElement("parametroPlataforma",
 					new XElement("plataforma", "Android"),
 					new XElement("sequenciaInterstitialAd", "admob"),
@@ -65,6 +67,7 @@ namespace servidor
 					new XElement("permitirOpcoesRecarga", "1"),
 					new XElement("permitirRecargaVideoAd", "1"),
 					new XElement("permitirRecargaPartidaAmigo", "1"),
+					new XElement("permitirRecargaAvaliarApp", "1"),
 					new XElement("promocaoCanalYoutube_ativada", "0"),
 					new XElement("modoTTS", "1")),
 				new XElement("quantidadeMensagemNaoLida", new XElement("quantidade",
