@@ -16,7 +16,7 @@ namespace servidor
 			"timezone", "locale", "redeSocialId", "imagemEstiloId", "urlImagem", "interagirComDesconhecidos" };
 		static readonly string[] camposRetorno = { "usuarioId", "guidTemp", "usuarioOrigemId", "first_name", "last_name", "username", "email",
 			"gender", "birthDay", "timezone", "locale", "redeSocialId", "imagemEstiloId", "urlImagem", "interagirComDesconhecidos", "territorioId",
-			"narrador", "codigo", "personagemGuid", "imagemPersonalizada", "quantidadeEnergia", "quantidadeMinutosProximaEnergia", "slam" };
+			"narrador", "codigo", "personagemGuid", "imagemPersonalizada", "quantidadeEnergia", "quantidadeMinutosProximaEnergia", "slam", "chaveAleatoria" };
 
 		string Mtd1(Requisicao r)
 		{
@@ -36,6 +36,7 @@ namespace servidor
 			foreach (string c in camposPerfil)
 				if (enviado.Element(c) != null && enviado.Element(c).Value != "") u.SetAttributeValue(c, enviado.Element(c).Value);
 			u.SetAttributeValue("guidTemp", Guid.NewGuid().ToString());
+			u.SetAttributeValue("chaveAleatoria", Guid.NewGuid().ToString("N"));
 			return Resposta("xmlRetorno", XmlRetorno(u).ToString(SaveOptions.DisableFormatting), "ok", "1");
 		}
 
@@ -65,6 +66,7 @@ namespace servidor
 					new XElement("permitirOpcoesRecarga", "1"),
 					new XElement("permitirRecargaVideoAd", "1"),
 					new XElement("permitirRecargaPartidaAmigo", "1"),
+					new XElement("permitirRecargaAvaliarApp", "1"),
 					new XElement("promocaoCanalYoutube_ativada", "0"),
 					new XElement("modoTTS", "1")),
 				new XElement("quantidadeMensagemNaoLida", new XElement("quantidade",

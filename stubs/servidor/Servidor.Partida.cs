@@ -1,0 +1,72 @@
+// Stand-in for the game's server: the single match. mtd=10 spends one energy of the user and opens a
+// match (its guid), mtd=34 gives the 9 questions of the category (records in the order of the
+// dicionario, joined by '^', encrypted), mtd=20 takes the hits of the match, adds the points to the
+// user's points in the category and answers the points and the place in the ranking, mtd=25 gives
+// energy back (one, or all with rt=1). The store keeps quantidadeEnergia and pontos<categoria> on
+// the user, and a "partida" record for each match.
+using System;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace servidor
+{
+	public partial class Servidor
+	{
+		const int energiaMaxima = 4;
+		static readonly int[] pontosPorAcertos = { 0, 5, 10, 15, 20, 25, 30, 35, 40, 50 };
+
+		// the user of the request, when its session key (guidTemp) is the one of his last sync
+		XElement UsuarioDaSessao(Requisicao r, string campoGuid)
+		{
+			XElement u = loja.Usuario(r["s"]);
+			return u != null && Loja.Campo(u, "guidTemp") == r[campoGuid] ? u : null;
+		}
+
+		static int Energia(XElement u) { int e; return int.TryParse(Loja.Campo(u, "quantidadeEnergia"), out e) ? e : 0; }
+
+		string Mtd10(Requisicao r)
+		{
+			XElement u = UsuarioDaSessao(r, "g");
+			if (u == null) return "";
+			bool ilimitado = Loja.Campo(u, "acessoIlimitado") == "1";
+			if (!ilimitado && Energia(u) <= 0) return "";
+			if (!ilimitado) u.SetAttributeValue("quantidadeEnergia", Energia(u) - 1);
+			string guid = Guid.NewGuid().ToString();
+			XElement p = loja.Novo("partida", "partidaId");
+			p.SetAttributeValue("guid", guid);
+			p.SetAttributeValue("usuarioId", r["s"]);
+			p.SetAttributeValue("categoriaId", r["c"]);
+			p.SetAttributeValue("pmi", r["pmi"]);
+			return Resposta("guid", guid);
+		}
+
+		string Mtd34(Requisicao r)
+		{
+			if (loja.Usuario(r["s"]) == null) return "";
+			string[] questoes = loja.Registros("questao").Where(q => Loja.Campo(q, "categoriaId") == r["c"]).Take(9).Select(loja.RegistroQuestao).ToArray();
+			return Resposta("questoes", Cifrar(string.Join("^", questoes)));
+		}
+
+		string Mtd20(Requisicao r)
+		{
+			XElement u = loja.Usuario(r["s"]);
+			XElement p = loja.Registro("partida", "guid", r["g"]);
+			if (u == null || p == null || Loja.Campo(p, "usuarioId") != r["s"] || Loja.Campo(p, "acertos") != "") return "";
+			int acertos = Math.Max(0, Math.Min(9, r.Inteiro("qa")));
+			string campo = "pontos" + r["c"];
+			int pontos = (int.TryParse(Loja.Campo(u, campo), out int atuais) ? atuais : 0) + pontosPorAcertos[acertos];
+			u.SetAttributeValue(campo, pontos);
+			p.SetAttributeValue("acertos", acertos);
+			int classificacao = 1 + loja.Registros("usuario").Count(o => (int.TryParse(Loja.Campo(o, campo), out int x) ? x : 0) > pontos);
+			return Resposta("ps", pontos.ToString(), "pt", pontos.ToString(), "ptt", pontos.ToString(), "cs", classificacao.ToString(), "ct", classificacao.ToString());
+		}
+
+		string Mtd25(Requisicao r)
+		{
+			XElement u = UsuarioDaSessao(r, "g");
+			if (u == null || Loja.Campo(u, "chaveAleatoria") != r["t"]) return "";
+			u.SetAttributeValue("quantidadeEnergia", r["rt"] == "1" ? energiaMaxima : Math.Min(energiaMaxima, Energia(u) + 1));
+			return Resposta("ok", "1");
+		}
+	}
+}

@@ -1,0 +1,130 @@
+using System.Linq;
+using System.Xml.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PartidaTests : PartidaBase
+{
+	// job 4: a single match from the play button to the result and back to the menu: one energy spent,
+	// the 9 questions of the category, 7 right answers give the 7th points of "5,10,15,20,25,30,35,40,50";
+	// the report sent holds the hits, the server adds the points; the first question's music is prefetched
+	[Fact]
+	public void PartidaSimplesDoJogarAoResultado()
+	{
+		servidor.loja.Registro("questao", "questaoId", "401").SetAttributeValue("midiaXml",
+			"<midias><midia><midiaTipo>perguntaMusica</midiaTipo><urlId>7</urlId><guid>m401</guid><localMenor></localMenor><inativo>false</inativo><url></url></midia></midias>");
+		CriarCenaPartida();
+		Entrar("1", 4);
+		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+		PularAbertura();
+		Assert.Equal("3/4", Energia);
+		Assert.Equal("3/4", PlayerPrefs.GetString("tituloEnergia"));
+		Responder(true);
+		Assert.Equal("m401", C<AudioSource>("sons/musicaPergunta").clip.name);
+		foreach (bool certa in new[] { true, false, true, false, true, true, true, true })
+			Responder(certa);
+		Rodar(10);
+		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
+		Assert.Equal("Você ganhou 35 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumoSimples").text);
+		Assert.Equal("35", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineMsgRelatorio_temporadaPontos").text);
+		Assert.Equal("7", Pedidos(20).Single()["qa"]);
+		Assert.Equal(Pedidos(10).Single().resposta, "guid=" + Pedidos(20).Single()["g"]);
+		Assert.Equal("35", servidor.loja.Usuario("1").Attribute("pontos4").Value);
+		Assert.Equal("3", servidor.loja.Usuario("1").Attribute("quantidadeEnergia").Value);
+		Clicar("NGUI/panelRelatorioPontosGanhos/db_btnHMGS_FinalPartidaSimples_SairClick");
+		Rodar(4);
+		Assert.True(panel.visivel("panelMenuInicial2"));
+		Assert.False(gms.partidaEmAndamento);
+		SemErros();
+	}
+
+	// a wrong answer shows the error and the right alternative and the match goes on; a question whose
+	// time runs out ends the match: no points report, back to the menu with the energy spent. The player
+	// watches the intro (the seed picks intro 2, moved on by its clip's events)
+	[Fact]
+	public void RespostaErradaETempoEsgotado()
+	{
+		CriarCenaPartida();
+		Entrar("2", 1);
+		Random.InitState(1);
+		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+		XElement questao = AguardarPergunta();
+		int errada = Botao(questao, false), certa = Botao(questao, true);
+		Clicar(Resposta(errada));
+		Rodar(0.5f);
+		Assert.Equal("icone_erro", C<UISprite>("NGUI/panelAlternativas/icone_erroAcerto/icone").spriteName);
+		Assert.Equal(new Color(1, 0.75f, 0.75f), C<UILabel>(Resposta(errada) + "/Label").color);
+		Assert.Equal(new Color(0.5f, 1, 0.5f), C<UILabel>(Resposta(certa) + "/Label").color);
+		AguardarPergunta();
+		Rodar(20);
+		Assert.True(panel.visivel("panelTempoEsgotado"));
+		Rodar(8);
+		Assert.True(panel.visivel("panelMenuInicial2"));
+		Assert.Empty(Pedidos(20));
+		Assert.Equal("3/4", Energia);
+		SemErros();
+	}
+
+	// the card (once a match) takes away as many alternatives as its value, wrong ones only; giving up
+	// ends the match without a report; cancelling while the questions come gives the energy back
+	[Fact]
+	public void CartaDesistenciaECancelamento()
+	{
+		CriarCenaPartida();
+		Entrar("3", 4);
+		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+		PularAbertura();
+		XElement questao = AguardarPergunta();
+		Clicar("NGUI/panelOpcoes/db_btnHMGSCartaClick");
+		Rodar(0.5f);
+		Clicar("NGUI/panelMsgCarta/db_btnHMGS_Carta_SimClick");
+		Rodar(2);
+		int valor = int.Parse(C<UILabel>("NGUI/panelMsgCartaResultado/lblResultadoCarta").text);
+		int[] tiradas = Enumerable.Range(1, 4).Where(n => !C<BoxCollider>(Resposta(n)).enabled).ToArray();
+		Assert.Equal(valor, tiradas.Length);
+		Assert.DoesNotContain(Botao(questao, true), tiradas);
+		Assert.Equal("iconeCartaRasgada", C<UISprite>("NGUI/panelOpcoes/db_btnHMGSCartaClick/icone").spriteName);
+		Clicar("NGUI/panelOpcoes/db_btnHMGSCartaClick");
+		Rodar(0.5f);
+		Assert.False(panel.visivel("panelMsgCarta"));
+		Clicar(Resposta(Botao(questao, true)));
+		AguardarPergunta();
+		Clicar("NGUI/panelOpcoes/db_btnHMGSDesistirClick");
+		Rodar(0.5f);
+		Clicar("NGUI/panelMsgDesistir/db_btnHMGS_Desistir_SimClick");
+		Rodar(4);
+		Assert.True(panel.visivel("panelMenuInicial2"));
+		Assert.Empty(Pedidos(20));
+		Assert.Equal("3/4", Energia);
+		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+		Clicar("NGUI/panelAguardeQuestoes/db_btnAquardeQuestoesCancelarClick");
+		Rodar(3);
+		Assert.Equal(2, Pedidos(34).Count);
+		Assert.Equal("3/4", Energia);
+		Assert.Equal("3/4", PlayerPrefs.GetString("tituloEnergia"));
+		Assert.True(panel.visivel("panelMenuInicialJogar"));
+		Assert.False(gms.partidaEmAndamento);
+		SemErros();
+	}
+
+	// with no energy left the play button opens the energy panel and no match starts; rating the app
+	// gives one energy back (mtd=25)
+	[Fact]
+	public void SemEnergia()
+	{
+		servidor.loja.Usuario("2").SetAttributeValue("quantidadeEnergia", 0);
+		CriarCenaPartida();
+		Entrar("2", 1);
+		Assert.Equal("0/4", Energia);
+		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+		Rodar(1);
+		Assert.True(panel.visivel("panelEnergiaEsgotada"));
+		Assert.Empty(Pedidos(10));
+		Clicar("NGUI/panelEnergiaEsgotada/db_btnEnergiaEsgotada_ClassificarClick");
+		Rodar(2);
+		Assert.Equal("1/4", Energia);
+		Assert.Equal("1/4", PlayerPrefs.GetString("tituloEnergia"));
+		Assert.Equal("1", servidor.loja.Usuario("2").Attribute("quantidadeEnergia").Value);
+		SemErros();
+	}
+}
