@@ -1,4 +1,8 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using servidor;
 using UnityEngine;
 using Xunit;
 
@@ -186,6 +190,99 @@ public class ComponentesTests : Palco
 		Assert.NotNull(GameObject.Find("CFX3_Respingo(Clone)"));
 		Rodar(3);
 		Assert.Null(GameObject.Find("CFX3_Fogo(Clone)"));
+		SemErros();
+	}
+
+	// the user as the sync (mtd=1) leaves it: the server's reply for user 1
+	void Sincronizar()
+	{
+		MethodInfo xmlRetorno = typeof(servidor.Servidor).GetMethod("XmlRetorno", BindingFlags.Instance | BindingFlags.NonPublic);
+		Usuario.xdoc = new XDocument(xmlRetorno.Invoke(servidor, new object[] { servidor.loja.Usuario("1") }));
+	}
+
+	// the stage that the intros look up, and the match as the game has set it up when an intro starts
+	// (its questions fetched, as recuperarPerguntas leaves them)
+	script_animacoesGameShow PalcoAbertura()
+	{
+		CriarPalco();
+		// the characters as the scene holds them: no eyes chosen, their mouths, the host's happy and hurt eyes
+		string pescoco = "/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck";
+		foreach (string p in new[] { "_animacoes/containerApresentador/apresentador", "loader_player/player" })
+		{
+			C<script_customPlayer>(p).olhoSelecionado = "";
+			foreach (FieldInfo boca in typeof(script_customPlayer).GetFields().Where(f => f.Name.StartsWith("boca") && f.FieldType == typeof(GameObject)))
+				boca.SetValue(C<script_customPlayer>(p), Obj(p + pescoco + "/boca/" + boca.Name));
+		}
+		foreach (string olho in new[] { "0007/direita", "0004/direita/clip/pupila", "0004/direita/piscando", "0004/esquerda/clip/pupila", "0004/esquerda/piscando" })
+			Obj("_animacoes/containerApresentador/apresentador" + pescoco + "/olho/panel_olho_" + olho, "UISprite");
+		Rodar(4);
+		Sincronizar();
+		foreach (string som in new[] { "musicaAbertura1", "musicaAbertura2", "musicaAbertura3", "musicaAbertura4", "musicaAbertura5", "explosaoLogo", "musicaPergunta", "pergunta", "musicaTempo" })
+			Obj("sons/" + som, "AudioSource,script_volumeOriginal");
+		for (int i = 1; i <= 4; i++) Obj("luzes/flare" + i, "Light");
+		Obj("_animacoes/Main Camera3", "Glow11");
+		foreach (string f in new[] { "logoCompleto/logo/Particle System", "pontoFlash1" }) Obj("_animacoes/Main Camera3/" + f, "MeshRenderer");
+		foreach (string f in new[] { "efeitoFlash1", "efeitoFlash2" })
+			Obj("loader_cenario/cenarioDesafioBiblico/" + f, "script_itemReferencia").GetComponent<script_itemReferencia>().item = Obj("prefabs/" + f).transform;
+		foreach (string t in new[] { "telaoTitulo1", "telaoTitulo2", "telaoTituloPergunta", "telaoTituloPerguntaNumero" })
+			Obj("loader_cenario/cenarioDesafioBiblico/estudio/telaoProjetor/" + t, "MeshRenderer,TextMesh");
+		Obj("telaoMidiaImagem", "MeshRenderer");
+		Obj("textos/txtLogoSubTitulo", "UILabel");
+		foreach (string t in new[] { "transicoesCameraApresentadorPartidaSimples/1/a", "transicoesCameraApresentadorPartidaSimples/1/b", "transicoesCameraFinal/1/a", "transicoesCameraFinal/1/b" }) Obj(t);
+		Painel("panelBgClarao");
+		Painel("panelInterromperAnimacao", "db_btnHMGSInterromperAnimacaoClick");
+		Painel("panelVolume", "sliderEfeitos:UISlider");
+		Painel("panelPergunta", "pergunta:UILabel");
+		Painel("panelOpcoes", "db_btnHMGSDesistirClick", "db_btnHMGSDesistirClick/Label:UILabel", "db_btnHMGSCartaClick", "lblTempo:UILabel", "lblCarta:UILabel");
+		for (int i = 1; i <= 4; i++)
+			Painel("panelAlternativas", "db_btnHMGSResposta" + i + "Click:script_text", "db_btnHMGSResposta" + i + "Click/Label:UILabel", "db_btnHMGSResposta" + i + "Click/Background:UISprite");
+		Animation apresentador = C<Animation>("_animacoes/containerApresentador/apresentador/base3");
+		foreach (string clipe in new[] { "parkourSaltoCambalhota2", "apontamento2", "parkourSaltoObstaculo1", "parkourGiroParafuso1", "parkourGiroParafuso2",
+			"danca1", "danca2", "danca3", "exercicioAbdominal", "exercicioFlexao", "exercicioPolichinelo", "exercicioAquecimento", "parkourEstrela", "puloGigante", "parado2" })
+			apresentador.AddClip(new AnimationClip { name = clipe }, clipe);
+		// the scene's clips of "_animacoes" for intros 1 and 2, their AnimationEvents calling the next steps
+		Animation animacoes = Obj("_animacoes", "Animation").GetComponent<Animation>();
+		string[][] eventos = { new[] { "aberturaPartida1_2", "aberturaPartida1_3", "aberturaPartida1_4", "aberturaPartida1_5" }, new[] { "aberturaPartida2_2", "aberturaPartida2_3" } };
+		for (int a = 0; a < 2; a++)
+		{
+			AnimationClip clipe = new AnimationClip { name = "aberturaPartida" + (a + 1) + "_1", length = 5 };
+			for (int e = 0; e < eventos[a].Length; e++) clipe.AddEvent(new AnimationEvent { functionName = eventos[a][e], time = 1 + e });
+			animacoes.AddClip(clipe, clipe.name);
+		}
+		script_animacoesGameShow anim = C<script_animacoesGameShow>("_animacoes");
+		anim.camera1_cenario = gms.camera1_cenario;
+		anim.camera2_cenario = gms.camera2_cenario;
+		anim.camera3_cenario = gms.camera3_cenario;
+		string[] questoes = servidor.loja.Registros("questao").Where(q => Loja.Campo(q, "categoriaId") == "1").Select(servidor.loja.RegistroQuestao).ToArray();
+		typeof(script_gerenciadorGameShow).GetField("perguntasPartida", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gms, questoes);
+		gms.downloadMidia.iniciar(questoes);
+		return anim;
+	}
+
+	// each of the five intros (1 and 2 driven by their clip's events, 3 to 5 coroutines) ends in
+	// iniciarPartidaJogo: the first question is asked and the back key gives up the match
+	[Fact]
+	public void AberturasTerminamNoInicioDaPartida()
+	{
+		script_animacoesGameShow anim = PalcoAbertura();
+		for (int abertura = 1; abertura <= 5; abertura++)
+		{
+			script_tecla.reset();
+			gms.perguntaNumero = 0;
+			C<UILabel>("NGUI/panelPergunta/pergunta").text = "";
+			if (abertura == 1) anim.aberturaPartida1_1();
+			else if (abertura == 2) anim.aberturaPartida2_1();
+			else gms.StartCoroutine((IEnumerator)anim.GetType().GetMethod("aberturaPartida" + abertura + "_1").Invoke(anim, null));
+			float tempo = 0;
+			while (C<UILabel>("NGUI/panelPergunta/pergunta").text == "" && tempo < 30) { Motor.Quadro(0.05f); tempo += 0.05f; }
+			Assert.Equal("Quem construiu a arca?", C<UILabel>("NGUI/panelPergunta/pergunta").text);
+			Assert.Equal("db_btnHMGSDesistirClick", script_tecla.botaoVoltaAtual().name);
+			Assert.True(C<Light>("luzes/flare1").enabled);
+			Assert.Equal(1f, Time.timeScale);
+			gms.StopAllCoroutines();
+			anim.StopAllCoroutines();
+			anim.CancelInvoke();
+		}
 		SemErros();
 	}
 }
