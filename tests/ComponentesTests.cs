@@ -285,4 +285,155 @@ public class ComponentesTests : Palco
 		}
 		SemErros();
 	}
+
+	void Tecla(KeyCode k)
+	{
+		Input.DefinirTecla(k, true);
+		Motor.Quadro(1 / 30f);
+		Input.DefinirTecla(k, false);
+		Rodar(0.5f);
+	}
+
+	// the back key: with no screen on the stack and outside the main menu it does nothing; at the
+	// main menu (level zero) it asks whether to quit, freezing the game; Escape then clicks the
+	// question's No (the top of the stack), which closes it; Yes quits
+	[Fact]
+	public void TeclaVoltarPerguntaSeQuerSair()
+	{
+		Application.encerrada = false;
+		Obj("_gerenciadorTecla", "script_tecla");
+		Obj("NGUI/Camera", "Camera").GetComponent<Camera>().depth = 5;
+		Painel("panelMsgboxSaida", "panelMsgboxSaida_btnSimClick", "panelMsgboxSaida_btnNaoClick");
+		Tecla(KeyCode.Escape);
+		Assert.False(panel.visivel("panelMsgboxSaida"));
+		script_tecla.permitirNivelZero = true;	// as the main menu leaves it
+		Tecla(KeyCode.Escape);
+		Assert.True(panel.visivel("panelMsgboxSaida"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("panelMsgboxSaida_btnNaoClick", script_tecla.botaoVoltaAtual().name);
+		Tecla(KeyCode.Escape);
+		Assert.False(panel.visivel("panelMsgboxSaida"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(script_tecla.botaoVoltaAtual());
+		Assert.Equal(2f, C<Camera>("NGUI/Camera").depth);
+		Assert.False(Application.encerrada);
+		Tecla(KeyCode.Escape);
+		Clicar("NGUI/panelMsgboxSaida/panelMsgboxSaida_btnSimClick");
+		Assert.True(Application.encerrada);
+		SemErros();
+	}
+
+	// the booted game, its user synced, the web views and the energy HUD of the menus
+	void PalcoMenus(string promocaoYoutube)
+	{
+		CriarPalco();
+		Rodar(4);
+		Sincronizar();
+		Usuario.parametroPlataforma.Element("promocaoCanalYoutube_ativada").Value = promocaoYoutube;	// the server's setting
+		Application.urlsAbertas.Clear();
+		Obj("webViewPopup", "UniWebView").tag = "UniWebViewPopup";
+		Obj("webViewColab", "UniWebView").tag = "UniWebViewColab";
+		Obj("sons/energyReload", "AudioSource");
+		Painel("panelPauseVolume", "tituloEnergia:UILabel", "tituloTempoEnergia:UILabel", "logoEnergia:UISprite", "tituloEnergiaIlimitada:UILabel");
+		Painel("panelPopupWebVoltar", "btnPopupWebVoltarClick");
+		Painel("panelInicioCategoria", "btn_01_youtubeClick");
+		Painel("panelMenuInicialJogar", "btnYoutubePromoMenuJogarClick", "youtube");
+		Painel("panelMenuInicial2", "db_btnBancoQuestoesClick", "db_btnNovaVersaoClick", "btn_02_twClick", "btn_03_fbClick");
+	}
+
+	// the YouTube button of the category screen shows Google's sign-in for the channel, the back key
+	// closing it; when the page reports the subscription the player gets unlimited energy
+	[Fact]
+	public void YoutubeDaCategoriaDaAcessoIlimitado()
+	{
+		PalcoMenus("1");
+		UniWebView web = C<UniWebView>("webViewPopup");
+		Clicar("NGUI/panelInicioCategoria/btn_01_youtubeClick");
+		Assert.True(web.visivel);
+		Assert.StartsWith("https://accounts.google.com/o/oauth2/auth?", web.url);
+		string estado = web.url.Substring(web.url.IndexOf("&state=") + 7);
+		Assert.Equal("usuarioId=1;plataforma=UNITY_ANDROID;idioma=" + Usuario.idiomaUtilizado(), Seguranca.Decrypt(estado.Replace("!", "=")));
+		Assert.Equal(5f, C<Camera>("NGUI/Camera").depth);
+		Tecla(KeyCode.Escape);
+		Assert.False(web.visivel);
+		Assert.Null(script_tecla.botaoVoltaAtual());
+		Assert.Equal(2f, C<Camera>("NGUI/Camera").depth);
+		Clicar("NGUI/panelInicioCategoria/btn_01_youtubeClick");
+		Assert.Equal(2, web.urlsCarregadas.Count);
+		web.receberMensagem("uniwebview://sucesso");
+		Assert.False(web.visivel);
+		Assert.Equal("1", Usuario.xdoc.Root.Element("acessoIlimitado").Element("acessoIlimitado").Value);
+		Assert.Equal("1", Usuario.xdoc.Root.Element("acessoIlimitado").Element("inscritoNoCanal").Value);
+		Assert.False(C<UILabel>("NGUI/panelPauseVolume/tituloEnergia").enabled);
+		Assert.True(C<UILabel>("NGUI/panelPauseVolume/tituloEnergiaIlimitada").enabled);
+		Assert.True(C<AudioSource>("sons/energyReload").isPlaying);
+		Assert.Empty(Application.urlsAbertas);
+		SemErros();
+	}
+
+	// the promotion in the play menu (redirecionarParaYoutube): leaving the page (btn_retornoYoutube
+	// "sair") closes it and gives nothing; subscribing (btn_retornoYoutube "sucesso") gives unlimited energy and
+	// removes the promotion from the menu
+	[Fact]
+	public void YoutubeDoMenuJogarRetornaDaPagina()
+	{
+		PalcoMenus("1");
+		UniWebView web = C<UniWebView>("webViewPopup");
+		Clicar("NGUI/panelMenuInicialJogar/btnYoutubePromoMenuJogarClick");
+		Assert.True(web.visivel);
+		Assert.False(panel.visivel("panelMenuInicialJogar"));
+		web.receberMensagem("uniwebview://sair");
+		Rodar(0.5f);
+		Assert.False(web.visivel);
+		Assert.Equal(2f, C<Camera>("NGUI/Camera").depth);
+		Assert.Equal("0", Usuario.xdoc.Root.Element("acessoIlimitado").Element("acessoIlimitado").Value);
+		web.receberMensagem("uniwebview://sucesso");
+		Rodar(0.1f);
+		Assert.Equal("1", Usuario.xdoc.Root.Element("acessoIlimitado").Element("acessoIlimitado").Value);
+		Assert.Null(panel.Find("panelMenuInicialJogar", "youtube"));
+		SemErros();
+	}
+
+	// without the promotion the YouTube buttons open the channel in the browser (the menu's through
+	// the server's mtd=94 address); the Twitter, Facebook and new-version buttons open their pages
+	[Fact]
+	public void LinksAbremNoNavegador()
+	{
+		PalcoMenus("0");
+		foreach (string b in new[] { "panelInicioCategoria/btn_01_youtubeClick", "panelMenuInicialJogar/btnYoutubePromoMenuJogarClick",
+			"panelMenuInicial2/btn_02_twClick", "panelMenuInicial2/btn_03_fbClick", "panelMenuInicial2/db_btnNovaVersaoClick" })
+			Clicar("NGUI/" + b);
+		Assert.Equal(new[] { "https://www.youtube.com/channel/QUIZAPP_CHANNEL_ID", "https://www.youtube.com/channel/QUIZAPP_CHANNEL_ID",
+			"http://gameserver.example/db2.aspx?mtd=94&i=" + Application.systemLanguage + "&appId=2", "https://social.example/quizapp",
+			"http://social.example/quizapp-page", "https://play.google.com/store/apps/details?id=com.lordanix.maxquiz" }, Application.urlsAbertas);
+		Assert.Empty(C<UniWebView>("webViewPopup").urlsCarregadas);
+		SemErros();
+	}
+
+	// the question bank: the web view loads the collaboration site for the user and category, the
+	// stage camera goes off and the return panel comes up; the page's "sair" brings the menu back
+	[Fact]
+	public void BancoDeQuestoesAbreEFechaAWebView()
+	{
+		PalcoMenus("0");
+		Usuario.categoriaId = 1;
+		Texto("txtBiblia", "Bíblia");
+		Painel("panelBancoQuestoesRetornar");
+		UniWebView web = C<UniWebView>("webViewColab");
+		Clicar("NGUI/panelMenuInicial2/db_btnBancoQuestoesClick");
+		Assert.StartsWith("http://colab.example/colab/Default.aspx?s=" + Seguranca.Encrypt("1").Replace("=", "%3D"), web.urlsCarregadas.Single());
+		Assert.EndsWith("&cid=1&c=B%C3%ADblia", web.url);
+		Rodar(3.2f);
+		Assert.False(gms.camera1_cenario.gameObject.activeSelf);
+		Assert.True(panel.visivel("panelBancoQuestoesRetornar"));
+		Assert.False(panel.visivel("panelAguarde"));
+		web.receberMensagem("uniwebview://sair");
+		Rodar(2.5f);
+		Assert.False(web.visivel);
+		Assert.True(gms.camera1_cenario.gameObject.activeSelf);
+		Assert.True(panel.visivel("panelMenuInicial2"));
+		Assert.False(panel.visivel("panelBancoQuestoesRetornar"));
+		Assert.Equal(C<script_volumeOriginal>("sons/trilhaSonora").volume, C<AudioSource>("sons/trilhaSonora").volume);
+		SemErros();
+	}
 }
