@@ -50,6 +50,7 @@ public class ComponentesTests : Palco
 	[Fact]
 	public void FpsBaixoDesligaOsEfeitos()
 	{
+		bool original = Usuario._hardwareBaixaPerformance;
 		try
 		{
 			Usuario._hardwareBaixaPerformance = true;
@@ -70,20 +71,22 @@ public class ComponentesTests : Palco
 			Assert.Equal(5f, fps.fps, 2);
 			SemErros();
 		}
-		finally { Usuario._hardwareBaixaPerformance = false; }
+		finally { Usuario._hardwareBaixaPerformance = original; }
 	}
 
 	// at 30 fps the slow device keeps its effects; a fast device does not watch at all
 	[Fact]
 	public void FpsBomMantemOsEfeitos()
 	{
-		Obj("Main Camera", "Camera,Glow11,BloomAndLensFlares");
-		Obj("reflexo");
-		script_fps rapido = Obj("_fps", "script_fps").GetComponent<script_fps>();
-		Rodar(0.1f);
-		Assert.False(rapido.enabled);
+		bool original = Usuario._hardwareBaixaPerformance;
 		try
 		{
+			Obj("Main Camera", "Camera,Glow11,BloomAndLensFlares");
+			Obj("reflexo");
+			Usuario._hardwareBaixaPerformance = false;
+			script_fps rapido = Obj("_fps", "script_fps").GetComponent<script_fps>();
+			Rodar(0.1f);
+			Assert.False(rapido.enabled);
 			Usuario._hardwareBaixaPerformance = true;
 			script_fps lento = Obj("_fps2", "script_fps").GetComponent<script_fps>();
 			Rodar(9);
@@ -91,7 +94,7 @@ public class ComponentesTests : Palco
 			Assert.True(C<Glow11.Glow11>("Main Camera").enabled && C<BloomAndLensFlares>("Main Camera").enabled && Obj("reflexo").activeSelf);
 			SemErros();
 		}
-		finally { Usuario._hardwareBaixaPerformance = false; }
+		finally { Usuario._hardwareBaixaPerformance = original; }
 	}
 
 	// script_loader downloads its caminho from the server into its own image and into its destinos
@@ -221,7 +224,8 @@ public class ComponentesTests : Palco
 			Obj("sons/" + som, "AudioSource,script_volumeOriginal");
 		for (int i = 1; i <= 4; i++) Obj("luzes/flare" + i, "Light");
 		Obj("_animacoes/Main Camera3", "Glow11");
-		foreach (string f in new[] { "logoCompleto/logo/Particle System", "pontoFlash1" }) Obj("_animacoes/Main Camera3/" + f, "MeshRenderer");
+		Obj("_animacoes/Main Camera3/pontoFlash1");
+		Obj("logoCompleto/logo/Particle System", "MeshRenderer");	// the logo is under Main Camera3 since the start
 		foreach (string f in new[] { "efeitoFlash1", "efeitoFlash2" })
 			Obj("loader_cenario/cenarioDesafioBiblico/" + f, "script_itemReferencia").GetComponent<script_itemReferencia>().item = Obj("prefabs/" + f).transform;
 		foreach (string t in new[] { "telaoTitulo1", "telaoTitulo2", "telaoTituloPergunta", "telaoTituloPerguntaNumero" })
@@ -264,26 +268,33 @@ public class ComponentesTests : Palco
 	[Fact]
 	public void AberturasTerminamNoInicioDaPartida()
 	{
-		script_animacoesGameShow anim = PalcoAbertura();
-		for (int abertura = 1; abertura <= 5; abertura++)
+		bool original = Usuario._hardwareBaixaPerformance;
+		Usuario._hardwareBaixaPerformance = false;	// a device with the full effects: the logo's glow and flashes
+		try
 		{
-			script_tecla.reset();
-			gms.perguntaNumero = 0;
-			C<UILabel>("NGUI/panelPergunta/pergunta").text = "";
-			if (abertura == 1) anim.aberturaPartida1_1();
-			else if (abertura == 2) anim.aberturaPartida2_1();
-			else gms.StartCoroutine((IEnumerator)anim.GetType().GetMethod("aberturaPartida" + abertura + "_1").Invoke(anim, null));
-			float tempo = 0;
-			while (C<UILabel>("NGUI/panelPergunta/pergunta").text == "" && tempo < 30) { Motor.Quadro(0.05f); tempo += 0.05f; }
-			Assert.Equal("Quem construiu a arca?", C<UILabel>("NGUI/panelPergunta/pergunta").text);
-			Assert.Equal("db_btnHMGSDesistirClick", script_tecla.botaoVoltaAtual().name);
-			Assert.True(C<Light>("luzes/flare1").enabled);
-			Assert.Equal(1f, Time.timeScale);
-			gms.StopAllCoroutines();
-			anim.StopAllCoroutines();
-			anim.CancelInvoke();
+			script_animacoesGameShow anim = PalcoAbertura();
+			for (int abertura = 1; abertura <= 5; abertura++)
+			{
+				script_tecla.reset();
+				gms.perguntaNumero = 0;
+				C<UILabel>("NGUI/panelPergunta/pergunta").text = "";
+				if (abertura == 1) anim.aberturaPartida1_1();
+				else if (abertura == 2) anim.aberturaPartida2_1();
+				else gms.StartCoroutine((IEnumerator)anim.GetType().GetMethod("aberturaPartida" + abertura + "_1").Invoke(anim, null));
+				float tempo = 0;
+				while (C<UILabel>("NGUI/panelPergunta/pergunta").text == "" && tempo < 30) { Motor.Quadro(0.05f); tempo += 0.05f; }
+				Assert.Equal("Quem construiu a arca?", C<UILabel>("NGUI/panelPergunta/pergunta").text);
+				Assert.Equal("db_btnHMGSDesistirClick", script_tecla.botaoVoltaAtual().name);
+				Assert.True(C<Light>("luzes/flare1").enabled);
+				Assert.Equal(1f, Time.timeScale);
+				gms.StopAllCoroutines();
+				anim.StopAllCoroutines();
+				anim.CancelInvoke();
+			}
+			Assert.True(GameObject.Find("efeitoFlash1(Clone)") != null);
+			SemErros();
 		}
-		SemErros();
+		finally { Usuario._hardwareBaixaPerformance = original; }
 	}
 
 	void Tecla(KeyCode k)
@@ -320,6 +331,7 @@ public class ComponentesTests : Palco
 		Tecla(KeyCode.Escape);
 		Clicar("NGUI/panelMsgboxSaida/panelMsgboxSaida_btnSimClick");
 		Assert.True(Application.encerrada);
+		Application.encerrada = false;
 		SemErros();
 	}
 
