@@ -1,14 +1,12 @@
-using System.Collections;
 using System.Linq;
 using System.Reflection;
-using System.Xml.Linq;
 using servidor;
 using UnityEngine;
 using Xunit;
 
 // Job 14: the small components, each set going as the scene sets it going (Start), or from the
 // button that the player presses.
-public class ComponentesTests : Palco
+public class ComponentesTests : PartidaBase
 {
 	static script_idioma.idiomaValor Valor(script_idioma.idiomaValor.idiomaDisponivel idioma, string valor)
 	{
@@ -196,71 +194,22 @@ public class ComponentesTests : Palco
 		SemErros();
 	}
 
-	// the user as the sync (mtd=1) leaves it: the server's reply for user 1
-	void Sincronizar()
-	{
-		MethodInfo xmlRetorno = typeof(servidor.Servidor).GetMethod("XmlRetorno", BindingFlags.Instance | BindingFlags.NonPublic);
-		Usuario.xdoc = new XDocument(xmlRetorno.Invoke(servidor, new object[] { servidor.loja.Usuario("1") }));
-	}
-
-	// the stage that the intros look up, and the match as the game has set it up when an intro starts
-	// (its questions fetched, as recuperarPerguntas leaves them)
+	// the match's scene (PartidaBase) with the logo's flashes of a device with the full effects, the player
+	// signed in, and the match as the game has set it up when an intro starts (its questions fetched, as
+	// recuperarPerguntas leaves them)
 	script_animacoesGameShow PalcoAbertura()
 	{
-		CriarPalco();
-		// the characters as the scene holds them: no eyes chosen, their mouths, the host's happy and hurt eyes
-		string pescoco = "/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck";
-		foreach (string p in new[] { "_animacoes/containerApresentador/apresentador", "loader_player/player" })
-		{
-			C<script_customPlayer>(p).olhoSelecionado = "";
-			foreach (FieldInfo boca in typeof(script_customPlayer).GetFields().Where(f => f.Name.StartsWith("boca") && f.FieldType == typeof(GameObject)))
-				boca.SetValue(C<script_customPlayer>(p), Obj(p + pescoco + "/boca/" + boca.Name));
-		}
-		foreach (string olho in new[] { "0007/direita", "0004/direita/clip/pupila", "0004/direita/piscando", "0004/esquerda/clip/pupila", "0004/esquerda/piscando" })
-			Obj("_animacoes/containerApresentador/apresentador" + pescoco + "/olho/panel_olho_" + olho, "UISprite");
-		Rodar(4);
-		Sincronizar();
-		foreach (string som in new[] { "musicaAbertura1", "musicaAbertura2", "musicaAbertura3", "musicaAbertura4", "musicaAbertura5", "explosaoLogo", "musicaPergunta", "pergunta", "musicaTempo" })
-			Obj("sons/" + som, "AudioSource,script_volumeOriginal");
-		for (int i = 1; i <= 4; i++) Obj("luzes/flare" + i, "Light");
+		CriarCenaPartida();
+		Entrar("1", 1);
 		Obj("_animacoes/Main Camera3", "Glow11");
 		Obj("_animacoes/Main Camera3/pontoFlash1");
 		Obj("logoCompleto/logo/Particle System", "MeshRenderer");	// the logo is under Main Camera3 since the start
 		foreach (string f in new[] { "efeitoFlash1", "efeitoFlash2" })
 			Obj("loader_cenario/cenarioDesafioBiblico/" + f, "script_itemReferencia").GetComponent<script_itemReferencia>().item = Obj("prefabs/" + f).transform;
-		foreach (string t in new[] { "telaoTitulo1", "telaoTitulo2", "telaoTituloPergunta", "telaoTituloPerguntaNumero" })
-			Obj("loader_cenario/cenarioDesafioBiblico/estudio/telaoProjetor/" + t, "MeshRenderer,TextMesh");
-		Obj("telaoMidiaImagem", "MeshRenderer");
-		Obj("textos/txtLogoSubTitulo", "UILabel");
-		foreach (string t in new[] { "transicoesCameraApresentadorPartidaSimples/1/a", "transicoesCameraApresentadorPartidaSimples/1/b", "transicoesCameraFinal/1/a", "transicoesCameraFinal/1/b" }) Obj(t);
-		Painel("panelBgClarao");
-		Painel("panelInterromperAnimacao", "db_btnHMGSInterromperAnimacaoClick");
-		Painel("panelVolume", "sliderEfeitos:UISlider");
-		Painel("panelPergunta", "pergunta:UILabel");
-		Painel("panelOpcoes", "db_btnHMGSDesistirClick", "db_btnHMGSDesistirClick/Label:UILabel", "db_btnHMGSCartaClick", "lblTempo:UILabel", "lblCarta:UILabel");
-		for (int i = 1; i <= 4; i++)
-			Painel("panelAlternativas", "db_btnHMGSResposta" + i + "Click:script_text", "db_btnHMGSResposta" + i + "Click/Label:UILabel", "db_btnHMGSResposta" + i + "Click/Background:UISprite");
-		Animation apresentador = C<Animation>("_animacoes/containerApresentador/apresentador/base3");
-		foreach (string clipe in new[] { "parkourSaltoCambalhota2", "apontamento2", "parkourSaltoObstaculo1", "parkourGiroParafuso1", "parkourGiroParafuso2",
-			"danca1", "danca2", "danca3", "exercicioAbdominal", "exercicioFlexao", "exercicioPolichinelo", "exercicioAquecimento", "parkourEstrela", "puloGigante", "parado2" })
-			apresentador.AddClip(new AnimationClip { name = clipe }, clipe);
-		// the scene's clips of "_animacoes" for intros 1 and 2, their AnimationEvents calling the next steps
-		Animation animacoes = Obj("_animacoes", "Animation").GetComponent<Animation>();
-		string[][] eventos = { new[] { "aberturaPartida1_2", "aberturaPartida1_3", "aberturaPartida1_4", "aberturaPartida1_5" }, new[] { "aberturaPartida2_2", "aberturaPartida2_3" } };
-		for (int a = 0; a < 2; a++)
-		{
-			AnimationClip clipe = new AnimationClip { name = "aberturaPartida" + (a + 1) + "_1", length = 5 };
-			for (int e = 0; e < eventos[a].Length; e++) clipe.AddEvent(new AnimationEvent { functionName = eventos[a][e], time = 1 + e });
-			animacoes.AddClip(clipe, clipe.name);
-		}
-		script_animacoesGameShow anim = C<script_animacoesGameShow>("_animacoes");
-		anim.camera1_cenario = gms.camera1_cenario;
-		anim.camera2_cenario = gms.camera2_cenario;
-		anim.camera3_cenario = gms.camera3_cenario;
 		string[] questoes = servidor.loja.Registros("questao").Where(q => Loja.Campo(q, "categoriaId") == "1").Select(servidor.loja.RegistroQuestao).ToArray();
 		typeof(script_gerenciadorGameShow).GetField("perguntasPartida", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(gms, questoes);
 		gms.downloadMidia.iniciar(questoes);
-		return anim;
+		return C<script_animacoesGameShow>("_animacoes");
 	}
 
 	// each of the five intros (1 and 2 driven by their clip's events, 3 to 5 coroutines) ends in
@@ -280,12 +229,12 @@ public class ComponentesTests : Palco
 				C<UILabel>("NGUI/panelPergunta/pergunta").text = "";
 				if (abertura == 1) anim.aberturaPartida1_1();
 				else if (abertura == 2) anim.aberturaPartida2_1();
-				else gms.StartCoroutine((IEnumerator)anim.GetType().GetMethod("aberturaPartida" + abertura + "_1").Invoke(anim, null));
+				else gms.StartCoroutine(abertura == 3 ? anim.aberturaPartida3_1() : abertura == 4 ? anim.aberturaPartida4_1() : anim.aberturaPartida5_1());
 				float tempo = 0;
 				while (C<UILabel>("NGUI/panelPergunta/pergunta").text == "" && tempo < 30) { Motor.Quadro(0.05f); tempo += 0.05f; }
 				Assert.Equal("Quem construiu a arca?", C<UILabel>("NGUI/panelPergunta/pergunta").text);
 				Assert.Equal("db_btnHMGSDesistirClick", script_tecla.botaoVoltaAtual().name);
-				Assert.True(C<Light>("luzes/flare1").enabled);
+				Assert.True(C<Light>("loader_cenario/luzes/flare1").enabled);
 				Assert.Equal(1f, Time.timeScale);
 				gms.StopAllCoroutines();
 				anim.StopAllCoroutines();
@@ -335,14 +284,11 @@ public class ComponentesTests : Palco
 		SemErros();
 	}
 
-	// the booted game, its user synced, the web views and the energy HUD of the menus
+	// the booted game with the player signed in at the main menu, the web views and the energy HUD
 	void PalcoMenus(string promocaoYoutube)
 	{
 		CriarPalco();
 		Rodar(4);
-		Sincronizar();
-		Usuario.parametroPlataforma.Element("promocaoCanalYoutube_ativada").Value = promocaoYoutube;	// the server's setting
-		Application.urlsAbertas.Clear();
 		Obj("webViewPopup", "UniWebView").tag = "UniWebViewPopup";
 		Obj("webViewColab", "UniWebView").tag = "UniWebViewColab";
 		Obj("sons/energyReload", "AudioSource");
@@ -351,6 +297,9 @@ public class ComponentesTests : Palco
 		Painel("panelInicioCategoria", "btn_01_youtubeClick");
 		Painel("panelMenuInicialJogar", "btnYoutubePromoMenuJogarClick", "youtube");
 		Painel("panelMenuInicial2", "db_btnBancoQuestoesClick", "db_btnNovaVersaoClick", "btn_02_twClick", "btn_03_fbClick");
+		Entrar("1", 1);
+		Usuario.parametroPlataforma.Element("promocaoCanalYoutube_ativada").Value = promocaoYoutube;	// the server's setting
+		Application.urlsAbertas.Clear();
 	}
 
 	// the YouTube button of the category screen shows Google's sign-in for the channel, the back key
@@ -428,7 +377,6 @@ public class ComponentesTests : Palco
 	public void BancoDeQuestoesAbreEFechaAWebView()
 	{
 		PalcoMenus("0");
-		Usuario.categoriaId = 1;
 		Texto("txtBiblia", "Bíblia");
 		Painel("panelBancoQuestoesRetornar");
 		UniWebView web = C<UniWebView>("webViewColab");
