@@ -36,7 +36,6 @@ public class iTween : MonoBehaviour
 		iTween t = Criar(target, Tipo.mover, args);
 		t.inicio = t.local ? target.transform.localPosition : target.transform.position;
 		t.fim = t.Alvo(args, "position", t.inicio);
-		t.Substituir();
 	}
 
 	public static void ScaleTo(GameObject target, Hashtable args)
@@ -44,7 +43,6 @@ public class iTween : MonoBehaviour
 		iTween t = Criar(target, Tipo.escalar, args);
 		t.inicio = target.transform.localScale;
 		t.fim = t.Alvo(args, "scale", t.inicio);
-		t.Substituir();
 	}
 
 	public static void RotateTo(GameObject target, Hashtable args)
@@ -54,7 +52,6 @@ public class iTween : MonoBehaviour
 		Vector3 alvo = t.Alvo(args, "rotation", t.inicio);
 		// the shorter way round on each axis
 		t.fim = new Vector3(t.inicio.x + Diferenca(t.inicio.x, alvo.x), t.inicio.y + Diferenca(t.inicio.y, alvo.y), t.inicio.z + Diferenca(t.inicio.z, alvo.z));
-		t.Substituir();
 	}
 
 	public static void RotateAdd(GameObject target, Hashtable args)
@@ -63,7 +60,6 @@ public class iTween : MonoBehaviour
 		t.rotacaoInicial = target.transform.localRotation;
 		t.inicio = Vector3.zero;
 		t.fim = t.Alvo(args, "amount", Vector3.zero);
-		t.Substituir();
 	}
 
 	public static void PunchScale(GameObject target, Hashtable args)
@@ -71,7 +67,6 @@ public class iTween : MonoBehaviour
 		iTween t = Criar(target, Tipo.sacudirEscala, args);
 		t.inicio = target.transform.localScale;
 		t.fim = t.Alvo(args, "amount", Vector3.zero);
-		t.Substituir();
 	}
 
 	public static void ColorTo(GameObject target, Hashtable args)
@@ -81,7 +76,6 @@ public class iTween : MonoBehaviour
 		Light l = target.GetComponentInChildren<Light>();
 		t.corInicial = r != null ? r.material.color : (l != null ? l.color : Color.white);
 		t.corFinal = args.ContainsKey("color") ? (Color)args["color"] : t.corInicial;
-		t.Substituir();
 	}
 
 	public static void AudioTo(GameObject target, Hashtable args)
@@ -90,7 +84,6 @@ public class iTween : MonoBehaviour
 		AudioSource a = target.GetComponent<AudioSource>();
 		t.volumeInicial = a != null ? a.volume : 0f;
 		t.volumeFinal = args.ContainsKey("volume") ? Numero(args["volume"]) : t.volumeInicial;
-		t.Substituir();
 	}
 
 	public static void Stop()
@@ -104,7 +97,8 @@ public class iTween : MonoBehaviour
 	}
 
 	// A newer tween of the same kind on the same axes takes over from the older ones
-	void Substituir()
+	// as iTween does it, an older tween of the same kind on the same axes ends when the new one starts
+	void Start()
 	{
 		foreach (iTween o in GetComponents<iTween>())
 		{
