@@ -58,6 +58,7 @@ public abstract class Cena : IDisposable
 		script_tecla.ativo = true;
 		script_tecla.permitirNivelZero = false;
 		panel.htPanelAberto.Clear();
+		((System.Collections.IDictionary)typeof(dbMan).GetField("dicionarioCampos", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 	}
 
 	public void Dispose()
