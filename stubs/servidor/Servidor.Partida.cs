@@ -43,6 +43,7 @@ namespace servidor
 		string Mtd34(Requisicao r)
 		{
 			if (loja.Usuario(r["s"]) == null) return "";
+			if (r["did"] != "") return QuestoesDoDesafio(r);
 			string[] questoes = loja.Registros("questao").Where(q => Loja.Campo(q, "categoriaId") == r["c"]).Take(9).Select(loja.RegistroQuestao).ToArray();
 			return Resposta("questoes", Cifrar(string.Join("^", questoes)));
 		}

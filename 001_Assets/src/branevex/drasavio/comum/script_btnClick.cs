@@ -119,7 +119,7 @@ public partial class script_btnClick : MonoBehaviour
                 xeAmigo.Element("usuarioOrigemId").Value = "1"; //origem altomatico do sistema, entao independente da origem do usuario facebook vai ser 1
 
                 xeAmigo.Add(new XElement("dataUltimoConvite"));
-                xeAmigo.Element("dataUltimoConvite").Value = System.DateTime.Now.Year.ToString() + "/" + System.DateTime.Now.Month.ToString("D2") + System.DateTime.Now.Day.ToString("D2"); ;
+                xeAmigo.Element("dataUltimoConvite").Value = System.DateTime.Now.Year.ToString() + "/" + System.DateTime.Now.Month.ToString("D2") + "/" + System.DateTime.Now.Day.ToString("D2"); ;
 
                 xeAmigo.Add(new XElement("codigo"));
                 xeAmigo.Element("codigo").Value = amigo_codigoSeguranca;
