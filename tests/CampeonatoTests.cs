@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,6 +10,8 @@ using Xunit;
 public class CampeonatoTests : PartidaBase
 {
 	const string Procura = "NGUI/panelProcurandoParticipantesCampeonato/";
+	const string Modo = "NGUI/panelPartidaDesafioModo/";
+	const string Lista = "NGUI/panelPartidaDesafio/panelPartidas/table";
 
 	static string Cifrar(string v) { return global::servidor.Servidor.Cifrar(v); }
 	static string[] T(string tipo, params string[] nomes) { return nomes.Select(n => n + ":" + tipo).ToArray(); }
@@ -58,6 +61,13 @@ public class CampeonatoTests : PartidaBase
 		foreach (string t in new[] { "ApresentadorCampeonato/1", "PartidaCampeonato/1", "PartidaCampeonato/2", "PartidaCampeonato/3", "PartidaCampeonato/4" })
 			foreach (string ab in new[] { "/a", "/b" }) Obj("transicoesCamera" + t + ab);
 		C<script_customPlayer>("loader_player/player").estudioFotografia = Obj("loader_estudioFotografia/estudioFotografia").transform;
+		// the challenge's screen (a friend chosen) and the category's icon that its way back puts again
+		Painel("panelPartidaDesafioModo", T("script_text", "categoriaId", "usuarioId", "usuarioOrigemId", "redeSocialId", "nivel", "imagemPersonalizada",
+			"imagemEstiloId", "idioma", "personagemGuid").Concat(T("UILabel", "lblNome", "lblModoPartida", "lblStatus")).Concat(new[] { "icone:UITexture",
+			"btnPartidaDesafioEnviarDesafioClick", "btnPartidaDesafioModoOnlineClick", "btnPartidaDesafioModoCancelarClick", "btnPartidaDesafioModoVoltarClick" }).ToArray());
+		Painel("panelDesafioEnviado", "db_btnFinalPartida_04_PerfilClick/Texture:UITexture", "db_btnDesafioEnviadoSairClick");
+		Painel("panelMenuInicial2", "btnInicioAlterarCategoriaClick/icone:UISprite");
+		Painel("panelInicioCategoria", "btnInicioCategoriaCienciaClick/icone:UISprite");
 		Obj("posicionamentoJogadores/esquemaA/jogador1");
 		Obj("posicionamentoJogadores/esquemaA/jogador2");
 		Entrar(usuarioId, categoriaId);
@@ -77,6 +87,73 @@ public class CampeonatoTests : PartidaBase
 		pg.SetAttributeValue("respostas", respostas);
 		pg.SetAttributeValue("tempoRespostas", tempos);
 	}
+
+	// the challenge's screen with a friend, as the game opens it for a friend it found (the 6 values' call)
+	void DesafiarAmigo(string usuarioId, string nome)
+	{
+		typeof(script_btnClick).GetMethod("abrirPanelNovaPartidaComAmigo", BindingFlags.Instance | BindingFlags.NonPublic)
+			.Invoke(C<script_btnClick>("_btn"), new object[] { "4", usuarioId, nome, "1", "", null, "", "", "", "" });
+	}
+
+	// a row template (inactive, outside the panels) that the script_itemReferencia at refCaminho holds
+	void Modelo(string refCaminho, params string[] filhos)
+	{
+		string m = "modelos/" + refCaminho.Replace('/', '_');
+		Obj(m);
+		foreach (string[] f in filhos.Select(x => x.Split(':')))
+			Obj(m + "/" + f[0], (f[0].EndsWith("Click") ? "script_btnClick,BoxCollider," : "") + (f.Length > 1 ? f[1] : ""));
+		Obj(m).SetActive(false);
+		Obj(refCaminho, "script_itemReferencia").GetComponent<script_itemReferencia>().item = Obj(m).transform;
+	}
+
+	// a challenge of category 4 in the store (questions 401-409)
+	XElement Desafio(string anfitriao, string convidado, string dataDisputa, string anfitriaoRespostas, string convidadoRespostas = "", string vencedor = "")
+	{
+		XElement d = servidor.loja.Novo("desafio", "desafioId");
+		string[] campos = { "usuarioId_anfitriao", anfitriao, "usuarioId_convidado", convidado, "categoriaId", "4", "dataInclusao", "2015/03/02",
+			"dataDisputa", dataDisputa, "perguntas", "401,402,403,404,405,406,407,408,409", "anfitriaoRespostas", anfitriaoRespostas,
+			"anfitriaoTempoRespostas", "6,6,6,6,6,6,6,6,6", "convidadoRespostas", convidadoRespostas, "anfitriaoVencedor", vencedor };
+		for (int i = 0; i < campos.Length; i += 2) d.SetAttributeValue(campos[i], campos[i + 1]);
+		return d;
+	}
+
+	// the challenges' screen (the list's rows, the deletion's question, the review of the questions); the
+	// player opens it from the play menu (mtd=82)
+	Transform[] AbrirDesafios()
+	{
+		Texto("txtVoceVenceu", "Voce venceu {n}");
+		Texto("txtVocePerdeu", "Voce perdeu para {n}");
+		Texto("txtAvaliarQuestoes", "Avaliar questoes");
+		Painel("panelMenuInicialJogar", "db_btnDesafiosClick", "db_btnDesafiosClick/bgNotificacao:UISprite", "db_btnDesafiosClick/lblNotificacao:UILabel");
+		Painel("panelMenuInicial2", "db_btnJogarClick/bgNotificacao:UISprite", "db_btnJogarClick/lblNotificacao:UILabel", "icone_profile_usuario:UITexture");
+		const string D = "NGUI/panelPartidaDesafio/";
+		Painel("panelPartidaDesafio", new[] { "panelNovaPartida:UIScrollView,script_gerenciadorScrollView", "panelNovaPartida/table:UITable",
+			"txtNovaPartidaPesquisarAmigo:UIInput", "panelPartidas:UIScrollView,script_gerenciadorScrollView", "panelPartidas/table:UITable", "bgNovaPartidaAmigoFB:UISprite" }
+			.Concat(T("script_text", "total", "totalSuaVez", "totalVezDoOponente", "totalHistorico")).ToArray());
+		Modelo(D + "panelNovaPartida/itemRefNovaPartida");
+		string[] linha = T("script_text", "desafioId", "usuarioId", "imagemEstiloId", "redeSocialId", "masculino", "personagemGuid", "imagemPersonalizada",
+			"idioma", "pontuacaoTodasTemporadas", "usuarioId_anfitriao").Concat(T("UILabel", "lblNome", "lblData", "lblMensagem", "lblCorVitoria", "lblCorDerrota"))
+			.Concat(new[] { "iconeAbrirPerfilClick:UITexture,script_text", "btnDesafioJogarClick", "btnExcluirDesafioClick", "btnDesafioVerQuestoesClick" }).ToArray();
+		string[] refs = { "01_SuaVezTitulo", "02_SuaVezItem", "03_VezDoOponenteTitulo", "04_VezDoOponenteItem", "05_HistoricoTitulo", "06_historicoItem", "07_NenhumItem" };
+		for (int i = 0; i < refs.Length; i++) Modelo(D + "itemRef_" + refs[i], i % 2 == 1 ? linha : new[] { "separador:UISprite" });
+		Painel("panelDesafioConfirmarExclusao", new[] { "itemRef:script_itemReferencia", "lblSubTitulo:UILabel", "btnDesafioExcluirSimClick", "btnDesafioExcluirNaoClick" }
+			.Concat(T("script_text", "desafioId", "usuarioId1", "usuarioId2")).ToArray());
+		const string A = "NGUI/panelAvaliarQuestoes/";
+		Painel("panelAvaliarQuestoes", new[] { "iconeUsuario:UITexture", "iconeAbrirPerfilClick:UITexture", "pos_iconeAnfitriao", "pos_iconeConvidado",
+			"panelQuestoes/table:UITable", "item_00_questao/lblPergunta:UILabel", "lblTitulo:UILabel", "itemRef_audio:script_itemReferencia", "itemRef_imagem:script_itemReferencia" }
+			.Concat(T("script_text", "panelRetornoRef", "solo", "musicaAmbienteEmExecucao", "dadosXml", "perguntaNumero", "apresentando_questaoId", "totalPerguntas"))
+			.Concat(new[] { "Anterior", "Proxima" }.SelectMany(b => new[] { "btnAvaliarQuestoes" + b + "Click", "btnAvaliarQuestoes" + b + "Click/Label:UILabel", "btnAvaliarQuestoes" + b + "Click/Background:UISprite" })).ToArray());
+		Obj(A + "itemRef_IconeUsuario", "script_itemReferencia").GetComponent<script_itemReferencia>().item = Obj(A + "iconeUsuario").transform;
+		Obj(A + "itemRef_IconeAbrirPerfil", "script_itemReferencia").GetComponent<script_itemReferencia>().item = Obj(A + "iconeAbrirPerfilClick").transform;
+		Modelo(A + "itemRef_alternativa", new[] { "1", "2", "3" }.SelectMany(n => new[] { "bgEspacoPara" + n + ":UISprite", "bgA" + n + ":UISprite", "lblA" + n + ":UILabel",
+			"bgP1A" + n + ":UISprite", "bgP2A" + n + ":UISprite" }).ToArray());
+		panel.abrir("panelMenuInicialJogar", 0);
+		Clicar("NGUI/panelMenuInicialJogar/db_btnDesafiosClick");
+		Rodar(2);
+		return Obj(Lista).transform.Cast<Transform>().ToArray();
+	}
+
+	static string Rotulo(Transform t, string filho) { return t.Find(filho).GetComponent<UILabel>().text; }
 
 	void ProcurarEJogarContraMaquina()
 	{
@@ -198,6 +275,172 @@ public class CampeonatoTests : PartidaBase
 		script_comunicacaoExterna.fecharNavegador -= fechar;
 		Assert.True(navegadorFechado);
 		Assert.True(panel.visivel("panelMenuInicial2"));
+		SemErros();
+	}
+
+	// job 6: a friend challenged online: the node server of the category (mtd=83) with the two players' key;
+	// connected, the screen waits for the friend; cancelling leaves the search (mtd=33) and the connection
+	[Fact]
+	public void DesafioOnlineComAmigo()
+	{
+		CriarCena("1", 4);
+		DesafiarAmigo("2", "Bruno Lima");
+		Clicar(Modo + "btnPartidaDesafioModoOnlineClick");
+		Rodar(1);
+		Assert.Equal(modoJogo.partidaDesafioOnline, gms.modo);
+		Assert.Equal("1_4_2", Usuario.chavePartidaDesafio);
+		Assert.Equal("desafio", servidor.loja.Registro("procura", "usuarioId", "1").Attribute("modo").Value);
+		UniWebView node = C<UniWebView>("webViewNode");
+		node.concluirCarregamento(true, null);
+		Assert.Contains("','1_4_2','", node.scriptsExecutados.Last());
+		node.receberMensagem("uniwebview://acao?estado=CONNECTED");
+		Assert.Equal("Aguardando Bruno Lima", C<UILabel>(Modo + "lblStatus").text);
+		Clicar(Modo + "btnPartidaDesafioModoCancelarClick");
+		Rodar(1);
+		Assert.False(panel.visivel("panelPartidaDesafioModo"));
+		Assert.Single(Pedidos(33));
+		Assert.Null(servidor.loja.Registro("procura", "usuarioId", "1"));
+		Assert.Equal("nodeDesconectar()", node.scriptsExecutados.Last());
+		SemErros();
+	}
+
+	// job 6: a challenge sent: the friend's data (mtd=85), the 9 questions played alone, the match kept for
+	// the friend (mtd=88) with the player's hits; the challenge sent screen
+	[Fact]
+	public void EnviarDesafio()
+	{
+		CriarCena("1", 4);
+		DesafiarAmigo("2", "Bruno Lima");
+		Clicar(Modo + "btnPartidaDesafioEnviarDesafioClick");
+		bool[] respostas = { true, false, true, true, false, true, true, true, false };
+		foreach (bool certa in respostas) Responder(certa);
+		Rodar(5);
+		Assert.True(panel.visivel("panelDesafioEnviado"));
+		Assert.Equal("2", Pedidos(85).Single()["s3"]);
+		Assert.Equal(modoJogo.partidaEnviandoDesafio, gms.modo);
+		Assert.Equal("3/4", Energia);
+		XElement d = servidor.loja.Registros("desafio").Single();
+		Assert.Equal(new[] { "1", "2", "4", "" }, new[] { "usuarioId_anfitriao", "usuarioId_convidado", "categoriaId", "dataDisputa" }.Select(c => d.Attribute(c).Value));
+		Assert.Equal("401,402,403,404,405,406,407,408,409", d.Attribute("perguntas").Value);
+		Assert.Equal(string.Join(",", respostas.Select(r => r ? 1 : 0)), d.Attribute("anfitriaoRespostas").Value);
+		SemErros();
+	}
+
+	// job 6: the list of challenges (mtd=82) in its three parts: the player's turn, the opponent's turn and
+	// the history with who won; deleting one (mtd=89) takes it from the list and the server closes it
+	[Fact]
+	public void ListaDeDesafios()
+	{
+		Desafio("3", "1", "", "1,0,1,1,0,1,1,1,0");
+		XElement enviado = Desafio("1", "2", "", "1,1,1,1,1,1,1,1,1");
+		Desafio("2", "1", "2015/03/05", "1,0,0,0,0,0,0,0,0", "1,1,1,0,0,0,0,0,0", "0");
+		CriarCena("1", 4);
+		Transform[] linhas = AbrirDesafios();
+		Assert.True(panel.visivel("panelPartidaDesafio"));
+		Assert.Equal(new[] { "item_01_suaVezTitulo_instancia", "item_02_0000001", "item_03_vezDoOponenteTitulo_instancia", "item_04_0000001",
+			"item_05_historicoTitulo_instancia", "item_06_0000001" }, linhas.Select(l => l.name));
+		Assert.Equal(new[] { "Carla Dias", "Bruno Lima", "Bruno Lima" }, linhas.Where(l => l.Find("lblNome")).Select(l => Rotulo(l, "lblNome")));
+		Assert.Equal("Voce venceu Bruno Lima", Rotulo(linhas[5], "lblMensagem"));
+		Assert.Equal("05/03/2015", Rotulo(linhas[5], "lblData"));
+		Assert.Equal("3", C<script_text>("NGUI/panelPartidaDesafio/total").texto);
+		linhas[3].Find("btnExcluirDesafioClick").SendMessage("OnClick");
+		Rodar(0.5f);
+		Assert.True(panel.visivel("panelDesafioConfirmarExclusao"));
+		Clicar("NGUI/panelDesafioConfirmarExclusao/btnDesafioExcluirSimClick");
+		Rodar(0.5f);
+		Assert.Equal(4, Obj(Lista).transform.childCount);
+		Assert.Equal("2", C<script_text>("NGUI/panelPartidaDesafio/total").texto);
+		Assert.Equal(enviado.Attribute("desafioId").Value, Pedidos(89).Single()["did"]);
+		Assert.Equal("1", enviado.Attribute("excluidoAnfitriao").Value);
+		Assert.NotEqual("", enviado.Attribute("dataDisputa").Value);
+		SemErros();
+	}
+
+	// job 6: reviewing a played challenge's questions (mtd=90): the question, its right alternative and
+	// each player's hit (the host's first); the next question, missed by the host
+	[Fact]
+	public void AvaliarQuestoesDoDesafio()
+	{
+		Desafio("2", "1", "2015/03/05", "1,0,0,0,0,0,0,0,0", "1,1,1,0,0,0,0,0,0", "0");
+		CriarCena("1", 4);
+		AbrirDesafios()[1].Find("btnDesafioVerQuestoesClick").SendMessage("OnClick");
+		Rodar(2);
+		Assert.True(panel.visivel("panelAvaliarQuestoes"));
+		Assert.False(panel.visivel("panelPartidaDesafio"));
+		Assert.Equal("Avaliar questoes (1/9)", C<UILabel>("NGUI/panelAvaliarQuestoes/lblTitulo").text);
+		XElement q = servidor.loja.Registro("questao", "questaoId", "401");
+		Assert.Equal(q.Attribute("pergunta").Value, C<UILabel>("NGUI/panelAvaliarQuestoes/item_00_questao/lblPergunta").text);
+		Transform alternativas = Obj("NGUI/panelAvaliarQuestoes/panelQuestoes/table").transform.Find("item_03_Alternativa");
+		Assert.Equal(q.Attribute("alternativa" + q.Attribute("correta").Value).Value, Rotulo(alternativas, "lblA1"));
+		Assert.True(alternativas.Find("bgP1A1").GetComponent<UISprite>().enabled && alternativas.Find("bgP2A1").GetComponent<UISprite>().enabled);
+		Clicar("NGUI/panelAvaliarQuestoes/btnAvaliarQuestoesProximaClick");
+		Rodar(0.5f);
+		Assert.Equal("Avaliar questoes (2/9)", C<UILabel>("NGUI/panelAvaliarQuestoes/lblTitulo").text);
+		alternativas = Obj("NGUI/panelAvaliarQuestoes/panelQuestoes/table").transform.Find("item_03_Alternativa");
+		Assert.False(alternativas.Find("bgP1A1").GetComponent<UISprite>().enabled);
+		Assert.Equal("icone_acerto", alternativas.Find("bgP2A1").GetComponent<UISprite>().spriteName);
+		Assert.Equal(servidor.loja.Registros("desafio").Single().Attribute("desafioId").Value, Pedidos(90).Single()["did"]);
+		SemErros();
+	}
+
+	// job 6: a received challenge played: the host's questions and answers (mtd=34 with the challenge) replayed
+	// against the player; 2-1 after the round: he wins, the report (mtd=2) gives 20 points and the server
+	// keeps the challenge's result and the guest's hits
+	[Fact]
+	public void JogarDesafioRecebido()
+	{
+		XElement d = Desafio("3", "1", "", "1,0,0,1,1,1,1,1,1");
+		CriarCena("1", 4);
+		AbrirDesafios()[1].Find("btnDesafioJogarClick").SendMessage("OnClick");
+		Rodar(1);
+		Assert.Equal(modoJogo.partidaRecebendoDesafio, gms.modo);
+		Assert.Equal("Carla Dias", gms.adversario.nome);
+		Jogar(true, true, false);
+		Assert.Equal(d.Attribute("desafioId").Value, Pedidos(34).Single()["did"]);
+		Assert.Equal("1,0,0", gms.partidaOnline_pgRespostas_adversario);
+		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
+		Assert.Equal("Você ganhou 20 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumoSimples").text);
+		Assert.Equal(new[] { "8", "3", d.Attribute("desafioId").Value }, new[] { "pmi", "e", "did" }.Select(k => Pedidos(2).Single()[k]));
+		Assert.Equal("20", servidor.loja.Usuario("1").Attribute("pontos4").Value);
+		Assert.Equal("0", d.Attribute("anfitriaoVencedor").Value);
+		Assert.Equal("1,1,0", d.Attribute("convidadoRespostas").Value);
+		Assert.NotEqual("", d.Attribute("dataDisputa").Value);
+		Assert.Equal("3/4", Energia);
+		SemErros();
+	}
+
+	// the rules against an opponent (the CPU): a round is 3 questions, the hits start again at questions 4
+	// and 7; a round ends at 2-0 or unequal after its 3rd question; from question 7 (golden goal) the first
+	// answer decides: the CPU's right answer closes the player's alternatives, the player's wrong answer
+	// gives the CPU the point; 0-2 in the last round: the player loses at question 8 (no report). Then (a
+	// new run) the recorded player leaves after question 1 at 1-1: a tie, which the player wins (em=1)
+	[Fact]
+	public void RegrasDasRodadas()
+	{
+		Gravada(4, "1,0,1,0,1,0,1,1,1", "6,6,6,6,6,6,2,6,6");
+		CriarCena("1", 4);
+		ProcurarEJogarContraMaquina();
+		foreach (bool certa in new[] { true, false, true, true, false, false }) Responder(certa);
+		AguardarPergunta();
+		Rodar(1.5f);
+		Assert.False(panel.visivel("panelAlternativas"));
+		Jogar(false);
+		Assert.True(panel.visivel("panelOnlineDerrota"));
+		Assert.Equal("8", C<TextMesh>(telao + "telaoTituloPerguntaNumero").text);
+		Assert.Equal("1,0,1,1,0,0,0,0", gms.partidaOnline_pgRespostas);
+		Assert.Empty(Pedidos(2));
+
+		NovaExecucao();
+		Gravada(4, "1", "6");
+		CriarCena("2", 4);
+		ProcurarEJogarContraMaquina();
+		Jogar(true, false);
+		Assert.Equal("iconeDesistir", new[] { "1", "2" }.Select(j => C<UISprite>("NGUI/panelResultadoPartidaOnline/rpo_p" + j + "_icone2").spriteName).Single(n => n != "icone_erro"));
+		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
+		servidor.Requisicao relatorio = Pedidos(2).Single();
+		Assert.Equal("1", relatorio["em"]);
+		Assert.Equal("empate", servidor.loja.Registro("partida", "guid", relatorio["g"]).Attribute("resultado").Value);
+		Assert.Equal("50", servidor.loja.Usuario("2").Attribute("pontos4").Value);
 		SemErros();
 	}
 }
