@@ -57,9 +57,10 @@ public class CampeonatoTests : PartidaBase
 		Obj("loader_player/player/base3/corpo", "MeshRenderer");
 		Obj("loader_player/player/base3/cabeca/nariz");
 		Obj("loader_player/player/base3/cabeca", "MeshRenderer");
-		C<UIPanel>("NGUI/panelDinamico").enabled = false;
+		C<UIPanel>("NGUI/panelDinamico").enabled = false; // the customisation screen is off during a match
 		foreach (string t in new[] { "ApresentadorCampeonato/1", "PartidaCampeonato/1", "PartidaCampeonato/2", "PartidaCampeonato/3", "PartidaCampeonato/4" })
 			foreach (string ab in new[] { "/a", "/b" }) Obj("transicoesCamera" + t + ab);
+		// the model's serialized studio field, which its copy for the opponent keeps
 		C<script_customPlayer>("loader_player/player").estudioFotografia = Obj("loader_estudioFotografia/estudioFotografia").transform;
 		// the challenge's screen (a friend chosen) and the category's icon that its way back puts again
 		Painel("panelPartidaDesafioModo", T("script_text", "categoriaId", "usuarioId", "usuarioOrigemId", "redeSocialId", "nivel", "imagemPersonalizada",
