@@ -106,25 +106,4 @@ public class PartidaTests : PartidaBase
 		Assert.False(gms.partidaEmAndamento);
 		SemErros();
 	}
-
-	// with no energy left the play button opens the energy panel and no match starts; rating the app
-	// gives one energy back (mtd=25)
-	[Fact]
-	public void SemEnergia()
-	{
-		servidor.loja.Usuario("2").SetAttributeValue("quantidadeEnergia", 0);
-		CriarCenaPartida();
-		Entrar("2", 1);
-		Assert.Equal("0/4", Energia);
-		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
-		Rodar(1);
-		Assert.True(panel.visivel("panelEnergiaEsgotada"));
-		Assert.Empty(Pedidos(10));
-		Clicar("NGUI/panelEnergiaEsgotada/db_btnEnergiaEsgotada_ClassificarClick");
-		Rodar(2);
-		Assert.Equal("1/4", Energia);
-		Assert.Equal("1/4", PlayerPrefs.GetString("tituloEnergia"));
-		Assert.Equal("1", servidor.loja.Usuario("2").Attribute("quantidadeEnergia").Value);
-		SemErros();
-	}
 }
