@@ -153,6 +153,13 @@ public class LojaTests : CenaLoja
 		SemErros();
 	}
 
+	// the promo codes the server's owner gives out (no code ships with the server stand-in: the test creates them)
+	void CriarPromocodes()
+	{
+		servidor.loja.dados.Root.Add(new XElement("promoCode", new XAttribute("codigo", "MAXQUIZ30"), new XAttribute("quantidadeDias", "30"), new XAttribute("removerInterstitial", "1"), new XAttribute("validoAte", "2099/12/31")));
+		servidor.loja.dados.Root.Add(new XElement("promoCode", new XAttribute("codigo", "VERAO2015"), new XAttribute("quantidadeDias", "7"), new XAttribute("removerInterstitial", "0"), new XAttribute("validoAte", "2015/3/20")));
+	}
+
 	void Promocode(string codigo)
 	{
 		C<UILabel>("NGUI/panelAcessoIlimitadoPromocode/txtAcessoIlimitadoPromocode/Label").text = codigo;
@@ -166,6 +173,7 @@ public class LojaTests : CenaLoja
 	{
 		CenaDaLoja();
 		Entrar("1");
+		CriarPromocodes();
 		panel.abrir("panelAcessoIlimitadoPromocode");
 		Promocode("MAXQUIZ30 ");
 		Assert.Equal(new[] { "1", Data(DateTime.Today.AddDays(30)), "1" }, new[] { Acesso("acessoIlimitado"), Acesso("acessoIlimitadoDataLimite"), Acesso("promoCodeRemoverInterstitial") });
@@ -183,6 +191,7 @@ public class LojaTests : CenaLoja
 	{
 		CenaDaLoja();
 		Entrar("1");
+		CriarPromocodes();
 		foreach (string codigo in new[] { "VERAO2015", "NAOEXISTE" })
 		{
 			Promocode(codigo);

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: rankings (mtd=3), rating the app (24), energy reload (25), purchases
 // confirmed after the store's approval (26 products, 28 subscription) and promo codes (27). Unlimited access
 // (the user's acessoIlimitado, acessoIlimitadoDataLimite, assinante, read back by mtd=1) is set here only
-// by a confirmed purchase or a valid promo code.
+// by a confirmed purchase or a valid promo code ("promoCode" records: none ships with the stand-in).
 using System;
 using System.Globalization;
 using System.Linq;
