@@ -182,6 +182,10 @@ public class LojaTests : CenaLoja
 		Assert.True(C<UILabel>("NGUI/panelPauseVolume/tituloEnergiaIlimitada").enabled);
 		Sincronizar("1");
 		Assert.Equal(new[] { "1", "1" }, new[] { Acesso("acessoIlimitado"), Acesso("acessoIlimitadoPromoCode") });
+		// its days over, the next sync takes the access back
+		servidor.loja.Usuario("1").SetAttributeValue("acessoIlimitadoDataLimite", Data(DateTime.Today.AddDays(-1)));
+		Sincronizar("1");
+		Assert.Equal("0", Acesso("acessoIlimitado"));
 		SemErros();
 	}
 

@@ -40,6 +40,12 @@ namespace servidor
 			return Resposta("xmlRetorno", XmlRetorno(u).ToString(SaveOptions.DisableFormatting), "ok", "1");
 		}
 
+		// unlimited access lasts while the subscription does, or until the date limit of what was bought
+		static bool AcessoIlimitado(XElement u)
+		{
+			return Loja.Campo(u, "acessoIlimitado") == "1" && (Loja.Campo(u, "assinante") == "1" || LerData(Loja.Campo(u, "acessoIlimitadoDataLimite")) >= DateTime.Today);
+		}
+
 		XElement XmlRetorno(XElement u)
 		{
 			string id = Loja.Campo(u, "usuarioId");
@@ -50,7 +56,7 @@ namespace servidor
 			usuario.Add(new XElement("dicionario", loja.dicionario));
 			XElement raiz = new XElement("root", usuario,
 				new XElement("acessoIlimitado",
-					new XElement("acessoIlimitado", Loja.Campo(u, "acessoIlimitado") == "1" ? "1" : "0"),
+					new XElement("acessoIlimitado", AcessoIlimitado(u) ? "1" : "0"),
 					new XElement("acessoIlimitadoDataLimite", Loja.Campo(u, "acessoIlimitadoDataLimite")),
 					new XElement("acessoIlimitadoPromoCode", Loja.Campo(u, "acessoIlimitadoPromoCode") == "1" ? "1" : "0"),
 					new XElement("assinante", Loja.Campo(u, "assinante") == "1" ? "1" : "0"),
