@@ -9,15 +9,6 @@ namespace servidor
 {
 	public partial class Servidor
 	{
-		// the user of s, when s2 is its code
-		XElement ContaUsuario(Requisicao r)
-		{
-			XElement u = loja.Usuario(r["s"]);
-			int id;
-			if (u == null || !int.TryParse(r["s"], out id) || r["s2"] != ((id + 77) * 2 - 55).ToString()) return null;
-			return u;
-		}
-
 		// is the e-mail free for a new account
 		string Mtd45(Requisicao r)
 		{
@@ -38,7 +29,7 @@ namespace servidor
 		{
 			string email = r["e"];
 			int t1;
-			if (!int.TryParse(r["t1"], out t1) || t1 != email.Length || r["t2"] != ((t1 + 77) * 2 - 55).ToString()
+			if (!int.TryParse(r["t1"], out t1) || t1 != email.Length || r["t2"] != fug.codificarId(t1).ToString()
 				|| loja.Registro("usuario", "email", email) == null) return Resposta("enviado", "0");
 			loja.dados.Root.Add(new XElement("instrucoesSenha", new XAttribute("email", email), new XAttribute("idioma", r["i"])));
 			return Resposta("enviado", "1");

@@ -51,9 +51,6 @@ namespace servidor
 			return u == null ? "" : Loja.Campo(u, "first_name") + " " + Loja.Campo(u, "last_name");
 		}
 
-		// the request's user, when s2 is its id coded as fug.codificarId does
-		bool Autentico(Requisicao r) { return loja.Usuario(r["s"]) != null && r["s2"] == ((r.Inteiro("s") + 77) * 2 - 55).ToString(); }
-
 		// the user joins the team (leaving the one it had in that category)
 		void Entrar(XElement equipe, string usuarioId)
 		{
@@ -124,7 +121,7 @@ namespace servidor
 		// a new team led by its creator, cascade invites allowed
 		string Mtd13(Requisicao r)
 		{
-			if (!Autentico(r) || r["eqn"] == "") return Resposta("equipeId", "0");
+			if (ContaUsuario(r) == null || r["eqn"] == "") return Resposta("equipeId", "0");
 			XElement e = loja.Novo("equipe", "equipeId");
 			e.SetAttributeValue("equipeNome", r["eqn"]);
 			e.SetAttributeValue("categoriaId", r["c"]);
@@ -138,7 +135,7 @@ namespace servidor
 		string Mtd14(Requisicao r)
 		{
 			XElement e = Equipe(r["eqid"]);
-			if (!Autentico(r) || e == null || Loja.Campo(e, "categoriaId") != r["c"] || r["eqid2"] != ((r.Inteiro("eqid") + 77) * 2 - 55).ToString())
+			if (ContaUsuario(r) == null || e == null || Loja.Campo(e, "categoriaId") != r["c"] || r["eqid2"] != fug.codificarId(r.Inteiro("eqid")).ToString())
 				return Resposta("codigoErro", "1", "eqcc", "0");
 			if (Membro(r["eqid"], r["s"]) == null) Entrar(e, r["s"]);
 			return Resposta("codigoErro", "0", "eqcc", Loja.Campo(e, "conviteCascata"), "membros", ListaMembros(e));
@@ -147,7 +144,7 @@ namespace servidor
 		// the member's invite code on (e "1") or off
 		string Mtd16(Requisicao r)
 		{
-			XElement m = Autentico(r) ? Membro(r["eid"], r["s"]) : null;
+			XElement m = ContaUsuario(r) != null ? Membro(r["eid"], r["s"]) : null;
 			if (m != null) m.SetAttributeValue("codigoConviteAtivado", r["e"] == "1" ? "1" : "0");
 			return Resposta("ok", m == null ? "0" : "1");
 		}
@@ -156,7 +153,7 @@ namespace servidor
 		string Mtd17(Requisicao r)
 		{
 			string[] partes = r["c"].Split('|');
-			XElement e = partes.Length >= 3 && Autentico(r) ? Equipe(partes[1]) : null;
+			XElement e = partes.Length >= 3 && ContaUsuario(r) != null ? Equipe(partes[1]) : null;
 			XElement convidante = e == null ? null : Membro(partes[1], partes[0]);
 			bool lider = e != null && Loja.Campo(e, "usuarioId_lider") == partes[0];
 			if (convidante == null || Loja.Campo(e, "categoriaId") != partes[2] || Loja.Campo(convidante, "codigoConviteAtivado") != "1"
@@ -171,7 +168,7 @@ namespace servidor
 		string Mtd19(Requisicao r)
 		{
 			XElement e = Equipe(r["eid"]);
-			bool lider = Autentico(r) && e != null && Loja.Campo(e, "usuarioId_lider") == r["s"];
+			bool lider = ContaUsuario(r) != null && e != null && Loja.Campo(e, "usuarioId_lider") == r["s"];
 			if (lider) e.SetAttributeValue("conviteCascata", r["e"] == "1" ? "1" : "0");
 			return Resposta("ok", lider ? "1" : "0");
 		}
@@ -180,7 +177,7 @@ namespace servidor
 		string Mtd36(Requisicao r)
 		{
 			XElement e = Equipe(r["eqid"]);
-			return Resposta("membros", e != null && Autentico(r) && Membro(r["eqid"], r["s"]) != null ? ListaMembros(e) : "");
+			return Resposta("membros", e != null && ContaUsuario(r) != null && Membro(r["eqid"], r["s"]) != null ? ListaMembros(e) : "");
 		}
 
 		// the leader removes a member

@@ -18,7 +18,7 @@ namespace servidor
 		// the user of "s" when "s2" is its coded id (and, when asked, "t" its key of the last sync)
 		XElement UsuarioConfirmado(Requisicao r, bool chave)
 		{
-			XElement u = Autentico(r) ? loja.Usuario(r["s"]) : null;
+			XElement u = ContaUsuario(r);
 			return u == null || (chave && Loja.Campo(u, "chaveAleatoria") != r["t"]) ? null : u;
 		}
 

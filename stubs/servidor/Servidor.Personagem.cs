@@ -10,8 +10,8 @@ namespace servidor
 	{
 		string Mtd81(Requisicao r)
 		{
-			XElement u = loja.Usuario(r["s"]);
-			if (u == null || r.Inteiro("s2") != (r.Inteiro("s") + 77) * 2 - 55 || r["g"] != Loja.Campo(u, "guidTemp"))
+			XElement u = ContaUsuario(r);
+			if (u == null || r["g"] != Loja.Campo(u, "guidTemp"))
 				return Resposta("ok", "0");
 			u.SetAttributeValue("imagemEstiloId", r["i"]);
 			if (r["i"] == "3" && r.arquivos.ContainsKey("binario"))

@@ -8,6 +8,7 @@ using System.Net;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
 
 namespace servidor
 {
@@ -97,6 +98,13 @@ namespace servidor
 				ctx.Response.Close();
 			}
 			catch (Exception) { }
+		}
+
+		// the user of s, when s2 is its id coded as the game codes it (fug.codificarId)
+		XElement ContaUsuario(Requisicao r)
+		{
+			XElement u = loja.Usuario(r["s"]);
+			return u != null && r["s2"] == fug.codificarId(r.Inteiro("s")).ToString() ? u : null;
 		}
 
 		// "k=v;k2=v2" from pairs; values that the game decrypts go through Cifrar
