@@ -45,6 +45,7 @@ namespace servidor
 		}
 
 		public static string Campo(XElement e, string campo) { return (string)e.Attribute(campo) ?? ""; }
+		public static int Numero(XElement e, string campo) { int n; return int.TryParse(Campo(e, campo), out n) ? n : 0; }
 		public static string Nome(XElement u) { return (Campo(u, "first_name") + " " + Campo(u, "last_name")).Trim(); }
 	}
 }

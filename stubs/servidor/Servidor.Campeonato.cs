@@ -135,11 +135,7 @@ namespace servidor
 			}
 			p.SetAttributeValue("resultado", r["em"] == "1" ? "empate" : "vitoria");
 			p.SetAttributeValue("adversario", r["e"]);
-			string campo = "pontos" + c;
-			int pontos = (int.TryParse(Loja.Campo(u, campo), out int atuais) ? atuais : 0) + ganhos;
-			u.SetAttributeValue(campo, pontos);
-			int classificacao = 1 + loja.Registros("usuario").Count(o => (int.TryParse(Loja.Campo(o, campo), out int x) ? x : 0) > pontos);
-			return Resposta("ps", pontos.ToString(), "pt", pontos.ToString(), "ptt", pontos.ToString(), "cs", classificacao.ToString(), "ct", classificacao.ToString());
+			return RelatorioPontos(u, c, ganhos);
 		}
 
 		// a challenge sent: the host's match (questions, answers, times) kept for the guest

@@ -22,7 +22,6 @@ namespace servidor
 			return u == null || (chave && Loja.Campo(u, "chaveAleatoria") != r["t"]) ? null : u;
 		}
 
-		static int Pontos(XElement e, string campo) { int p; return int.TryParse(Loja.Campo(e, campo), out p) ? p : 0; }
 		static string Limpo(string v) { return new string(v.Where(ch => ",;=|".IndexOf(ch) < 0).ToArray()); }
 		static string Data(DateTime d) { return d.Year + "/" + d.Month + "/" + d.Day; }
 		static DateTime LerData(string v)
@@ -40,18 +39,18 @@ namespace servidor
 			string campo = r["m"] == "1" ? "pontosSemana" + c : r["t"] == temporadaAtual ? "pontos" + c : "pontos" + c + "_t" + r["t"];
 			int pmq = r.Inteiro("pmq");
 			if (r["m2"] == "e") return ClassificacaoEquipes(c, r["s"], campo, pmq);
-			var ranking = loja.Registros("usuario").Select(u => new { u, p = Pontos(u, campo) }).Where(x => x.p > 0)
-				.OrderByDescending(x => x.p).ThenBy(x => Pontos(x.u, "usuarioId")).ToList();
+			var ranking = loja.Registros("usuario").Select(u => new { u, p = Loja.Numero(u, campo) }).Where(x => x.p > 0)
+				.OrderByDescending(x => x.p).ThenBy(x => Loja.Numero(x.u, "usuarioId")).ToList();
 			string lista = string.Join(";", ranking.Where(x => pmq == 0 || x.p < pmq).Take(50).Select(x => string.Join(",",
 				"nome=" + Limpo(Loja.Nome(x.u)), "pontos=" + x.p, "usuarioId=" + Loja.Campo(x.u, "usuarioId"), "usuarioOrigemId=" + Loja.Campo(x.u, "usuarioOrigemId"),
 				"imagemEstiloId=" + Loja.Campo(x.u, "imagemEstiloId"), "personagemGuid=" + Limpo(Loja.Campo(x.u, "personagemGuid")),
 				"imagemPersonalizada=" + Limpo(Loja.Campo(x.u, "imagemPersonalizada")), "userName=" + Limpo(Loja.Campo(x.u, "username")),
-				"redeSocialId=" + Limpo(Loja.Campo(x.u, "redeSocialId")), "nomeEquipe=" + NomeEquipe(x.u, c), "pontosTodasTemporadas=" + Pontos(x.u, "pontos" + c),
+				"redeSocialId=" + Limpo(Loja.Campo(x.u, "redeSocialId")), "nomeEquipe=" + NomeEquipe(x.u, c), "pontosTodasTemporadas=" + Loja.Numero(x.u, "pontos" + c),
 				"masculino=" + (Loja.Campo(x.u, "gender") == "0" || Loja.Campo(x.u, "gender") == "female" ? "0" : "1"))));
 			XElement eu = loja.Usuario(r["s"]) ?? new XElement("usuario");
-			int meus = Pontos(eu, campo);
+			int meus = Loja.Numero(eu, campo);
 			return lista + "|pontos=" + meus + ",classificacao=" + (ranking.Count(x => x.p > meus) + 1) + ",pontosUsuarioTodasTemporadas="
-				+ Pontos(eu, "pontos" + c) + "|" + ranking.Count;
+				+ Loja.Numero(eu, "pontos" + c) + "|" + ranking.Count;
 		}
 
 		// the user's team in the category (the teams' records: equipe, equipeMembro)
@@ -66,7 +65,7 @@ namespace servidor
 		string ClassificacaoEquipes(string c, string equipeId, string campo, int pmq)
 		{
 			var ranking = loja.Registros("equipe").Where(e => Loja.Campo(e, "categoriaId") == c).Select(e => new { e, p = Membros(Loja.Campo(e, "equipeId"))
-				.Select(m => loja.Usuario(Loja.Campo(m, "usuarioId"))).Where(u => u != null).Sum(u => Pontos(u, campo)) }).Where(x => x.p > 0)
+				.Select(m => loja.Usuario(Loja.Campo(m, "usuarioId"))).Where(u => u != null).Sum(u => Loja.Numero(u, campo)) }).Where(x => x.p > 0)
 				.OrderByDescending(x => x.p).ToList();
 			string lista = string.Join(";", ranking.Where(x => pmq == 0 || x.p < pmq).Take(50).Select(x => "nome=" + Limpo(Loja.Campo(x.e, "equipeNome"))
 				+ ",pontos=" + x.p + ",nomeLider=" + Limpo(NomeUsuario(Loja.Campo(x.e, "usuarioId_lider")))));
@@ -89,7 +88,7 @@ namespace servidor
 		{
 			XElement u = UsuarioConfirmado(r, true);
 			if (u == null || Loja.Campo(u, "guidTemp") != r["g"]) return Resposta("ok", "0");
-			int energia = r["rt"] == "1" ? 4 : Math.Min(4, Pontos(u, "quantidadeEnergia") + 1);
+			int energia = r["rt"] == "1" ? 4 : Math.Min(4, Loja.Numero(u, "quantidadeEnergia") + 1);
 			u.SetAttributeValue("quantidadeEnergia", energia);
 			return Resposta("ok", "1", "quantidadeEnergia", energia.ToString());
 		}
@@ -143,7 +142,7 @@ namespace servidor
 				|| loja.Registros("promoCodeUso").Any(x => Loja.Campo(x, "usuarioId") == Loja.Campo(u, "usuarioId") && Loja.Campo(x, "codigo") == Loja.Campo(p, "codigo")))
 				return Resposta("transacaoOk", "0");
 			loja.dados.Root.Add(new XElement("promoCodeUso", new XAttribute("usuarioId", Loja.Campo(u, "usuarioId")), new XAttribute("codigo", Loja.Campo(p, "codigo"))));
-			DateTime limite = DateTime.Today.AddDays(Pontos(p, "quantidadeDias"));
+			DateTime limite = DateTime.Today.AddDays(Loja.Numero(p, "quantidadeDias"));
 			if (LerData(Loja.Campo(u, "acessoIlimitadoDataLimite")) > limite) limite = LerData(Loja.Campo(u, "acessoIlimitadoDataLimite"));
 			u.SetAttributeValue("acessoIlimitado", "1");
 			u.SetAttributeValue("acessoIlimitadoDataLimite", Data(limite));

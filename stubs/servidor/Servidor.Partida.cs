@@ -22,15 +22,13 @@ namespace servidor
 			return u != null && Loja.Campo(u, "guidTemp") == r[campoGuid] ? u : null;
 		}
 
-		static int Energia(XElement u) { int e; return int.TryParse(Loja.Campo(u, "quantidadeEnergia"), out e) ? e : 0; }
-
 		string Mtd10(Requisicao r)
 		{
 			XElement u = UsuarioDaSessao(r, "g");
 			if (u == null) return "";
 			bool ilimitado = Loja.Campo(u, "acessoIlimitado") == "1";
-			if (!ilimitado && Energia(u) <= 0) return "";
-			if (!ilimitado) u.SetAttributeValue("quantidadeEnergia", Energia(u) - 1);
+			if (!ilimitado && Loja.Numero(u, "quantidadeEnergia") <= 0) return "";
+			if (!ilimitado) u.SetAttributeValue("quantidadeEnergia", Loja.Numero(u, "quantidadeEnergia") - 1);
 			string guid = Guid.NewGuid().ToString();
 			XElement p = loja.Novo("partida", "partidaId");
 			p.SetAttributeValue("guid", guid);
@@ -54,11 +52,17 @@ namespace servidor
 			XElement p = loja.Registro("partida", "guid", r["g"]);
 			if (u == null || p == null || Loja.Campo(p, "usuarioId") != r["s"] || Loja.Campo(p, "acertos") != "") return "";
 			int acertos = Math.Max(0, Math.Min(9, r.Inteiro("qa")));
-			string campo = "pontos" + r["c"];
-			int pontos = (int.TryParse(Loja.Campo(u, campo), out int atuais) ? atuais : 0) + pontosPorAcertos[acertos];
-			u.SetAttributeValue(campo, pontos);
 			p.SetAttributeValue("acertos", acertos);
-			int classificacao = 1 + loja.Registros("usuario").Count(o => (int.TryParse(Loja.Campo(o, campo), out int x) ? x : 0) > pontos);
+			return RelatorioPontos(u, r["c"], pontosPorAcertos[acertos]);
+		}
+
+		// the points won added to the user's points in the category; the report: the new total and the place among the users
+		string RelatorioPontos(XElement u, string categoriaId, int ganhos)
+		{
+			string campo = "pontos" + categoriaId;
+			int pontos = Loja.Numero(u, campo) + ganhos;
+			u.SetAttributeValue(campo, pontos);
+			int classificacao = 1 + loja.Registros("usuario").Count(o => Loja.Numero(o, campo) > pontos);
 			return Resposta("ps", pontos.ToString(), "pt", pontos.ToString(), "ptt", pontos.ToString(), "cs", classificacao.ToString(), "ct", classificacao.ToString());
 		}
 	}
