@@ -17,9 +17,7 @@ public abstract class CenaAmigos : Palco
 	// the player signs in: Usuario's data is what the sync (mtd=1) gives back
 	protected void Entrar(string id)
 	{
-		WWWForm f = new WWWForm();
-		f.AddField("d", Seguranca.Encrypt("<usuario><usuarioId>" + id + "</usuarioId></usuario>"));
-		Usuario.xdoc = XDocument.Parse(fug.retornarValorSeparacao(new WWW("http://servidor/db2.aspx?mtd=1", f).text, "xmlRetorno", ";"));
+		CarregarUsuario(id);
 		Usuario.categoriaId = 1;
 	}
 

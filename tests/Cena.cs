@@ -131,6 +131,15 @@ public abstract class Cena : IDisposable
 	// no exception was logged by the game's code
 	protected void SemErros() { Assert.True(erros.Count == 0, string.Join("\n", erros)); }
 
+	// a signed-in player's data in Usuario, as the sync (mtd=1) gives it back
+	protected void CarregarUsuario(string usuarioId)
+	{
+		WWWForm f = new WWWForm();
+		f.AddField("d", Seguranca.Encrypt("<usuario><usuarioId>" + usuarioId + "</usuarioId></usuario>"));
+		WWW w = new WWW("http://servidor/db2.aspx?mtd=1&i=" + Seguranca.Encrypt("Portuguese"), f);
+		Usuario.xdoc = XDocument.Parse(fug.retornarValorSeparacao(w.text, "xmlRetorno", ";"));
+	}
+
 	// the requests the server stand-in answered, by mtd
 	protected List<servidor.Requisicao> Pedidos(int mtd) { return servidor.loja.requisicoes.Where(r => r.mtd == mtd).ToList(); }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
@@ -19,13 +18,7 @@ public abstract class CenaLoja : Palco
 
 	protected void Sincronizar(string id)
 	{
-		string url = Environment.GetEnvironmentVariable("HMAPP_SERVIDOR") + "db2.aspx?mtd=1&i=" + Uri.EscapeDataString(Seguranca.Encrypt("Portuguese"));
-		FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "d", Seguranca.Encrypt("<usuario><usuarioId>" + id + "</usuarioId></usuario>") } });
-		using (HttpClient http = new HttpClient())
-		{
-			string r = http.PostAsync(url, form).Result.Content.ReadAsStringAsync().Result;
-			Usuario.xdoc = XDocument.Parse(fug.retornarValorSeparacao(r, "xmlRetorno", ";"));
-		}
+		CarregarUsuario(id);
 		C<UILabel>("NGUI/panelPauseVolume/tituloEnergia").text = Usuario.campoValor("quantidadeEnergia") + "/4";
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using System.Xml.Linq;
 using UnityEngine;
@@ -131,14 +130,7 @@ public abstract class PartidaBase : Palco
 	// energy label and PlayerPrefs written from it), with the category chosen and the main menu open
 	protected void Entrar(string usuarioId, int categoriaId)
 	{
-		using (HttpClient http = new HttpClient())
-		{
-			FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> {
-				{ "d", Seguranca.Encrypt("<usuario><usuarioId>" + usuarioId + "</usuarioId></usuario>") } });
-			string retorno = http.PostAsync(Environment.GetEnvironmentVariable("HMAPP_SERVIDOR") + "db2.aspx?mtd=1&i=" + Seguranca.Encrypt("Portuguese"), form)
-				.Result.Content.ReadAsStringAsync().Result;
-			Usuario.xdoc = XDocument.Parse(fug.retornarValorSeparacao(retorno, "xmlRetorno", ";"));
-		}
+		CarregarUsuario(usuarioId);
 		Usuario.categoriaId = categoriaId;
 		PlayerPrefs.SetString("tituloEnergia", Usuario.campoValor("quantidadeEnergia") + "/4");
 		PlayerPrefs.SetString("tituloTempoEnergia", "05:59");
