@@ -42,7 +42,6 @@ namespace UnityEngine
 		public bool Resize(int w, int h) { Redimensionar(w, h); return true; }
 		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-		public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * (width - 1) + 0.5f), (int)(v * (height - 1) + 0.5f)); }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int w, int h)
 		{
@@ -156,7 +155,7 @@ namespace UnityEngine
 		public void SetTexture(string propertyName, Texture t) { texturas[propertyName] = t; }
 		public Texture GetTexture(string propertyName) { Texture t; return texturas.TryGetValue(propertyName, out t) ? t : null; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { escalas[propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return escalas.TryGetValue(propertyName, out v) ? v : Vector2.one; }
+		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return escalas.TryGetValue(propertyName, out v) ? v : new Vector2(1, 1); }
 		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; }
 	}
 
@@ -190,9 +189,8 @@ namespace UnityEngine
 		public RenderTexture targetTexture;
 		public float depth;
 		public float fieldOfView = 60f;
-		public int renderizacoes;
 		public static Camera main { get { GameObject g = GameObject.FindGameObjectWithTag("MainCamera"); return g == null ? null : g.GetComponent<Camera>(); } }
-		public void Render() { renderizacoes++; }
+		public void Render() { }
 		// a ray from the camera through the screen point (perspective, Screen's size)
 		public Ray ScreenPointToRay(Vector3 p)
 		{
@@ -321,14 +319,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool loop;
 		float inicio = -1;
 		public bool isPlaying { get { return inicio >= 0 && (loop || clip == null || Time.time - inicio < clip.length); } }
 		public void Play() { inicio = Time.time; }
 		public void Play(ulong delay) { Play(); }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public void Stop() { inicio = -1; }
 		public void Pause() { inicio = -1; }
 	}

@@ -330,7 +330,6 @@ namespace UnityEngine
 		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Motor.IniciarRotina(this, routine, null); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
@@ -375,7 +374,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { segundos = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public static class Time
 	{
@@ -383,11 +381,8 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 
 		internal static void Avancar(float dt)
 		{

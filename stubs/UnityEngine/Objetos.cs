@@ -13,10 +13,6 @@ namespace UnityEngine
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 
 	public class Object
 	{
@@ -27,7 +23,6 @@ namespace UnityEngine
 		public HideFlags hideFlags;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		static bool Nulo(Object o) { return ReferenceEquals(o, null) || o.destruido; }
@@ -51,7 +46,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Motor.AgendarDestruicao(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (obj) Motor.Destruir(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		// an array of the requested type, as Unity gives it
 		public static Object[] FindObjectsOfType(Type type)
@@ -62,8 +56,6 @@ namespace UnityEngine
 			return r;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return Motor.ObjetosDoTipo(typeof(T)).Cast<T>().ToArray(); }
-		public static Object FindObjectOfType(Type type) { return Motor.ObjetosDoTipo(type).FirstOrDefault(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
 	public sealed class GameObject : Object
@@ -76,12 +68,11 @@ namespace UnityEngine
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
+		public GameObject(string name, params Type[] components) : this(name)
 		{
 			foreach (Type t in components) AddComponent(t);
 		}
-		internal GameObject(string name, bool registrar)
+		public GameObject(string name)
 		{
 			this.name = name;
 			_transform = new Transform();
@@ -150,25 +141,11 @@ namespace UnityEngine
 			foreach (Component c in t.gameObject.componentes) if (!c.destruido && c is T) lista.Add((T)(object)c);
 			foreach (Transform f in t.filhos.ToArray()) Coletar(f, inativos, lista);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = _transform; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
 
 		public void SendMessage(string methodName) { Mensagens.Enviar(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { Mensagens.Enviar(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Mensagens.Enviar(this, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Mensagens.Enviar(this, methodName, value, true, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in GetComponentsInChildren<Transform>())
-				Mensagens.Enviar(t.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-		}
 
 		// Active objects only, by name or by path "a/b" (a leading "/" starts at a root)
 		public static GameObject Find(string name)
@@ -187,7 +164,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Motor.Objetos().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Motor.Objetos().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 	}
@@ -209,12 +185,10 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type type) { return _gameObject.GetComponentsInChildren<Component>().Where(c => type.IsInstanceOfType(c)).ToArray(); }
-		public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null) { _gameObject.BroadcastMessage(methodName, value); }
 
 		// Unity 4 shortcuts
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -269,15 +243,8 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
-		public Transform root { get { Transform t = this; while (t._pai != null) t = t._pai; return t; } }
 		public int childCount { get { return filhos.Count; } }
 		public Transform GetChild(int index) { return filhos[index]; }
-		public int GetSiblingIndex() { return _pai == null ? 0 : _pai.filhos.IndexOf(this); }
-		public void SetSiblingIndex(int i) { if (_pai == null) return; _pai.filhos.Remove(this); _pai.filhos.Insert(Math.Min(i, _pai.filhos.Count), this); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._pai) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform f in filhos.ToArray()) f.parent = null; }
 		public IEnumerator GetEnumerator() { return filhos.ToList().GetEnumerator(); }
 
 		// Direct path "a/b/c" under this transform, inactive children included
@@ -293,7 +260,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 
 		public Vector3 lossyScale
 		{
@@ -317,9 +283,6 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public void Translate(Vector3 t) { localPosition += localRotation * t; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
@@ -374,7 +337,7 @@ namespace UnityEngine
 
 		static GameObject ClonarObjeto(GameObject g, Dictionary<Object, Object> mapa, Transform pai)
 		{
-			GameObject n = new GameObject(g.name, true);
+			GameObject n = new GameObject(g.name);
 			n.tag = g.tag; n.layer = g.layer; n.ativo = g.ativo;
 			n.ativoNaHierarquia = false;
 			mapa[g] = n;

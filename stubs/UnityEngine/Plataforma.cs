@@ -87,7 +87,6 @@ namespace UnityEngine
 		}
 		public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); urlsAbertas.Add(url); }
 		public static void ExternalCall(string functionName, params object[] args) { Debug.Log("[Application] ExternalCall " + functionName + "(" + string.Join(", ", args) + ")"); }
-		public static void ExternalEval(string script) { Debug.Log("[Application] ExternalEval " + script); }
 		public static void Quit() { Debug.Log("[Application] Quit"); encerrada = true; }
 	}
 
@@ -143,14 +142,12 @@ namespace UnityEngine
 		public static int height = 720;
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static float dpi = 96f;
 	}
 
 	public static class SystemInfo
 	{
 		public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
 		public static string deviceModel { get { return Environment.MachineName; } }
-		public static string deviceName { get { return Environment.MachineName; } }
 		public static int processorCount { get { return Environment.ProcessorCount; } }
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
 		public static string deviceUniqueIdentifier
@@ -198,7 +195,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static Touch[] touches = new Touch[0];
 		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int i) { return touches[i]; }
 
 		public static void DefinirTecla(KeyCode k, bool pressionada) { if (pressionada) teclas.Add(k); else teclas.Remove(k); }
 		public static void DefinirEixo(string nome, float valor) { eixos[nome] = valor; }
@@ -209,13 +205,8 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode k) { return doQuadro.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return doQuadro.Contains(k) && !anteriores.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return !doQuadro.Contains(k) && anteriores.Contains(k); }
 		public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
-		public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
-		public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
-		public static bool anyKey { get { return doQuadro.Count > 0; } }
 		public static float GetAxis(string nome) { float v; return eixos.TryGetValue(nome, out v) ? v : 0f; }
-		public static float GetAxisRaw(string nome) { return GetAxis(nome); }
 	}
 
 	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
