@@ -1,9 +1,8 @@
 // Stand-in for UniWebView (onevcat): a web view is a program on the host, so nothing is loaded or
 // shown. The component keeps what the game asks of it, for a host or test to read: url, each Load
-// (urlsCarregadas), Show/Hide (visivel), CleanCache (limpezasCache), each EvaluatingJavaScript
-// (scriptsExecutados). Its events fire only when a host or test calls the page's part:
-// receberMensagem(raw) raises OnReceivedMessage, concluirCarregamento raises OnLoadComplete,
-// pedirFechamento raises OnWebViewShouldClose. UniWebViewMessage reads "scheme://path?k=v&k2=v2".
+// (urlsCarregadas), Show/Hide (visivel), each EvaluatingJavaScript (scriptsExecutados). Its events
+// fire only when a host or test calls the page's part: receberMensagem(raw) raises
+// OnReceivedMessage, concluirCarregamento raises OnLoadComplete. UniWebViewMessage reads "scheme://path?k=v&k2=v2".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -51,7 +50,6 @@ public class UniWebView : MonoBehaviour
 	public string url = "";
 	public bool zoomEnable;
 	public bool visivel;
-	public int limpezasCache;
 	public readonly List<string> urlsCarregadas = new List<string>();
 	public readonly List<string> scriptsExecutados = new List<string>();
 
@@ -63,7 +61,7 @@ public class UniWebView : MonoBehaviour
 
 	public void Show() { visivel = true; }
 	public void Hide() { visivel = false; }
-	public void CleanCache() { limpezasCache++; }
+	public void CleanCache() { }
 
 	public void EvaluatingJavaScript(string javaScript)
 	{
@@ -81,15 +79,5 @@ public class UniWebView : MonoBehaviour
 	public void concluirCarregamento(bool sucesso, string erro)
 	{
 		if (OnLoadComplete != null) OnLoadComplete(this, sucesso, erro);
-	}
-
-	// The player closes the web view (back button); answers whether it may close
-	public bool pedirFechamento()
-	{
-		bool fechar = true;
-		if (OnWebViewShouldClose != null)
-			foreach (WebViewShouldCloseDelegate d in OnWebViewShouldClose.GetInvocationList()) fechar = d(this);
-		if (fechar) Hide();
-		return fechar;
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for NGUI (Tasharen Entertainment): panels and scrolling. UIPanel keeps its alpha, depth
 // and clip offset; UIScrollView keeps its scroll bar and drag-finished callback (nothing is drawn or
-// dragged here: UpdateScrollbars/UpdatePosition have nothing to measure, ResetPosition puts the panel
-// back, and a host or test ends a drag with terminarArraste()); UIScrollBar keeps its value;
+// dragged here: UpdateScrollbars/UpdatePosition have nothing to measure, and a host or test ends a drag
+// with terminarArraste()); UIScrollBar keeps its value;
 // UITable lays its active children out (columns per row, one column unless the scene sets more;
 // 0 = one row) at Start and when repositionNow is set;
 // SpringPanel moves a panel to a position over a few frames, shifting its clip offset the other way.
@@ -27,20 +27,11 @@ public class UIScrollView : MonoBehaviour
 {
 	public UIScrollBar verticalScrollBar;
 	public Action onDragFinished;
-	Vector3 posicaoInicial;
 
-	void Awake() { posicaoInicial = transform.localPosition; }
 
 	public void UpdateScrollbars() { UpdateScrollbars(true); }
 	public void UpdateScrollbars(bool recalculateBounds) { }
 	public void UpdatePosition() { }
-
-	public void ResetPosition()
-	{
-		transform.localPosition = posicaoInicial;
-		UIPanel p = GetComponent<UIPanel>();
-		if (p != null) p.clipOffset = Vector2.zero;
-	}
 
 	// A drag by the player ends (the stand-in has no pointer): runs onDragFinished
 	public void terminarArraste()
@@ -58,7 +49,6 @@ public class UITable : MonoBehaviour
 {
 	public int columns = 1;	// 0: no limit (one row)
 	public Vector2 padding = Vector2.zero;
-	public bool hideInactive = true;
 	public bool repositionNow;
 
 	void Start() { Reposition(); }
@@ -74,7 +64,7 @@ public class UITable : MonoBehaviour
 	public void Reposition()
 	{
 		List<Transform> filhos = new List<Transform>();
-		foreach (Transform f in transform) if (!hideInactive || f.gameObject.activeSelf) filhos.Add(f);
+		foreach (Transform f in transform) if (f.gameObject.activeSelf) filhos.Add(f);
 		float x = 0f, y = 0f, alturaLinha = 0f;
 		int coluna = 0;
 		foreach (Transform f in filhos)

@@ -1,9 +1,7 @@
 // Stand-in for the Google Mobile Ads Unity plug-in (namespace GoogleMobileAds.Api: InterstitialAd,
 // AdRequest and its Builder, AdFailedToLoadEventArgs, Gender). Ads are a paid outside service: no ad
-// ever loads. LoadAd answers at once through AdFailedToLoad ("No fill"), IsLoaded is false, Show
-// shows nothing.
+// ever loads. LoadAd answers at once through AdFailedToLoad ("No fill"), Show shows nothing.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -12,16 +10,11 @@ namespace GoogleMobileAds.Api
 
 	public class AdRequest
 	{
-		public readonly List<string> palavrasChave = new List<string>();
-		public Gender genero = Gender.Unknown;
-
 		public class Builder
 		{
-			readonly AdRequest pedido = new AdRequest();
-
-			public Builder AddKeyword(string keyword) { pedido.palavrasChave.Add(keyword); return this; }
-			public Builder SetGender(Gender gender) { pedido.genero = gender; return this; }
-			public AdRequest Build() { return pedido; }
+			public Builder AddKeyword(string keyword) { return this; }
+			public Builder SetGender(Gender gender) { return this; }
+			public AdRequest Build() { return new AdRequest(); }
 		}
 	}
 
@@ -49,7 +42,6 @@ namespace GoogleMobileAds.Api
 			if (AdFailedToLoad != null) AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
 		}
 
-		public bool IsLoaded() { return false; }
 		public void Show() { Debug.Log("[GoogleMobileAds] Show " + unidadeAnuncio + ": no ad loaded"); }
 		public void Destroy() { }
 	}
