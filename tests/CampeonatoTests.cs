@@ -74,14 +74,19 @@ public class CampeonatoTests : PartidaBase
 		Entrar(usuarioId, categoriaId);
 	}
 
-	// the player answers each question as given (right or wrong) when its alternatives are shown
-	void Jogar(params bool[] respostas)
+	// the player answers each question as given (right or wrong) when its alternatives are shown; the
+	// alternatives chosen
+	string Jogar(params bool[] respostas)
 	{
-		foreach (bool certa in respostas) Responder(certa);
+		string escolhidas = string.Join(",", respostas.Select(Responder));
 		Rodar(12);
+		return escolhidas;
 	}
 
-	// the recorded match of the category answers as given (1 right), after the times given
+	// the times used, each under a second (answers given at once)
+	static void Imediatos(string tempos) { Assert.All(tempos.Split(','), t => Assert.InRange(float.Parse(t), 0f, 1f)); }
+
+	// the recorded match of the category answers the alternatives given (1 the right one), after the times given
 	void Gravada(int categoriaId, string respostas, string tempos)
 	{
 		XElement pg = servidor.loja.Registro("partidaGravada", "categoriaId", categoriaId.ToString());
@@ -113,7 +118,7 @@ public class CampeonatoTests : PartidaBase
 		XElement d = servidor.loja.Novo("desafio", "desafioId");
 		string[] campos = { "usuarioId_anfitriao", anfitriao, "usuarioId_convidado", convidado, "categoriaId", "4", "dataInclusao", "2015/03/02",
 			"dataDisputa", dataDisputa, "perguntas", "401,402,403,404,405,406,407,408,409", "anfitriaoRespostas", anfitriaoRespostas,
-			"anfitriaoTempoRespostas", "6,6,6,6,6,6,6,6,6", "convidadoRespostas", convidadoRespostas, "anfitriaoVencedor", vencedor };
+			"anfitriaoTempoRespostas", "0.1,0.1,0.1,0.1,0.1,0.1,0.1,0.1,0.1", "convidadoRespostas", convidadoRespostas, "anfitriaoVencedor", vencedor };
 		for (int i = 0; i < campos.Length; i += 2) d.SetAttributeValue(campos[i], campos[i + 1]);
 		return d;
 	}
@@ -202,7 +207,7 @@ public class CampeonatoTests : PartidaBase
 	[Fact]
 	public void ContraMaquinaComPartidaGravada()
 	{
-		Gravada(4, "0,1,0,1,1,1,1,1,1", "6,6,6,6,6,6,6,6,6");
+		Gravada(4, "2,1,3,1,1,1,1,1,1", "6,6,6,6,6,6,6,6,6");
 		CriarCena("1", 4);
 		ProcurarEJogarContraMaquina();
 		Rodar(1);
@@ -211,7 +216,7 @@ public class CampeonatoTests : PartidaBase
 		Assert.Equal("Carla Dias", gms.adversario.nome);
 		Assert.Equal("3", gms.adversario.usuarioId);
 		Assert.Equal("Nivel 3", C<UILabel>("NGUI/panelPartidaOnlineInfo/lblPartidaInfo_NivelAdversario").text);
-		Jogar(true, false, true);
+		string minhas = Jogar(true, false, true);
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
 		Assert.Equal("Voce passou para as quartas e ganhou 50 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumo").text);
 		Assert.Equal("50", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineMsgRelatorio_temporadaPontos").text);
@@ -222,14 +227,15 @@ public class CampeonatoTests : PartidaBase
 		Assert.Equal("vitoria", servidor.loja.Registro("partida", "guid", relatorio["g"]).Attribute("resultado").Value);
 		Assert.Equal("3/4", Energia);
 		Assert.Equal(2, Usuario.faseCampeonato);
-		Assert.Equal("1,0,1", gms.partidaOnline_pgRespostas);
-		Assert.Equal("0,1,0", gms.partidaOnline_pgRespostas_adversario);
+		Assert.Equal(minhas, gms.partidaOnline_pgRespostas);
+		Imediatos(gms.partidaOnline_pgTempoRespostas);
+		Assert.Equal("2,1,3", gms.partidaOnline_pgRespostas_adversario);
 		SemErros();
 	}
 
 	// job 5: the online opponent as the node connection's web view delivers its messages: connected, the
 	// opponent found (he is player 1), his questions (the same ones from the server, mtd=35), his answers;
-	// the player's answers go out as hit flags; 1-2 after the round: the player loses (no report). Then the
+	// the player's answers go out as the alternatives chosen, with the times used; 1-2 after the round: the player loses (no report). Then the
 	// connection drops, and "sair" closes the browser (the host's part) back to the menu
 	[Fact]
 	public void AdversarioOnline()
@@ -256,18 +262,21 @@ public class CampeonatoTests : PartidaBase
 		Assert.Equal("409,408,407,406,405,404,403,402,401", Pedidos(35).Single()["q"]);
 		Assert.Contains("enviarAcaoNode('jogador2ConfigurouQuestoesEquivalentes','')", node.scriptsExecutados);
 		bool[] minhas = { true, false, false };
+		string[] escolhidas = new string[3];
 		for (int i = 0; i < minhas.Length; i++)
 		{
 			XElement questao = AguardarPergunta();
 			Assert.Equal((409 - i).ToString(), questao.Attribute("questaoId").Value);
-			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "0" : "1") + "|12");
+			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12");
+			escolhidas[i] = C<script_text>(Resposta(Botao(questao, minhas[i]))).texto;
 			Clicar(Resposta(Botao(questao, minhas[i])));
 		}
 		Rodar(12);
 		Assert.True(panel.visivel("panelOnlineDerrota"));
 		Assert.Empty(Pedidos(2));
-		Assert.Equal(new[] { "1", "0", "0" }, node.scriptsExecutados.Where(j => j.StartsWith("enviarAcaoNode('adversarioOnlineTentativa'"))
-			.Select(j => j.Split('\'')[3].Split('|')[0]));
+		string[] enviadas = node.scriptsExecutados.Where(j => j.StartsWith("enviarAcaoNode('adversarioOnlineTentativa'")).Select(j => j.Split('\'')[3]).ToArray();
+		Assert.Equal(escolhidas, enviadas.Select(e => e.Split('|')[0]));
+		Imediatos(string.Join(",", enviadas.Select(e => e.Split('|')[1])));
 		Assert.True(gms.jogadorConectado);
 		node.receberMensagem("uniwebview://acao?acao=DISCONNESSO");
 		Assert.False(gms.jogadorConectado);
@@ -306,15 +315,14 @@ public class CampeonatoTests : PartidaBase
 	}
 
 	// job 6: a challenge sent: the friend's data (mtd=85), the 9 questions played alone, the match kept for
-	// the friend (mtd=88) with the player's hits; the challenge sent screen
+	// the friend (mtd=88) with the alternatives he chose and the times he used; the challenge sent screen
 	[Fact]
 	public void EnviarDesafio()
 	{
 		CriarCena("1", 4);
 		DesafiarAmigo("2", "Bruno Lima");
 		Clicar(Modo + "btnPartidaDesafioEnviarDesafioClick");
-		bool[] respostas = { true, false, true, true, false, true, true, true, false };
-		foreach (bool certa in respostas) Responder(certa);
+		string escolhidas = string.Join(",", new[] { true, false, true, true, false, true, true, true, false }.Select(Responder));
 		Rodar(5);
 		Assert.True(panel.visivel("panelDesafioEnviado"));
 		Assert.Equal("2", Pedidos(85).Single()["s3"]);
@@ -323,7 +331,8 @@ public class CampeonatoTests : PartidaBase
 		XElement d = servidor.loja.Registros("desafio").Single();
 		Assert.Equal(new[] { "1", "2", "4", "" }, new[] { "usuarioId_anfitriao", "usuarioId_convidado", "categoriaId", "dataDisputa" }.Select(c => d.Attribute(c).Value));
 		Assert.Equal("401,402,403,404,405,406,407,408,409", d.Attribute("perguntas").Value);
-		Assert.Equal(string.Join(",", respostas.Select(r => r ? 1 : 0)), d.Attribute("anfitriaoRespostas").Value);
+		Assert.Equal(escolhidas, d.Attribute("anfitriaoRespostas").Value);
+		Imediatos(d.Attribute("anfitriaoTempoRespostas").Value);
 		SemErros();
 	}
 
@@ -332,9 +341,9 @@ public class CampeonatoTests : PartidaBase
 	[Fact]
 	public void ListaDeDesafios()
 	{
-		Desafio("3", "1", "", "1,0,1,1,0,1,1,1,0");
+		Desafio("3", "1", "", "1,2,1,1,3,1,1,1,4");
 		XElement enviado = Desafio("1", "2", "", "1,1,1,1,1,1,1,1,1");
-		Desafio("2", "1", "2015/03/05", "1,0,0,0,0,0,0,0,0", "1,1,1,0,0,0,0,0,0", "0");
+		Desafio("2", "1", "2015/03/05", "1,3,2,2,2,2,2,2,2", "1,1,1,4,4,4,4,4,4", "0");
 		CriarCena("1", 4);
 		Transform[] linhas = AbrirDesafios();
 		Assert.True(panel.visivel("panelPartidaDesafio"));
@@ -358,11 +367,11 @@ public class CampeonatoTests : PartidaBase
 	}
 
 	// job 6: reviewing a played challenge's questions (mtd=90): the question, its right alternative and
-	// each player's hit (the host's first); the next question, missed by the host
+	// each player's hit (the host's first); the next question, where the host chose a wrong alternative
 	[Fact]
 	public void AvaliarQuestoesDoDesafio()
 	{
-		Desafio("2", "1", "2015/03/05", "1,0,0,0,0,0,0,0,0", "1,1,1,0,0,0,0,0,0", "0");
+		Desafio("2", "1", "2015/03/05", "1,3,2,2,2,2,2,2,2", "1,1,1,4,4,4,4,4,4", "0");
 		CriarCena("1", 4);
 		AbrirDesafios()[1].Find("btnDesafioVerQuestoesClick").SendMessage("OnClick");
 		Rodar(2);
@@ -372,39 +381,45 @@ public class CampeonatoTests : PartidaBase
 		XElement q = servidor.loja.Registro("questao", "questaoId", "401");
 		Assert.Equal(q.Attribute("pergunta").Value, C<UILabel>("NGUI/panelAvaliarQuestoes/item_00_questao/lblPergunta").text);
 		Transform alternativas = Obj("NGUI/panelAvaliarQuestoes/panelQuestoes/table").transform.Find("item_03_Alternativa");
-		Assert.Equal(q.Attribute("alternativa" + q.Attribute("correta").Value).Value, Rotulo(alternativas, "lblA1"));
+		Assert.Equal(q.Attribute("alternativa1").Value, Rotulo(alternativas, "lblA1"));
 		Assert.True(alternativas.Find("bgP1A1").GetComponent<UISprite>().enabled && alternativas.Find("bgP2A1").GetComponent<UISprite>().enabled);
 		Clicar("NGUI/panelAvaliarQuestoes/btnAvaliarQuestoesProximaClick");
 		Rodar(0.5f);
 		Assert.Equal("Avaliar questoes (2/9)", C<UILabel>("NGUI/panelAvaliarQuestoes/lblTitulo").text);
 		alternativas = Obj("NGUI/panelAvaliarQuestoes/panelQuestoes/table").transform.Find("item_03_Alternativa");
 		Assert.False(alternativas.Find("bgP1A1").GetComponent<UISprite>().enabled);
+		Assert.Equal("icone_erro", alternativas.Find("bgP1A2").GetComponent<UISprite>().spriteName);
+		Assert.Equal(servidor.loja.Registro("questao", "questaoId", "402").Attribute("alternativa3").Value, Rotulo(alternativas, "lblA2"));
 		Assert.Equal("icone_acerto", alternativas.Find("bgP2A1").GetComponent<UISprite>().spriteName);
 		Assert.Equal(servidor.loja.Registros("desafio").Single().Attribute("desafioId").Value, Pedidos(90).Single()["did"]);
 		SemErros();
 	}
 
 	// job 6: a received challenge played: the host's questions and answers (mtd=34 with the challenge) replayed
-	// against the player; 2-1 after the round: he wins, the report (mtd=2) gives 20 points and the server
-	// keeps the challenge's result and the guest's hits
+	// against the player, each after the time the host used (at once here); 2-1 after the round: he wins,
+	// the report (mtd=2) gives 20 points and the server keeps the challenge's result and the guest's answers
 	[Fact]
 	public void JogarDesafioRecebido()
 	{
-		XElement d = Desafio("3", "1", "", "1,0,0,1,1,1,1,1,1");
+		XElement d = Desafio("3", "1", "", "1,2,3,1,1,1,1,1,1");
 		CriarCena("1", 4);
 		AbrirDesafios()[1].Find("btnDesafioJogarClick").SendMessage("OnClick");
 		Rodar(1);
 		Assert.Equal(modoJogo.partidaRecebendoDesafio, gms.modo);
 		Assert.Equal("Carla Dias", gms.adversario.nome);
-		Jogar(true, true, false);
+		XElement primeira = AguardarPergunta();
+		Rodar(1);
+		Assert.Equal("1", gms.partidaOnline_pgRespostas_adversario);
+		Clicar(Resposta(Botao(primeira, true)));
+		string minhas = "1," + Jogar(true, false);
 		Assert.Equal(d.Attribute("desafioId").Value, Pedidos(34).Single()["did"]);
-		Assert.Equal("1,0,0", gms.partidaOnline_pgRespostas_adversario);
+		Assert.Equal("1,2,3", gms.partidaOnline_pgRespostas_adversario);
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
 		Assert.Equal("Você ganhou 20 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumoSimples").text);
 		Assert.Equal(new[] { "8", "3", d.Attribute("desafioId").Value }, new[] { "pmi", "e", "did" }.Select(k => Pedidos(2).Single()[k]));
 		Assert.Equal("20", servidor.loja.Usuario("1").Attribute("pontos4").Value);
 		Assert.Equal("0", d.Attribute("anfitriaoVencedor").Value);
-		Assert.Equal("1,1,0", d.Attribute("convidadoRespostas").Value);
+		Assert.Equal(minhas, d.Attribute("convidadoRespostas").Value);
 		Assert.NotEqual("", d.Attribute("dataDisputa").Value);
 		Assert.Equal("3/4", Energia);
 		SemErros();
@@ -418,17 +433,17 @@ public class CampeonatoTests : PartidaBase
 	[Fact]
 	public void RegrasDasRodadas()
 	{
-		Gravada(4, "1,0,1,0,1,0,1,1,1", "6,6,6,6,6,6,2,6,6");
+		Gravada(4, "1,2,1,3,1,4,1,1,1", "6,6,6,6,6,6,2,6,6");
 		CriarCena("1", 4);
 		ProcurarEJogarContraMaquina();
-		foreach (bool certa in new[] { true, false, true, true, false, false }) Responder(certa);
+		string minhas = string.Join(",", new[] { true, false, true, true, false, false }.Select(Responder));
 		AguardarPergunta();
 		Rodar(1.5f);
 		Assert.False(panel.visivel("panelAlternativas"));
-		Jogar(false);
+		minhas += ",0," + Jogar(false);
 		Assert.True(panel.visivel("panelOnlineDerrota"));
 		Assert.Equal("8", C<TextMesh>(telao + "telaoTituloPerguntaNumero").text);
-		Assert.Equal("1,0,1,1,0,0,0,0", gms.partidaOnline_pgRespostas);
+		Assert.Equal(minhas, gms.partidaOnline_pgRespostas);
 		Assert.Empty(Pedidos(2));
 
 		NovaExecucao();

@@ -150,7 +150,7 @@ public abstract class PartidaBase : Palco
 		Clicar("NGUI/panelInterromperAnimacao/db_btnHMGSInterromperAnimacaoClick");
 	}
 
-	// plays until the next question's alternatives are shown and its countdown runs; its record in the store
+	// plays until the next question's alternatives are shown and its clock runs; its record in the store
 	protected XElement AguardarPergunta()
 	{
 		script_tempoCircular tempo = C<script_tempoCircular>("NGUI/panelOpcoes/tempoCircular");
@@ -159,7 +159,7 @@ public abstract class PartidaBase : Palco
 		{
 			float antes = tempo.tempoAtual;
 			Rodar(0.1f);
-			if (pergunta.text != ultimaPergunta && tempo.tempoAtual < antes)
+			if (pergunta.text != ultimaPergunta && tempo.tempoAtual != antes)
 			{
 				ultimaPergunta = pergunta.text;
 				return servidor.loja.Registro("questao", "pergunta", pergunta.text);
@@ -176,6 +176,11 @@ public abstract class PartidaBase : Palco
 
 	protected static string Resposta(int n) { return "NGUI/panelAlternativas/db_btnHMGSResposta" + n + "Click"; }
 
-	// the player waits for the next question and answers it right or wrong
-	protected void Responder(bool certa) { Clicar(Resposta(Botao(AguardarPergunta(), certa))); }
+	// the player waits for the next question and answers it right or wrong at once; the alternative chosen
+	protected string Responder(bool certa)
+	{
+		string botao = Resposta(Botao(AguardarPergunta(), certa)), alternativa = C<script_text>(botao).texto;
+		Clicar(botao);
+		return alternativa;
+	}
 }

@@ -38,8 +38,8 @@ public class PartidaTests : PartidaBase
 		SemErros();
 	}
 
-	// a wrong answer shows the error and the right alternative and the match goes on; a question whose
-	// time runs out ends the match: no points report, back to the menu with the energy spent. The player
+	// a wrong answer shows the error and the right alternative and the match goes on; the clock shows the
+	// seconds left; a question whose time runs out ends the match: no points report, back to the menu with the energy spent. The player
 	// watches the intro (the seed picks intro 2, moved on by its clip's events)
 	[Fact]
 	public void RespostaErradaETempoEsgotado()
@@ -56,7 +56,9 @@ public class PartidaTests : PartidaBase
 		Assert.Equal(new Color(1, 0.75f, 0.75f), C<UILabel>(Resposta(errada) + "/Label").color);
 		Assert.Equal(new Color(0.5f, 1, 0.5f), C<UILabel>(Resposta(certa) + "/Label").color);
 		AguardarPergunta();
-		Rodar(20);
+		Rodar(5);
+		Assert.Equal("15", C<UILabel>("NGUI/panelOpcoes/tempoCircular").text);
+		Rodar(15);
 		Assert.True(panel.visivel("panelTempoEsgotado"));
 		Rodar(8);
 		Assert.True(panel.visivel("panelMenuInicial2"));

@@ -212,8 +212,8 @@ namespace servidor
 			return Resposta("ok", "1");
 		}
 
-		// a challenge's questions (item 0 the question, 1 the right alternative, 2-4 the others) and both
-		// players' answers (1 right, 0 wrong or not answered)
+		// a challenge's questions (item 0 the question, 1-4 the alternatives as stored, 1 the right one) and
+		// both players' answers (the alternative chosen, 0 not answered)
 		string Mtd90(Requisicao r)
 		{
 			XElement d = loja.Registro("desafio", "desafioId", r["did"]);
@@ -231,9 +231,7 @@ namespace servidor
 					new XElement("anfitriaoAlternativa", resposta(anfitriao, i)), new XElement("convidadoAlternativa", resposta(convidado, i)),
 					new XElement("imagemInativa", "false"), new XElement("imagemTamanhoOriginal", "0"), new XElement("imagemTamanhoArquivoGuid", "0"),
 					new XElement("imagemUrl", ""), new XElement("imagemGuid", ""), new XElement("audioGuid", musica == null ? "" : (string)musica.Element("guid"))));
-				string correta = Loja.Campo(q, "correta");
-				string[] itens = new[] { Loja.Campo(q, "pergunta"), Loja.Campo(q, "alternativa" + correta) }
-					.Concat(Enumerable.Range(1, 4).Where(n => n.ToString() != correta).Select(n => Loja.Campo(q, "alternativa" + n))).ToArray();
+				string[] itens = new[] { "pergunta", "alternativa1", "alternativa2", "alternativa3", "alternativa4" }.Select(c => Loja.Campo(q, c)).ToArray();
 				for (int n = 0; n < itens.Length; n++)
 					raiz.Add(new XElement("perguntas", new XElement("questaoId", ids[i]), new XElement("itemNumero", n), new XElement("texto", itens[n])));
 			}

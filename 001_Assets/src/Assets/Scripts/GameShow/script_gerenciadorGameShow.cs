@@ -557,7 +557,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 			quantidadeAcertosPartidaSimples++;
 		}
 		
-		atualizarPartidaGravada(true,dbMan.campoValor(perguntaDados,"correta") == alternativa.ToString() ? 1 : 0);
+		atualizarPartidaGravada(true,alternativa);
 		
 		//--Para o tempo preventivamente
 		GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().parar();	

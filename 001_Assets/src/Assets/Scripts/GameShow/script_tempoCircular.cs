@@ -1,13 +1,13 @@
 using UnityEngine;
 
-// O relogio da resposta: conta o tempo da pergunta para baixo e, no zero, encerra a pergunta por tempo esgotado
+// O relogio da resposta: tempoAtual e o tempo utilizado (de 0 a tempo); mostra o tempo restante e, no fim, encerra a pergunta por tempo esgotado
 public class script_tempoCircular : MonoBehaviour {
 	public float tempo;
 	public float tempoAtual;
 	private bool contando = false;
 
 	public void reduzir() {
-		tempoAtual = tempo;
+		tempoAtual = 0f;
 		contando = true;
 		mostrar();
 	}
@@ -20,9 +20,9 @@ public class script_tempoCircular : MonoBehaviour {
 		if (!contando) {
 			return;
 		}
-		tempoAtual = Mathf.Max(0f, tempoAtual - Time.deltaTime);
+		tempoAtual = Mathf.Min(tempo, tempoAtual + Time.deltaTime);
 		mostrar();
-		if (tempoAtual == 0f) {
+		if (tempoAtual == tempo) {
 			contando = false;
 			script_gerenciadorGameShow gerenciador = GameObject.Find("_gerenciadorGameShow").GetComponent<script_gerenciadorGameShow>();
 			gerenciador.StartCoroutine(gerenciador.tempoEsgotado());
@@ -31,7 +31,7 @@ public class script_tempoCircular : MonoBehaviour {
 
 	private void mostrar() {
 		if (GetComponentInChildren<UILabel>()) {
-			GetComponentInChildren<UILabel>().text = Mathf.CeilToInt(tempoAtual).ToString();
+			GetComponentInChildren<UILabel>().text = Mathf.CeilToInt(tempo - tempoAtual).ToString();
 		}
 	}
 }

@@ -15,10 +15,10 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 		GameObject.Find("db_btnHMGSCartaClick").GetComponent<Collider>().enabled = false;
 		string[] perguntaDados = perguntasPartida[perguntaNumero-1].Split("|"[0]);
 		bool acertou = dbMan.campoValor(perguntaDados, "correta") == alternativa.ToString();
-		processarRespostaPartidaComAdversario_continuacao(acertou ? 1 : 0);
+		processarRespostaPartidaComAdversario_continuacao(alternativa);
 		if (modoJogoOnline == "1" || modoJogoOnline == "2")
 		{
-			string parametro = (acertou ? 1 : 0).ToString()+"|"+partidaOnline_JogadorLocalTempoResposta.ToString();
+			string parametro = alternativa.ToString()+"|"+partidaOnline_JogadorLocalTempoResposta.ToString();
 			enviarAcao("adversarioOnlineTentativa", parametro);
 		} // -----------------------------------		
 		if (botaoNumero != 1) iTween.MoveTo(panel.Find("panelAlternativas", "db_btnHMGSResposta1Click").gameObject, iTween.Hash("x", -400, "islocal", true, "time", 0.5f));
