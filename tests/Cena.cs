@@ -36,9 +36,9 @@ public abstract class Cena : IDisposable
 		Application.logMessageReceived = (texto, pilha, tipo) => { if (tipo == LogType.Exception) erros.Add(texto + "\n" + pilha); };
 	}
 
-	// a new run of the game (as on another device): an empty scene, the game's static state as at a start;
-	// the server stand-in and its store go on
-	protected void NovaExecucao()
+	// a new run of the game: an empty scene, the game's static state as at a start, PlayerPrefs read back
+	// from this device's file (on another device, none); the server stand-in and its store go on
+	protected void NovaExecucao(bool mesmoAparelho = false)
 	{
 		criados.Clear();
 		Motor.Reiniciar();
@@ -46,7 +46,8 @@ public abstract class Cena : IDisposable
 		Application.loadedLevelName = "desafioBiblico_mobile";
 		Application.niveisCarregados.Clear();
 		foreach (FieldInfo f in typeof(FacebookManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "maxquiz-testes", Guid.NewGuid().ToString("N"));
+		if (mesmoAparelho) PlayerPrefs.Recarregar();
+		else Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "maxquiz-testes", Guid.NewGuid().ToString("N"));
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Usuario.xdoc = new XDocument();
 		Usuario.senha = string.Empty;
@@ -54,6 +55,7 @@ public abstract class Cena : IDisposable
 		Usuario.imagem = null;
 		Usuario.imagemBytes = null;
 		Usuario.recarregouEnergia = false;
+		typeof(Usuario).GetMethod("carregarLocal", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null); // as Usuario's static constructor
 		script_tecla.reset();
 		script_tecla.ativo = true;
 		script_tecla.permitirNivelZero = false;

@@ -287,8 +287,7 @@ public class ComponentesTests : PartidaBase
 	// the booted game with the player signed in at the main menu, the web views and the energy HUD
 	void PalcoMenus(string promocaoYoutube)
 	{
-		CriarPalco();
-		Rodar(4);
+		CriarCenaPartida();
 		Obj("webViewPopup", "UniWebView").tag = "UniWebViewPopup";
 		Obj("webViewColab", "UniWebView").tag = "UniWebViewColab";
 		Obj("sons/energyReload", "AudioSource");

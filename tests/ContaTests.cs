@@ -188,7 +188,8 @@ public class ContaTests : Palco
 		SemErros();
 	}
 
-	// job 3: the category chosen opens the main menu with its challenges waiting; "change category" syncs and shows the categories again
+	// job 3: the category chosen opens the main menu with its challenges waiting; "change category" syncs and shows the categories
+	// again, and another category chosen opens the menu again
 	[Fact]
 	public void CategoriaEscolhidaAbreOMenuETrocarVoltaAsCategorias()
 	{
@@ -209,6 +210,10 @@ public class ContaTests : Palco
 		Assert.True(panel.visivel("panelInicioCategoria"));
 		Assert.False(panel.visivel("panelMenuInicial2"));
 		Assert.Equal(2, Pedidos(1).Count);
+		Clique(Categoria(0));
+		Rodar(3);
+		Assert.Equal(6, Usuario.categoriaId);
+		Assert.True(panel.visivel("panelMenuInicial2"));
 		SemErros();
 	}
 
@@ -222,12 +227,9 @@ public class ContaTests : Palco
 		Clique(Categoria(1));
 		Rodar(3);
 		Assert.DoesNotContain("usuario_anonimo", PlayerPrefs.GetString("dados"));
-		PlayerPrefs.Recarregar();
-		Usuario.categoriaId = 0;
-		typeof(Usuario).TypeInitializer.Invoke(null, null);
+		NovaExecucao(mesmoAparelho: true);
 		Assert.Equal(new[] { id, email, "Player" }, new[] { Usuario.id, Usuario.email, Usuario.first_name });
-		gms.Start3();
-		Rodar(3);
+		Montar();
 		Assert.True(panel.visivel("panelInicioCategoria"));
 		Assert.Equal(id, (string)XElement.Parse(Pedidos(1)[1]["d"]).Element("usuarioId"));
 		SemErros();

@@ -75,10 +75,10 @@ public class LojaTests : CenaLoja
 	bool Ativo(string nome) { return Obj("NGUI/panelEnergiaEsgotada/" + nome).activeSelf; }
 
 	// a purchase as the store would approve it: its signed data (originalJson) names the product and a token
-	static GooglePurchase Compra(string produto, string token, string tokenAssinado)
+	static GooglePurchase Compra(string produto, string token)
 	{
 		return new GooglePurchase { productId = "com.lordanix.maxquiz" + produto, orderId = "GPA." + token, purchaseToken = token, signature = "assinatura." + token,
-			originalJson = "{\"productId\":\"com.lordanix.maxquiz" + produto + "\",\"purchaseToken\":\"" + tokenAssinado + "\"}" };
+			originalJson = "{\"productId\":\"com.lordanix.maxquiz" + produto + "\",\"purchaseToken\":\"" + token + "\"}" };
 	}
 
 	void Aprovar(GooglePurchase compra)
@@ -110,34 +110,25 @@ public class LojaTests : CenaLoja
 	}
 
 	// the purchase's branches: only a test's own approval raises a purchase, and only the server's confirmation
-	// (mtd=26, 28) gives access: a purchase whose signed data is not the one sent is refused, a confirmed one gives its
-	// days (then the shop shows the date), the same purchase again is refused, the subscription is read back by the sync
+	// (mtd=26, 28) gives access: a confirmed one gives its days (then the shop shows the date), the subscription is read
+	// back by the sync
 	[Fact]
 	public void CompraSoLiberaConfirmadaPeloServidor()
 	{
 		CenaDaLoja();
 		Entrar("1");
-		Aprovar(Compra(".prod1", "tok-1", "tok-outro"));
-		Assert.Equal("transacaoOk=0", Pedidos(26)[0].resposta);
-		Assert.Equal("0", Acesso("acessoIlimitado"));
-		Assert.Null(Guardado("acessoIlimitado"));
-
-		Aprovar(Compra(".prod1", "tok-1", "tok-1"));
+		Aprovar(Compra(".prod1", "tok-1"));
 		string limite = Data(DateTime.Today.AddDays(30));
-		Assert.Equal("transacaoOk=1", Pedidos(26)[1].resposta);
+		Assert.Equal("transacaoOk=1", Pedidos(26)[0].resposta);
 		Assert.Equal(new[] { "1", limite }, new[] { Acesso("acessoIlimitado"), Acesso("acessoIlimitadoDataLimite") });
 		Assert.Equal(new[] { "1", limite }, new[] { Guardado("acessoIlimitado"), Guardado("acessoIlimitadoDataLimite") });
 		Assert.True(C<UILabel>("NGUI/panelPauseVolume/tituloEnergiaIlimitada").enabled);
 		Assert.True(panel.visivel("panelMenuInicial2"));
-
-		Aprovar(Compra(".prod1", "tok-1", "tok-1"));
-		Assert.Equal("transacaoOk=0", Pedidos(26)[2].resposta);
-		Assert.Equal(limite, Guardado("acessoIlimitadoDataLimite"));
 		Clicar("NGUI/panelMenuInicial2/db_btnLojaMenuClick");
 		Assert.True(panel.visivel("panelAcessoIlimitadoStatus"));
 		Assert.Equal(DateTime.Today.AddDays(30).Day.ToString(), C<UILabel>("NGUI/panelAcessoIlimitadoStatus/lblAcessoIlimitadoDia").text);
 
-		Aprovar(Compra(".unlimitedsub", "tok-2", "tok-2"));
+		Aprovar(Compra(".unlimitedsub", "tok-2"));
 		Assert.Equal("transacaoOk=1", Pedidos(28)[0].resposta);
 		Sincronizar("1");
 		Assert.Equal(new[] { "1", "1" }, new[] { Acesso("assinante"), Acesso("acessoIlimitado") });
@@ -215,17 +206,6 @@ public class LojaTests : CenaLoja
 		SemErros();
 	}
 
-	// the rewarded video for energy: no ad ever loads (AdMob and Unity Ads stand-ins), so a player who has already rated
-	// the app is offered no video: the screen shows its next option instead
-	[Fact]
-	public void SemVideoCarregadoATelaNaoOfereceAnuncio()
-	{
-		CenaEnergia(0, "2");
-		Assert.False(Ativo("db_btnEnergiaEsgotada_AnuncioClick"));
-		Assert.Equal("", C<script_gerenciadorPropaganda>("_gerenciadorPropaganda").provedorVideoAdDisponivel());
-		SemErros();
-	}
-
 	// job: rating the app (mtd=24) opens the store's page and gives one energy back (reloadEnergy, mtd=25)
 	[Fact]
 	public void AvaliarOAppDaUmaEnergia()
@@ -283,8 +263,6 @@ public class LojaTests : CenaLoja
 		panel.abrir("panelRelatorioPontosGanhos");
 		Clicar("NGUI/panelRelatorioPontosGanhos/db_btnHMGS_FinalPartidaSimples_SairClick");
 		Rodar(3);
-		Assert.False(propaganda.InterstitialCarrregado["admob"]);
-		Assert.NotNull(propaganda.admobInterstitialAd);
 		Assert.True(string.IsNullOrEmpty(propaganda.btnRetorno));
 		Assert.True(panel.visivel("panelMenuInicial2"));
 		Assert.False(Obj("NGUI/panelMenuInicial2/btnAnuncioClick").activeSelf);

@@ -53,6 +53,5 @@ public abstract class Palco : Cena
 		gms.camera1_cenario = Obj("_animacoes/Main Camera").transform;
 		gms.camera2_cenario = Obj("_animacoes/Main Camera2").transform;
 		gms.camera3_cenario = Obj("_animacoes/Main Camera3").transform;
-		gms.downloadMidia = C<script_downloadMidia>("_downloadMidia");
 	}
 }

@@ -127,7 +127,8 @@ public abstract class PartidaBase : Palco
 	}
 
 	// the player signed in, as the sync at the category screen leaves him (mtd=1's reply is his data, the
-	// energy label and PlayerPrefs written from it), with the category chosen and the main menu open
+	// energy label and PlayerPrefs written from it), with the category chosen and the main menu open by the
+	// game as the category's choice opens it
 	protected void Entrar(string usuarioId, int categoriaId)
 	{
 		CarregarUsuario(usuarioId);
@@ -137,7 +138,7 @@ public abstract class PartidaBase : Palco
 		C<UILabel>("NGUI/panelPauseVolume/tituloEnergia").text = PlayerPrefs.GetString("tituloEnergia");
 		C<UILabel>("NGUI/panelPauseVolume/tituloTempoEnergia").text = PlayerPrefs.GetString("tituloTempoEnergia");
 		panel.fechar("panelPerfilSelecao", 0);
-		panel.abrir("panelMenuInicial2", 0);
+		typeof(script_gerenciadorGameShow).GetMethod("apresentarMenuInicial", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gms, new object[] { true, true });
 	}
 
 	protected string Energia { get { return C<UILabel>("NGUI/panelPauseVolume/tituloEnergia").text; } }

@@ -1,26 +1,17 @@
 using UnityEngine;
-using System;
 using System.Collections;
-using System.Reflection;
 
 public partial class script_btnClick : MonoBehaviour {
 	public float ultimoEnvioInstrucoesSenhaEmail;
 
-	// O NGUI manda OnClick ao objeto do botao clicado: roda o metodo com o nome do botao (corrotina quando devolve IEnumerator);
+	// O NGUI manda OnClick ao objeto do botao clicado: manda ao objeto a mensagem com o nome do botao (corrotina quando devolve IEnumerator);
 	// linhas ordenadas por um sufixo ("...Click_0000012") vao ao mesmo metodo
 	void OnClick() {
 		string nome = gameObject.name;
 		if (nome.Contains("Click")) {
 			nome = nome.Substring(0, nome.LastIndexOf("Click") + 5);
 		}
-		MethodInfo metodo = GetType().GetMethod(nome, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-		if (metodo == null) {
-			return;
-		}
-		object retorno = metodo.Invoke(this, null);
-		if (retorno is IEnumerator) {
-			StartCoroutine((IEnumerator)retorno);
-		}
+		SendMessage(nome, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// Depois de carregar a tela de categorias: traz os botoes das categorias (postos fora da tela) de volta
