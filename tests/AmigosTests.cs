@@ -130,7 +130,7 @@ public abstract class CenaAmigos : Palco
 
 public class AmigosTests : CenaAmigos
 {
-	// friend requests: Ana asks Bruno from his profile (mtd=72); Bruno lists his requests (mtd=73) and accepts (mtd=74)
+	// friend requests: Ana asks Bruno, then Carla, from their profiles (mtd=72); Bruno lists his requests (mtd=73) and accepts (mtd=74)
 	[Fact]
 	public void PedidoEnviadoEAceitoFazDoisAmigos()
 	{
@@ -140,6 +140,10 @@ public class AmigosTests : CenaAmigos
 		Clicar(Perfil + "secao_amigoSeguidor/btnPanelPerfilOnlineAdicionarRemoverAmigoClick");
 		Rodar(1);
 		Assert.Equal("txtAguardandoAprovacao", Rotulo(Perfil + "secao_amigoSeguidor/btnPanelPerfilOnlineAdicionarRemoverAmigoClick/Label"));
+		AbrirPerfil("Carla Dias");
+		Clicar(Perfil + "secao_amigoSeguidor/btnPanelPerfilOnlineAdicionarRemoverAmigoClick");
+		Rodar(1);
+		Assert.Equal(new[] { "2", "3" }, servidor.loja.Registros("pedidoAmizade").Select(p => (string)p.Attribute("usuarioId_destino")));
 
 		Entrar("2");
 		Assert.Equal("1", Usuario.xdoc.Root.Element("quantidadePedidoAmizade").Element("quantidade").Value);
@@ -153,7 +157,7 @@ public class AmigosTests : CenaAmigos
 
 		Assert.Empty(Linhas("NGUI/panelPerfilPedidoAmizade/clipScrollView/Table"));
 		Assert.Equal("1", Usuario.xdoc.Root.Elements("amigo").Single().Element("usuarioId").Value);
-		Assert.Empty(servidor.loja.Registros("pedidoAmizade"));
+		Assert.Equal("3", (string)servidor.loja.Registros("pedidoAmizade").Single().Attribute("usuarioId_destino"));
 		Entrar("1");
 		Assert.Equal("Bruno Lima", Usuario.xdoc.Root.Elements("amigo").Single().Element("nome").Value);
 		SemErros();
@@ -197,7 +201,7 @@ public class AmigosTests : CenaAmigos
 		SemErros();
 	}
 
-	// another player's profile (mtd=85): name, level, the friendship and follow buttons as the server has them
+	// another player's profile (mtd=85): name, level, the friendship and follow buttons as the server has them; "follows you" only on the profile of a follower
 	[Fact]
 	public void PerfilDeOutroJogadorMostraAmizadeENivel()
 	{
@@ -215,6 +219,8 @@ public class AmigosTests : CenaAmigos
 		Assert.True(C<UILabel>(Perfil + "secao_amigoSeguidor/lblSeuSeguidor").enabled);
 		Assert.Equal("txtSeguir", Rotulo(Perfil + "secao_amigoSeguidor/btnPanelPerfilOnlineSeguirOuDeixarClick/Label"));
 		Assert.Equal("2", C<script_text>("NGUI/panelPerfilOnline/usuarioId_donoPerfil").texto);
+		AbrirPerfil("Carla Dias");
+		Assert.False(C<UILabel>(Perfil + "secao_amigoSeguidor/lblSeuSeguidor").enabled);
 		SemErros();
 	}
 

@@ -364,7 +364,7 @@ public class ComponentesTests : PartidaBase
 		foreach (string b in new[] { "panelInicioCategoria/btn_01_youtubeClick", "panelMenuInicialJogar/btnYoutubePromoMenuJogarClick",
 			"panelMenuInicial2/btn_02_twClick", "panelMenuInicial2/btn_03_fbClick", "panelMenuInicial2/db_btnNovaVersaoClick" })
 			Clicar("NGUI/" + b);
-		Assert.Equal(new[] { "https://www.youtube.com/channel/QUIZAPP_CHANNEL_ID", "https://www.youtube.com/channel/QUIZAPP_CHANNEL_ID",
+		Assert.Equal(new[] { "https://www.youtube.com/channel/QUIZAPP_CHANNEL_ID",
 			"http://gameserver.example/db2.aspx?mtd=94&i=" + Application.systemLanguage + "&appId=2", "https://social.example/quizapp",
 			"http://social.example/quizapp-page", "https://play.google.com/store/apps/details?id=com.lordanix.maxquiz" }, Application.urlsAbertas);
 		Assert.Empty(C<UniWebView>("webViewPopup").urlsCarregadas);

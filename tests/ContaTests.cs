@@ -87,11 +87,12 @@ public class ContaTests : Palco
 		Rodar(4);
 	}
 
-	// what the default male character wears (catalogue, face panels, photo studio), on the model that the game clones
+	// what the default male and female characters wear (catalogue, face panels, photo studio), on the model that the game clones
 	void GuardaRoupa()
 	{
 		foreach (string i in new[] { "corpo/camisa/0001", "corpo/camisa2/0000", "corpo/calca/0001", "corpo/calcado/0001", "cabeca/cabelo/0001",
-			"cabeca/olho/0001", "cabeca/sobrancelha/0001", "cabeca/boca/0001", "cabeca/nariz/0001", "cabeca/barba/0000" })
+			"cabeca/olho/0001", "cabeca/sobrancelha/0001", "cabeca/boca/0001", "cabeca/nariz/0001", "cabeca/barba/0000",
+			"corpo/camisa/0004", "corpo/calca/0004", "corpo/calcado/0004", "cabeca/cabelo/0002", "cabeca/olho/0012" })
 			Obj("loader_customPlayer/customPlayer/" + i, "script_itemCustomizavel");
 		string pescoco = "loader_player/player/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/";
 		foreach (string b in new[] { "0001_fala1", "0001_fala2", "0001_fala3", "0001_fala4", "0001_fala5", "0001_fala6", "0001_assustado", "0001_muitoFeliz",
@@ -117,10 +118,10 @@ public class ContaTests : Palco
 	string Categoria(int i) { return "panelInicioCategoria/table/btnInicioCategoria_" + categorias[i]; }
 	XElement Guardado(string email) { return servidor.loja.Registro("usuario", "email", email); }
 
-	void Anonimo()
+	void Anonimo(string genero = "Masculino")
 	{
 		Clique("panelPerfilSelecao/btnPerfilSelecaoSemContaClick");
-		Clique("panelPerfilSelecaoAnominoGenero/btnPerfilAnonimoMasculinoClick");
+		Clique("panelPerfilSelecaoAnominoGenero/btnPerfilAnonimo" + genero + "Click");
 		Rodar(3);
 	}
 
@@ -154,21 +155,23 @@ public class ContaTests : Palco
 		Rodar(2);
 	}
 
-	// job 2: a player without an account gets an anonymous profile, stored by the sync, and the category screen
+	// job 2: a player without an account gets an anonymous profile, stored by the sync, and the category screen;
+	// the menu shows the default icon of her gender (script_menuUsuario)
 	[Fact]
 	public void PerfilAnonimoESincronizadoEAbreAsCategorias()
 	{
 		Montar();
-		Anonimo();
+		Anonimo("Feminino");
 		Assert.Equal("usuario_anonimo___" + SystemInfo.deviceUniqueIdentifier, Usuario.email);
 		XElement u = Guardado(Usuario.email);
 		Assert.Equal(Loja.Campo(u, "usuarioId"), Usuario.id);
 		script_customPlayer p1 = gms.player1.GetComponent<script_customPlayer>();
-		Assert.Equal(p1.configuracaoPadraoMasculina(), p1.configuracao);
-		Assert.Equal(new[] { "Player", "1", "19900101" }, new[] { Loja.Campo(u, "first_name"), Loja.Campo(u, "gender"), Loja.Campo(u, "birthDay") });
+		Assert.Equal(p1.configuracaoPadraoFeminina(), p1.configuracao);
+		Assert.Equal(new[] { "Player", "0", "19900101" }, new[] { Loja.Campo(u, "first_name"), Loja.Campo(u, "gender"), Loja.Campo(u, "birthDay") });
 		Assert.True(panel.visivel("panelInicioCategoria"));
 		Assert.False(panel.visivel("panelPerfilSelecao"));
 		Assert.Equal("4/4", C<UILabel>("NGUI/panelPauseVolume/tituloEnergia").text);
+		Assert.Same(Usuario.imagemPerfilPadraoFeminino, C<UITexture>("NGUI/panelMenuInicial2/db_btnPerfilClick/icone_profile_usuario").mainTexture);
 		SemErros();
 	}
 

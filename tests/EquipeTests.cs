@@ -117,6 +117,8 @@ public class EquipeTests : Palco
 		Assert.Equal(new[] { "Ana Souza" }, NomesMembros());
 		string codigo = C<UILabel>("NGUI/panelEquipeAtual/lblCodigoConvite").text;
 		Assert.Equal("1H2M1", codigo);
+		Usuario.categoriaId = 2;	// another category in the same session: the new team is not there
+		Assert.Equal("0", Usuario.equipe.Element("equipeId").Value);
 		SemErros();
 
 		Jogar("2", 1, "1");

@@ -9,7 +9,7 @@ public class script_menuUsuario : MonoBehaviour {
 	}
 
 	public IEnumerator configurarIconePerfil() {
-		Texture imagem = Usuario.gender == "female" ? Usuario.imagemPerfilPadraoFeminino : Usuario.imagemPerfilPadraoMasculino;
+		Texture imagem = (Usuario.gender == "0" || Usuario.gender == "female") ? Usuario.imagemPerfilPadraoFeminino : Usuario.imagemPerfilPadraoMasculino;
 		if (Usuario.imagemEstiloId == "1") {
 			imagem = Usuario.imagemCopia;
 		} else if (Usuario.imagemEstiloId == "2") {

@@ -191,7 +191,6 @@ public partial class script_btnClick : MonoBehaviour
             Usuario.xdoc.Root.Element("acessoIlimitado").Element("inscritoNoCanal").Value == "1")
         {
             url = "https://www.youtube.com/channel/QUIZAPP_CHANNEL_ID";
-            Application.OpenURL(url);
         }
 
 

@@ -392,6 +392,7 @@ public partial class script_btnClick : MonoBehaviour {
         // 1 - se segue esse perfil pelo menos
 
         // Se esse perfil segue você...
+        panel.Find("panelPerfilOnline", "lblSeuSeguidor").GetComponent<UILabel>().enabled = false;
         if (essePerfilSegueVoce == "1") {
             // Quando a pessoa deste perfil segue você, ela automaticamente libera o batepapo e desafio sem o envio de convite...
             if (nivelPrivacidadeBatePapoId == "2" || nivelPrivacidadeBatePapoId == "3") {

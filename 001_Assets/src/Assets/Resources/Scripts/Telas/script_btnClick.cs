@@ -194,6 +194,8 @@ public partial class script_btnClick : MonoBehaviour
 			yield break;
 		}
 		
+		if (Usuario.equipe.Element("categoriaId").Value == "0") Usuario.equipe.Parent.Add(new XElement(Usuario.equipe));
+		Usuario.equipe.Element("categoriaId").Value = Usuario.categoriaId.ToString();
 		Usuario.equipe.Element("equipeId").Value = retornoWeb.retornarValorSeparacao("equipeId", ";");
 		Usuario.equipe.Element("equipeNome").Value = nomeEquipe;
 		

@@ -62,6 +62,7 @@ public partial class script_btnClick : MonoBehaviour {
                 
                 texto = GameObject.Find("txtAdicionarAosAmigos").GetComponent<script_text>().texto;
                 textoIcone = "+";
+				((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/LabelIcone")).GetComponent<UILabel>().enabled = true;
 				((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeBloqueado")).GetComponent<UISprite>().enabled = !ativarBotao;
             }
         }
