@@ -120,7 +120,7 @@ public class ComponentesTests : PartidaBase
 	}
 
 	// script_gerenciadorInput: the first gamepad walks the host (running while L2 is held), the
-	// second walks player 1; each plays its walk
+	// second walks player 1 (the copy of the scene's player, with its clips); each plays its walk, and idle once released
 	[Fact]
 	public void GerenciadorInputMoveApresentadorEJogador()
 	{
@@ -141,6 +141,9 @@ public class ComponentesTests : PartidaBase
 		Assert.Equal(-2f, personagens[1].parent.localPosition.z - jogador.z, 1);
 		Assert.True(personagens[0].Find("base3").GetComponent<Animation>().IsPlaying("run2"));
 		Assert.True(personagens[1].Find("base3").GetComponent<Animation>().IsPlaying("caminhada1"));
+		Input.Limpar();
+		Rodar(0.5f);
+		Assert.All(personagens, p => Assert.True(p.Find("base3").GetComponent<Animation>().IsPlaying("idle")));
 		SemErros();
 	}
 

@@ -7,10 +7,18 @@ public class PartidaTests : PartidaBase
 {
 	// job 4: a single match from the play button to the result and back to the menu: one energy spent,
 	// the 9 questions of the category, 7 right answers give the 7th points of "5,10,15,20,25,30,35,40,50";
-	// the report sent holds the hits, the server adds the points; the first question's music is prefetched
+	// the report sent holds the hits, the server adds the points to the week's and the season's, each reported
+	// with its own place; an unlimited access that ended plays on energy; the first question's music is prefetched
 	[Fact]
 	public void PartidaSimplesDoJogarAoResultado()
 	{
+		XElement ana = servidor.loja.Usuario("1"), bruno = servidor.loja.Usuario("2");
+		ana.SetAttributeValue("acessoIlimitado", "1");
+		ana.SetAttributeValue("acessoIlimitadoDataLimite", "2020/1/1");
+		ana.SetAttributeValue("pontosSemana4", 30);
+		ana.SetAttributeValue("pontos4", 120);
+		bruno.SetAttributeValue("pontosSemana4", 50);
+		bruno.SetAttributeValue("pontos4", 200);
 		servidor.loja.Registro("questao", "questaoId", "401").SetAttributeValue("midiaXml",
 			"<midias><midia><midiaTipo>perguntaMusica</midiaTipo><urlId>7</urlId><guid>m401</guid><localMenor></localMenor><inativo>false</inativo><url></url></midia></midias>");
 		CriarCenaPartida();
@@ -26,11 +34,11 @@ public class PartidaTests : PartidaBase
 		Rodar(10);
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
 		Assert.Equal("Você ganhou 35 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumoSimples").text);
-		Assert.Equal("35", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineMsgRelatorio_temporadaPontos").text);
+		Assert.Equal(new[] { "65", "1", "155", "2" }, new[] { "semanaPontos", "semanaClassificacao", "temporadaPontos", "temporadaClassificacao" }
+			.Select(l => C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineMsgRelatorio_" + l).text));
 		Assert.Equal("7", Pedidos(20).Single()["qa"]);
 		Assert.Equal(Pedidos(10).Single().resposta, "guid=" + Pedidos(20).Single()["g"]);
-		Assert.Equal("35", servidor.loja.Usuario("1").Attribute("pontos4").Value);
-		Assert.Equal("3", servidor.loja.Usuario("1").Attribute("quantidadeEnergia").Value);
+		Assert.Equal(new[] { "65", "155", "3" }, new[] { "pontosSemana4", "pontos4", "quantidadeEnergia" }.Select(c => ana.Attribute(c).Value));
 		Clicar("NGUI/panelRelatorioPontosGanhos/db_btnHMGS_FinalPartidaSimples_SairClick");
 		Rodar(4);
 		Assert.True(panel.visivel("panelMenuInicial2"));

@@ -259,7 +259,7 @@ namespace UnityEngine
 		readonly List<AnimationState> estados = new List<AnimationState>();
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		AnimationState atual;
+		[NonSerialized] AnimationState atual; // not copied: a copy plays none of the original's states
 
 		public AnimationState this[string name] { get { return estados.FirstOrDefault(e => e.name == name); } }
 		public IEnumerator GetEnumerator() { return estados.GetEnumerator(); }

@@ -313,8 +313,8 @@ namespace UnityEngine
 	}
 
 	// Instantiate: a deep copy of the hierarchy; component fields copied as Unity serialises them
-	// (public and [SerializeField] fields; every field of the stand-ins' own components), and
-	// references inside the copied hierarchy pointed at the copies.
+	// (public and [SerializeField] fields; every field of the stand-ins' own components; an Animation's
+	// clips), and references inside the copied hierarchy pointed at the copies.
 	static class Clonagem
 	{
 		static readonly Assembly montagemStubs = typeof(Clonagem).Assembly;
@@ -358,6 +358,7 @@ namespace UnityEngine
 		static void CopiarCampos(Component de, Component para, Dictionary<Object, Object> mapa)
 		{
 			if (de is Behaviour) ((Behaviour)para).enabledSemCiclo = ((Behaviour)de).enabled;
+			if (de is Animation) foreach (AnimationState e in (Animation)de) ((Animation)para).AddClip(e.clip, e.name);
 			for (Type t = de.GetType(); t != null && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

@@ -1,8 +1,9 @@
-// Stand-in for the game's server: the single match. mtd=10 spends one energy of the user and opens a
-// match (its guid), mtd=34 gives the 9 questions of the category (records in the order of the
-// dicionario, joined by '^', encrypted), mtd=20 takes the hits of the match, adds the points to the
-// user's points in the category and answers the points and the place in the ranking (energy comes back
-// with mtd=25, in Servidor.Loja.cs). The store keeps quantidadeEnergia and pontos<categoria> on
+// Stand-in for the game's server: the single match. mtd=10 spends one energy of the user (none while
+// his unlimited access lasts, AcessoIlimitado) and opens a match (its guid), mtd=34 gives the 9 questions
+// of the category (records in the order of the dicionario, joined by '^', encrypted), mtd=20 takes the
+// hits of the match, adds the points to the user's points of the week and of the season in the category
+// and answers each total and its place in the ranking (energy comes back with mtd=25, in
+// Servidor.Loja.cs). The store keeps quantidadeEnergia, pontosSemana<categoria> and pontos<categoria> on
 // the user, and a "partida" record for each match.
 using System;
 using System.Linq;
@@ -26,7 +27,7 @@ namespace servidor
 		{
 			XElement u = UsuarioDaSessao(r, "g");
 			if (u == null) return "";
-			bool ilimitado = Loja.Campo(u, "acessoIlimitado") == "1";
+			bool ilimitado = AcessoIlimitado(u);
 			if (!ilimitado && Loja.Numero(u, "quantidadeEnergia") <= 0) return "";
 			if (!ilimitado) u.SetAttributeValue("quantidadeEnergia", Loja.Numero(u, "quantidadeEnergia") - 1);
 			string guid = Guid.NewGuid().ToString();
@@ -56,14 +57,18 @@ namespace servidor
 			return RelatorioPontos(u, r["c"], pontosPorAcertos[acertos]);
 		}
 
-		// the points won added to the user's points in the category; the report: the new total and the place among the users
+		// the points won added to the user's points of the week (pontosSemana<c>, as mtd=3 reads them) and of the season
+		// (pontos<c>); the report: each new total (ps, pt; ptt the season's, as mtd=1 gives it) and its place among the users (cs, ct)
 		string RelatorioPontos(XElement u, string categoriaId, int ganhos)
 		{
-			string campo = "pontos" + categoriaId;
-			int pontos = Loja.Numero(u, campo) + ganhos;
-			u.SetAttributeValue(campo, pontos);
-			int classificacao = 1 + loja.Registros("usuario").Count(o => Loja.Numero(o, campo) > pontos);
-			return Resposta("ps", pontos.ToString(), "pt", pontos.ToString(), "ptt", pontos.ToString(), "cs", classificacao.ToString(), "ct", classificacao.ToString());
+			Func<string, string[]> somar = campo =>
+			{
+				int pontos = Loja.Numero(u, campo) + ganhos;
+				u.SetAttributeValue(campo, pontos);
+				return new[] { pontos.ToString(), (1 + loja.Registros("usuario").Count(o => Loja.Numero(o, campo) > pontos)).ToString() };
+			};
+			string[] semana = somar("pontosSemana" + categoriaId), temporada = somar("pontos" + categoriaId);
+			return Resposta("ps", semana[0], "pt", temporada[0], "ptt", temporada[0], "cs", semana[1], "ct", temporada[1]);
 		}
 	}
 }
