@@ -15,7 +15,10 @@ namespace servidor
 	{
 		static readonly string[] camposPessoa = { "usuarioId", "usuarioOrigemId", "imagemEstiloId", "imagemPersonalizada", "redeSocialId", "personagemGuid", "codigo" };
 
+		// one rule each: a user's gender ("1" male) as the game reads it (Usuario.masculino), and language (territorioId 31
+		// Portuguese, as mtd=1 sets it)
 		static string Masculino(XElement u) { string g = Loja.Campo(u, "gender"); return g == "0" || g == "female" ? "0" : "1"; }
+		static string Idioma(XElement u) { return Loja.Campo(u, "territorioId") == "31" ? "Portuguese" : "English"; }
 
 		// the person's public fields, as the lists of friends and people read them
 		static IEnumerable<XElement> Pessoa(XElement u)
@@ -114,7 +117,7 @@ namespace servidor
 		string Mtd85(Requisicao r)
 		{
 			string id = r["s"];
-			XElement eu = loja.Usuario(id);
+			XElement eu = loja.Usuario(id) ?? new XElement("usuario");
 			XElement dono = r["s3"] != "0" ? loja.Usuario(r["s3"]) : loja.Registros("usuario").FirstOrDefault(u =>
 				Loja.Campo(u, "redeSocialId") == r["rsid"] && Loja.Campo(u, "usuarioOrigemId") == r["uoid"]);
 			string donoId = dono == null ? "0" : Loja.Campo(dono, "usuarioId");
@@ -122,8 +125,7 @@ namespace servidor
 			XElement raiz = new XElement("root");
 			for (int c = 1; c <= 7; c++)
 			{
-				string meus = eu == null || Loja.Campo(eu, "pontos" + c) == "" ? "0" : Loja.Campo(eu, "pontos" + c);
-				string dele = dono == null || Loja.Campo(dono, "pontos" + c) == "" ? "0" : Loja.Campo(dono, "pontos" + c);
+				int meus = Loja.Numero(eu, "pontos" + c), dele = dono == null ? 0 : Loja.Numero(dono, "pontos" + c);
 				raiz.Add(new XElement("usuarioPontuacaoCategoria", new XElement("categoriaId", c),
 					new XElement("usuarioId1_menorId", euMenor ? id : donoId),
 					new XElement("pontuacaoTodasTemporadas_usuarioId1_menorId", euMenor ? meus : dele),
@@ -142,7 +144,7 @@ namespace servidor
 				new XElement("nivelPrivacidadeDesafioId", privacidade("nivelPrivacidadeDesafioId")),
 				new XElement("nivelPrivacidadePedidoAmizadeId", privacidade("nivelPrivacidadePedidoAmizadeId")),
 				camposPessoa.Skip(1).Select(c => new XElement(c, dono == null ? "" : Loja.Campo(dono, c))),
-				new XElement("idioma", dono != null && Loja.Campo(dono, "territorioId") == "31" ? "Portuguese" : "English")));
+				new XElement("idioma", dono == null ? "English" : Idioma(dono))));
 			return Resposta("xml", Cifrar(raiz.ToString(SaveOptions.DisableFormatting)));
 		}
 

@@ -175,8 +175,8 @@ namespace servidor
 				{
 					XElement u = loja.Usuario(Loja.Campo(d, "usuarioId_" + lado)) ?? new XElement("usuario");
 					e.Add(new XElement("nome_" + lado, Loja.Nome(u)), new XElement("masculino_" + lado, Masculino(u)),
-						new XElement("idioma_" + lado, Loja.Campo(u, "territorioId") == "31" ? "Portuguese" : "English"),
-						new XElement("pontuacaoTodasTemporadas_" + lado, Loja.Campo(u, "pontos" + r["c"]) == "" ? "0" : Loja.Campo(u, "pontos" + r["c"])),
+						new XElement("idioma_" + lado, Idioma(u)),
+						new XElement("pontuacaoTodasTemporadas_" + lado, Loja.Numero(u, "pontos" + r["c"])),
 						new[] { "imagemEstiloId", "redeSocialId", "personagemGuid", "imagemPersonalizada" }.Select(c => new XElement(c + "_" + lado, Loja.Campo(u, c))));
 				}
 				raiz.Add(e);

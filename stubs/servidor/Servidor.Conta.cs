@@ -59,8 +59,8 @@ namespace servidor
 		// settings: whether strangers may interact with the player (g is the session's guidTemp, sent as is)
 		string Mtd76(Requisicao r)
 		{
-			XElement u = ContaUsuario(r);
-			if (u == null || Loja.Campo(u, "guidTemp") != r.Bruto("g")) return Resposta("retorno", "0");
+			XElement u = ContaUsuario(r, r.Bruto("g"));
+			if (u == null) return Resposta("retorno", "0");
 			u.SetAttributeValue("interagirComDesconhecidos", r["id"]);
 			return Resposta("retorno", "1");
 		}
@@ -68,8 +68,8 @@ namespace servidor
 		// an anonymous player takes an e-mail (ne, free) and a password (pn): ea and gt must be the stored ones
 		string Mtd93(Requisicao r)
 		{
-			XElement u = ContaUsuario(r);
-			if (u == null || Loja.Campo(u, "email") != r["ea"] || Loja.Campo(u, "guidTemp") != r["gt"]
+			XElement u = ContaUsuario(r, r["gt"]);
+			if (u == null || Loja.Campo(u, "email") != r["ea"]
 				|| loja.Registros("usuario").Any(o => Loja.Campo(o, "email") == r["ne"])) return Resposta("sucesso", "0");
 			u.SetAttributeValue("email", r["ne"]);
 			u.SetAttributeValue("senhaCodigo", r.Bruto("pn"));

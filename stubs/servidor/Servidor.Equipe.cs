@@ -45,11 +45,7 @@ namespace servidor
 			return Membros(equipeId).FirstOrDefault(m => Loja.Campo(m, "usuarioId") == usuarioId);
 		}
 
-		string NomeUsuario(string usuarioId)
-		{
-			XElement u = loja.Usuario(usuarioId);
-			return u == null ? "" : Loja.Campo(u, "first_name") + " " + Loja.Campo(u, "last_name");
-		}
+		string NomeUsuario(string usuarioId) { return Loja.Nome(loja.Usuario(usuarioId) ?? new XElement("usuario")); }
 
 		// the user joins the team (leaving the one it had in that category)
 		void Entrar(XElement equipe, string usuarioId)
@@ -76,7 +72,7 @@ namespace servidor
 				.Select(m => loja.Usuario(Loja.Campo(m, "usuarioId"))).Where(u => u != null)
 				.Select(u => string.Join(",", "usuarioId:" + Loja.Campo(u, "usuarioId"), "usuarioOrigemId:" + Loja.Campo(u, "usuarioOrigemId"),
 					"userName:" + Loja.Campo(u, "username"), "usuarioRedeSocialId:" + Loja.Campo(u, "redeSocialId"),
-					"usuarioNome:" + NomeUsuario(Loja.Campo(u, "usuarioId")), "masculino:" + (Loja.Campo(u, "gender") == "1" ? "1" : "0"),
+					"usuarioNome:" + Loja.Nome(u), "masculino:" + Masculino(u),
 					"imagemEstiloId:" + Loja.Campo(u, "imagemEstiloId"), "personagemGuid:" + Loja.Campo(u, "personagemGuid"),
 					"imagemPersonalizada:" + Loja.Campo(u, "imagemPersonalizada"))));
 		}
@@ -94,7 +90,7 @@ namespace servidor
 				XElement amigo = loja.Usuario(presentes.Contains(lider) ? lider : presentes[0]);
 				registros.Add(string.Join(",", "usuarioLiderNome=" + NomeUsuario(lider), "equipeId=" + Loja.Campo(e, "equipeId"),
 					"equipeNome=" + Loja.Campo(e, "equipeNome"), "usuarioId_lider=" + lider, "amigoUrlImagem=" + Loja.Campo(amigo, "urlImagem"),
-					"amigoNome=" + NomeUsuario(Loja.Campo(amigo, "usuarioId")), "masculino=" + (Loja.Campo(amigo, "gender") == "1" ? "1" : "0"),
+					"amigoNome=" + Loja.Nome(amigo), "masculino=" + Masculino(amigo),
 					"quantidadeAmigosNaEquipe=" + presentes.Count));
 			}
 			return string.Join(";", registros);

@@ -15,13 +15,6 @@ namespace servidor
 		const string temporadaAtual = "1"; // the season that mtd=1 gives
 		const string urlAvaliacao = "market://details?id=com.lordanix.maxquiz";
 
-		// the user of "s" when "s2" is its coded id (and, when asked, "t" its key of the last sync)
-		XElement UsuarioConfirmado(Requisicao r, bool chave)
-		{
-			XElement u = ContaUsuario(r);
-			return u == null || (chave && Loja.Campo(u, "chaveAleatoria") != r["t"]) ? null : u;
-		}
-
 		static string Limpo(string v) { return new string(v.Where(ch => ",;=|".IndexOf(ch) < 0).ToArray()); }
 		static string Data(DateTime d) { return d.Year + "/" + d.Month + "/" + d.Day; }
 		static DateTime LerData(string v)
@@ -46,7 +39,7 @@ namespace servidor
 				"imagemEstiloId=" + Loja.Campo(x.u, "imagemEstiloId"), "personagemGuid=" + Limpo(Loja.Campo(x.u, "personagemGuid")),
 				"imagemPersonalizada=" + Limpo(Loja.Campo(x.u, "imagemPersonalizada")), "userName=" + Limpo(Loja.Campo(x.u, "username")),
 				"redeSocialId=" + Limpo(Loja.Campo(x.u, "redeSocialId")), "nomeEquipe=" + NomeEquipe(x.u, c), "pontosTodasTemporadas=" + Loja.Numero(x.u, "pontos" + c),
-				"masculino=" + (Loja.Campo(x.u, "gender") == "0" || Loja.Campo(x.u, "gender") == "female" ? "0" : "1"))));
+				"masculino=" + Masculino(x.u))));
 			XElement eu = loja.Usuario(r["s"]) ?? new XElement("usuario");
 			int meus = Loja.Numero(eu, campo);
 			return lista + "|pontos=" + meus + ",classificacao=" + (ranking.Count(x => x.p > meus) + 1) + ",pontosUsuarioTodasTemporadas="
@@ -76,8 +69,8 @@ namespace servidor
 		// mtd=24: the player rates the app (once): the store's page to open
 		string Mtd24(Requisicao r)
 		{
-			XElement u = UsuarioConfirmado(r, false);
-			if (u == null || Loja.Campo(u, "guidTemp") != r["gt"] || (Loja.Campo(u, "avaliacaoAppFornecedorId") != "" && Loja.Campo(u, "avaliacaoAppFornecedorId") != "0"))
+			XElement u = ContaUsuario(r, r["gt"]);
+			if (u == null || (Loja.Campo(u, "avaliacaoAppFornecedorId") != "" && Loja.Campo(u, "avaliacaoAppFornecedorId") != "0"))
 				return Resposta("avaliacaoOk", "0");
 			u.SetAttributeValue("avaliacaoAppFornecedorId", r.Bruto("f"));
 			return Resposta("avaliacaoOk", "1", "url", Uri.EscapeDataString(urlAvaliacao));
@@ -86,8 +79,8 @@ namespace servidor
 		// mtd=25: energy reloaded, one more (rt=0) or full (rt=1), 4 at most
 		string Mtd25(Requisicao r)
 		{
-			XElement u = UsuarioConfirmado(r, true);
-			if (u == null || Loja.Campo(u, "guidTemp") != r["g"]) return Resposta("ok", "0");
+			XElement u = ContaUsuario(r, r["g"], r["t"]);
+			if (u == null) return Resposta("ok", "0");
 			int energia = r["rt"] == "1" ? 4 : Math.Min(4, Loja.Numero(u, "quantidadeEnergia") + 1);
 			u.SetAttributeValue("quantidadeEnergia", energia);
 			return Resposta("ok", "1", "quantidadeEnergia", energia.ToString());
@@ -100,7 +93,7 @@ namespace servidor
 
 		string Compra(Requisicao r, string produto)
 		{
-			XElement u = UsuarioConfirmado(r, true);
+			XElement u = ContaUsuario(r, null, r["t"]);
 			string token = r["purchaseToken"], produtoJson = "", tokenJson = "";
 			try
 			{
@@ -135,7 +128,7 @@ namespace servidor
 		// mtd=27: a promo code (record "promoCode": codigo, quantidadeDias, removerInterstitial, validoAte), once per user
 		string Mtd27(Requisicao r)
 		{
-			XElement u = UsuarioConfirmado(r, false);
+			XElement u = ContaUsuario(r);
 			string codigo = r["c"].Trim();
 			XElement p = loja.Registros("promoCode").FirstOrDefault(x => Loja.Campo(x, "codigo") == codigo);
 			if (u == null || p == null || LerData(Loja.Campo(p, "validoAte")) < DateTime.Today

@@ -16,16 +16,9 @@ namespace servidor
 		const int energiaMaxima = 4;
 		static readonly int[] pontosPorAcertos = { 0, 5, 10, 15, 20, 25, 30, 35, 40, 50 };
 
-		// the user of the request, when its session key (guidTemp) is the one of his last sync
-		XElement UsuarioDaSessao(Requisicao r, string campoGuid)
-		{
-			XElement u = loja.Usuario(r["s"]);
-			return u != null && Loja.Campo(u, "guidTemp") == r[campoGuid] ? u : null;
-		}
-
 		string Mtd10(Requisicao r)
 		{
-			XElement u = UsuarioDaSessao(r, "g");
+			XElement u = ContaUsuario(r, r["g"]);
 			if (u == null) return "";
 			bool ilimitado = AcessoIlimitado(u);
 			if (!ilimitado && Loja.Numero(u, "quantidadeEnergia") <= 0) return "";

@@ -10,9 +10,8 @@ namespace servidor
 	{
 		string Mtd81(Requisicao r)
 		{
-			XElement u = ContaUsuario(r);
-			if (u == null || r["g"] != Loja.Campo(u, "guidTemp"))
-				return Resposta("ok", "0");
+			XElement u = ContaUsuario(r, r["g"]);
+			if (u == null) return Resposta("ok", "0");
 			u.SetAttributeValue("imagemEstiloId", r["i"]);
 			if (r["i"] == "3" && r.arquivos.ContainsKey("binario"))
 			{

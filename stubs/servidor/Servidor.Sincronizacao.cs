@@ -83,7 +83,7 @@ namespace servidor
 			for (int c = 1; c <= 7; c++)
 			{
 				raiz.Add(new XElement("usuarioCategoria", new XElement("categoriaId", c),
-					new XElement("TotalPontos", Loja.Campo(u, "pontos" + c) == "" ? "0" : Loja.Campo(u, "pontos" + c)),
+					new XElement("TotalPontos", Loja.Numero(u, "pontos" + c)),
 					new XElement("faseCampeonato", Loja.Campo(u, "fase" + c) == "" ? "1" : Loja.Campo(u, "fase" + c))));
 				raiz.Add(new XElement("categoriaTemporada", new XElement("categoriaId", c), new XElement("temporada", "1")));
 				raiz.Add(new XElement("quantidadeDesafioNaoDisputado", new XElement("categoriaId", c), new XElement("quantidade",

@@ -100,11 +100,13 @@ namespace servidor
 			catch (Exception) { }
 		}
 
-		// the user of s, when s2 is its id coded as the game codes it (fug.codificarId)
-		XElement ContaUsuario(Requisicao r)
+		// the user of s, when s2 is its id coded as the game codes it (fug.codificarId) and, when given, guidTemp
+		// is its session key (of its last sync) and chave its chaveAleatoria
+		XElement ContaUsuario(Requisicao r, string guidTemp = null, string chave = null)
 		{
 			XElement u = loja.Usuario(r["s"]);
-			return u != null && r["s2"] == fug.codificarId(r.Inteiro("s")).ToString() ? u : null;
+			return u != null && r["s2"] == fug.codificarId(r.Inteiro("s")).ToString() && (guidTemp == null || Loja.Campo(u, "guidTemp") == guidTemp)
+				&& (chave == null || Loja.Campo(u, "chaveAleatoria") == chave) ? u : null;
 		}
 
 		// "k=v;k2=v2" from pairs; values that the game decrypts go through Cifrar
