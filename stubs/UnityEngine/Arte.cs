@@ -16,7 +16,6 @@ namespace UnityEngine
 {
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class Texture : Object
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public TextureWrapMode wrapMode;
-		public FilterMode filterMode;
 	}
 
 	public class Texture2D : Texture
@@ -134,7 +132,6 @@ namespace UnityEngine
 		public int depth;
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
 		public bool Create() { return true; }
-		public void Release() { }
 	}
 
 	public class Shader : Object
@@ -156,7 +153,6 @@ namespace UnityEngine
 		public Texture GetTexture(string propertyName) { Texture t; return texturas.TryGetValue(propertyName, out t) ? t : null; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { escalas[propertyName] = scale; }
 		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return escalas.TryGetValue(propertyName, out v) ? v : new Vector2(1, 1); }
-		public void SetColor(string propertyName, Color c) { if (propertyName == "_Color") color = c; }
 	}
 
 	public class Renderer : Component
@@ -264,7 +260,6 @@ namespace UnityEngine
 		public AnimationState this[string name] { get { return estados.FirstOrDefault(e => e.name == name); } }
 		public IEnumerator GetEnumerator() { return estados.GetEnumerator(); }
 		public void AddClip(AnimationClip c, string newName) { if (this[newName] == null) estados.Add(new AnimationState { name = newName, clip = c, wrapMode = c.wrapMode }); }
-		public AnimationClip GetClip(string name) { AnimationState e = this[name]; return e == null ? null : e.clip; }
 		public bool isPlaying { get { return atual != null; } }
 		public bool IsPlaying(string name) { return atual != null && atual.name == name; }
 		public bool Play() { return clip != null && Play(clip.name); }
@@ -332,8 +327,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public int fontSize;
-		public float characterSize = 1f;
 	}
 
 	public class TextAsset : Object

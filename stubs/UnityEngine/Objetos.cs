@@ -9,7 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -20,7 +19,6 @@ namespace UnityEngine
 		readonly int id = ++proximoId;
 		string _name = "";
 		internal bool destruido;
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -196,7 +194,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 	}
 
 	public class Behaviour : Component

@@ -130,7 +130,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue) { float v; return float.TryParse(Ler(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return Ler(key) != null; }
 		public static void DeleteKey(string key) { if (Valores().Remove(key)) Save(); }
-		public static void DeleteAll() { Valores().Clear(); Save(); }
 	}
 
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, Landscape = 3, LandscapeRight = 4, AutoRotation = 5 }
@@ -180,7 +179,6 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
