@@ -9,7 +9,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -20,7 +19,6 @@ namespace UnityEngine
 		readonly int id = ++proximoId;
 		string _name = "";
 		internal bool destruido;
-		public HideFlags hideFlags;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -197,7 +195,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 	}
 
 	public class Behaviour : Component
@@ -314,8 +311,8 @@ namespace UnityEngine
 	}
 
 	// Instantiate: a deep copy of the hierarchy; component fields copied as Unity serialises them
-	// (public and [SerializeField] fields; every field of the stand-ins' own components), and
-	// references inside the copied hierarchy pointed at the copies.
+	// (public and [SerializeField] fields; every field of the stand-ins' own components; an Animation's
+	// clips), and references inside the copied hierarchy pointed at the copies.
 	static class Clonagem
 	{
 		static readonly Assembly montagemStubs = typeof(Clonagem).Assembly;
@@ -359,6 +356,7 @@ namespace UnityEngine
 		static void CopiarCampos(Component de, Component para, Dictionary<Object, Object> mapa)
 		{
 			if (de is Behaviour) ((Behaviour)para).enabledSemCiclo = ((Behaviour)de).enabled;
+			if (de is Animation) foreach (AnimationState e in (Animation)de) ((Animation)para).AddClip(e.clip, e.name);
 			for (Type t = de.GetType(); t != null && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
