@@ -235,8 +235,8 @@ public class CampeonatoTests : PartidaBase
 
 	// job 5: the online opponent as the node connection's web view delivers its messages: connected, the
 	// opponent found (he is player 1), his questions (the same ones from the server, mtd=35), his answers;
-	// the player's answers go out as the alternatives chosen, with the times used; 1-2 after the round: the player loses (no report). Then the
-	// connection drops, and "sair" closes the browser (the host's part) back to the menu
+	// the player's answers go out as the alternatives chosen, with the times used; 1-2 after the round: the
+	// player loses (no report). Then the connection drops, and "sair" closes the browser back to the menu
 	[Fact]
 	public void AdversarioOnline()
 	{
@@ -268,8 +268,9 @@ public class CampeonatoTests : PartidaBase
 			XElement questao = AguardarPergunta();
 			Assert.Equal((409 - i).ToString(), questao.Attribute("questaoId").Value);
 			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12");
-			escolhidas[i] = C<script_text>(Resposta(Botao(questao, minhas[i]))).texto;
-			Clicar(Resposta(Botao(questao, minhas[i])));
+			string botao = Resposta(Botao(questao, minhas[i]));
+			escolhidas[i] = C<script_text>(botao).texto;
+			Clicar(botao);
 		}
 		Rodar(12);
 		Assert.True(panel.visivel("panelOnlineDerrota"));

@@ -47,8 +47,8 @@ public class PartidaTests : PartidaBase
 	}
 
 	// a wrong answer shows the error and the right alternative and the match goes on; the clock shows the
-	// seconds left; a question whose time runs out ends the match: no points report, back to the menu with the energy spent. The player
-	// watches the intro (the seed picks intro 2, moved on by its clip's events)
+	// seconds left; a question whose time runs out ends the match: no points report, back to the menu with
+	// the energy spent. The player watches the intro (the seed picks intro 2, moved on by its clip's events)
 	[Fact]
 	public void RespostaErradaETempoEsgotado()
 	{
