@@ -64,7 +64,7 @@ public class PartidaTests : PartidaBase
 		Assert.Equal(new Color(1, 0.75f, 0.75f), C<UILabel>(Resposta(errada) + "/Label").color);
 		Assert.Equal(new Color(0.5f, 1, 0.5f), C<UILabel>(Resposta(certa) + "/Label").color);
 		AguardarPergunta();
-		Rodar(5);
+		Rodar(5.5f);
 		Assert.Equal("15", C<UILabel>("NGUI/panelOpcoes/tempoCircular").text);
 		Rodar(15);
 		Assert.True(panel.visivel("panelTempoEsgotado"));
