@@ -46,6 +46,29 @@ public class PartidaTests : PartidaBase
 		SemErros();
 	}
 
+	// the device goes offline before the last answer: the points report gets no reply, and the report
+	// screen still ends with its exit button, which takes the player back to the menu
+	[Fact]
+	public void RelatorioSemRespostaDoServidor()
+	{
+		CriarCenaPartida();
+		Entrar("1", 4);
+		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+		PularAbertura();
+		for (int i = 0; i < 8; i++)
+			Responder(true);
+		XElement ultima = AguardarPergunta();
+		System.Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", null);
+		Clicar(Resposta(Botao(ultima, true)));
+		Rodar(10);
+		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
+		Assert.True(C<UILabel>("NGUI/panelRelatorioPontosGanhos/db_btnHMGS_FinalPartidaSimples_SairClick/Label").enabled);
+		Clicar("NGUI/panelRelatorioPontosGanhos/db_btnHMGS_FinalPartidaSimples_SairClick");
+		Rodar(4);
+		Assert.True(panel.visivel("panelMenuInicial2"));
+		Assert.Empty(Pedidos(20));
+	}
+
 	// a wrong answer shows the error and the right alternative and the match goes on; the clock shows the
 	// seconds left; a question whose time runs out ends the match: no points report, back to the menu with
 	// the energy spent. The player watches the intro (the seed picks intro 2, moved on by its clip's events)

@@ -292,7 +292,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 			if(lbl("lblVitoriaOnlineMsgRelatorio_semanaClassificacao").text=="..."){
 				yield return new WaitForSeconds(1f);
 			}else{
-				i=6;
+				iTempo=6;
 			}
 			iTempo++;
 		}
@@ -302,8 +302,8 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		lbl("lblVitoriaOnlineMsgRelatorio_semanaClassificacao").enabled = true;
 		lbl("lblVitoriaOnlineMsgRelatorio_semanaPontos").enabled = true;
 
-		v1 = int.Parse(lbl("lblVitoriaOnlineMsgRelatorio_semanaClassificacao").text);
-		v2 = int.Parse(lbl("lblVitoriaOnlineMsgRelatorio_semanaPontos").text);
+		int.TryParse(lbl("lblVitoriaOnlineMsgRelatorio_semanaClassificacao").text, out v1);
+		int.TryParse(lbl("lblVitoriaOnlineMsgRelatorio_semanaPontos").text, out v2);
 		
 		for(i=10;i>0;i--){
 			lbl("lblVitoriaOnlineMsgRelatorio_semanaClassificacao").text = int.Parse((v1/i).ToString()).ToString();
@@ -325,8 +325,8 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		lbl("lblVitoriaOnlineMsgRelatorio_temporadaClassificacao").enabled = true;
 		lbl("lblVitoriaOnlineMsgRelatorio_temporadaPontos").enabled = true;
 		
-		v1 = int.Parse(lbl("lblVitoriaOnlineMsgRelatorio_temporadaClassificacao").text);
-		v2 = int.Parse(lbl("lblVitoriaOnlineMsgRelatorio_temporadaPontos").text);
+		int.TryParse(lbl("lblVitoriaOnlineMsgRelatorio_temporadaClassificacao").text, out v1);
+		int.TryParse(lbl("lblVitoriaOnlineMsgRelatorio_temporadaPontos").text, out v2);
 		
 		for(i=10;i>0;i--){
 			lbl("lblVitoriaOnlineMsgRelatorio_temporadaClassificacao").text = int.Parse((v1/i).ToString()).ToString();
