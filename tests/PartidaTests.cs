@@ -8,7 +8,9 @@ public class PartidaTests : PartidaBase
 	// job 4: a single match from the play button to the result and back to the menu: one energy spent,
 	// the 9 questions of the category, 7 right answers give the 7th points of "5,10,15,20,25,30,35,40,50";
 	// the report sent holds the hits, the server adds the points to the week's and the season's, each reported
-	// with its own place; an unlimited access that ended plays on energy; the first question's music is prefetched
+	// with its own place; an unlimited access that ended plays on energy; the first question's music is prefetched;
+	// the alternatives come a second after the spoken question (not after the time to read a long text); an
+	// image shown after the answer comes on the big screen when the player answers, though the next question has none
 	[Fact]
 	public void PartidaSimplesDoJogarAoResultado()
 	{
@@ -21,6 +23,12 @@ public class PartidaTests : PartidaBase
 		bruno.SetAttributeValue("pontos4", 200);
 		servidor.loja.Registro("questao", "questaoId", "401").SetAttributeValue("midiaXml",
 			"<midias><midia><midiaTipo>perguntaMusica</midiaTipo><urlId>7</urlId><guid>m401</guid><localMenor></localMenor><inativo>false</inativo><url></url></midia></midias>");
+		XElement q402 = servidor.loja.Registro("questao", "questaoId", "402");
+		string longa = "Qual gás as plantas absorvem do ar, pela folha, durante a fotossíntese, para produzir o açúcar de que se alimentam?";
+		q402.SetAttributeValue("pergunta", longa);
+		q402.SetAttributeValue("apresentarImagemAposResposta", "1");
+		q402.SetAttributeValue("midiaXml",
+			"<midias><midia><midiaTipo>perguntaImagemVideo</midiaTipo><urlId>8</urlId><guid>i402</guid><localMenor></localMenor><inativo>true</inativo><url></url></midia></midias>");
 		CriarCenaPartida();
 		Entrar("1", 4);
 		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
@@ -29,7 +37,17 @@ public class PartidaTests : PartidaBase
 		Assert.Equal("3/4", PlayerPrefs.GetString("tituloEnergia"));
 		Responder(true);
 		Assert.Equal("m401", C<AudioSource>("sons/musicaPergunta").clip.name);
-		foreach (bool certa in new[] { true, false, true, false, true, true, true, true })
+		for (int i = 0; i < 100 && C<UILabel>("NGUI/panelPergunta/pergunta").text != longa; i++)
+			Rodar(0.1f);
+		float inicio = Time.time, fala = C<AudioSource>("NGUI/panelPergunta/pergunta").clip.length;
+		XElement questao = AguardarPergunta();
+		Assert.InRange(Time.time - inicio, fala + 1.7f, fala + 2.2f);
+		Renderer telaoImagem = C<Renderer>(telao + "telaoMidiaImagem");
+		Assert.Null(telaoImagem.material.mainTexture);
+		Clicar(Resposta(Botao(questao, true)));
+		Assert.NotNull(telaoImagem.material.mainTexture);
+		Assert.True(telaoImagem.enabled);
+		foreach (bool certa in new[] { false, true, false, true, true, true, true })
 			Responder(certa);
 		Rodar(10);
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));

@@ -14,7 +14,7 @@ IEnumerator apresentarPerguntaMidia(string momento) {
 
 	int pn=perguntaNumero+1;
 
-	if (!downloadMidia.htPerguntaMidia.ContainsKey(pn)) yield break;
+	if (!downloadMidia.htPerguntaMidia.ContainsKey(momento=="inicioPergunta" ? pn : pn-1)) yield break;
 
 	
 	string apresentarImagensAposResposta = string.Empty;
@@ -490,7 +490,7 @@ if (modoTTS=="1") {
 
 	panel.retornarPanel("panelOpcoes").transform.localPosition = new Vector3(280,0,0);
 
-	if (GameObject.Find("pergunta").GetComponent<AudioSource>() == null) { //TTS modoTTS
+	if (GameObject.Find("pergunta").GetComponent<AudioSource>() != null && GameObject.Find("pergunta").GetComponent<AudioSource>().clip != null) { //TTS modoTTS
 		yield return new WaitForSeconds(GameObject.Find("pergunta").GetComponent<AudioSource>().clip.length);
 	} else {
 		yield return new WaitForSeconds(calcularTempoApresentacaoTextoPergunta(pergunta));
