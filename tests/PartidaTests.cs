@@ -87,6 +87,29 @@ public class PartidaTests : PartidaBase
 		Assert.Empty(Pedidos(20));
 	}
 
+	// on a device of low performance an image shown with the question comes on the big screen
+	[Fact]
+	public void ImagemNoAparelhoDeBaixoDesempenho()
+	{
+		bool original = Usuario._hardwareBaixaPerformance;
+		try
+		{
+			Usuario._hardwareBaixaPerformance = true;
+			servidor.loja.Registro("questao", "questaoId", "401").SetAttributeValue("midiaXml",
+				"<midias><midia><midiaTipo>perguntaImagemVideo</midiaTipo><urlId>8</urlId><guid>i401</guid><localMenor></localMenor><inativo>true</inativo><url></url></midia></midias>");
+			CriarCenaPartida();
+			Entrar("1", 4);
+			Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+			PularAbertura();
+			AguardarPergunta();
+			Renderer telaoImagem = C<Renderer>(telao + "telaoMidiaImagem");
+			Assert.NotNull(telaoImagem.material.mainTexture);
+			Assert.True(telaoImagem.enabled);
+			SemErros();
+		}
+		finally { Usuario._hardwareBaixaPerformance = original; }
+	}
+
 	// a wrong answer shows the error and the right alternative and the match goes on; the clock shows the
 	// seconds left; a question whose time runs out ends the match: no points report, back to the menu with
 	// the energy spent. The player watches the intro (the seed picks intro 2, moved on by its clip's events)

@@ -380,6 +380,7 @@ public class script_downloadMidia : MonoBehaviour
 				}
 				else if(Usuario.hardwareBaixaPerformance())
 				{
+					_di.image = _di.image ?? new Texture2D(4, 4);
 					www.LoadImageIntoTexture((Texture2D)_di.image);
 				}
 				else
@@ -387,7 +388,8 @@ public class script_downloadMidia : MonoBehaviour
 					_di.image = www.texture;
 				}
 			}
-			_di.concluido = true;
+			if(_di == di)
+				_di.concluido = true;
 		}			
 
 		www.Dispose();
