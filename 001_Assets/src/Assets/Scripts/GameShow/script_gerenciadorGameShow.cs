@@ -736,7 +736,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		
 		partidaRespostas += alternativa.ToString();
 		
-		partidaTempo += GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().tempoAtual.ToString();
+		partidaTempo += GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().tempoAtual.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		
 		if(jogadorLocal){
 			partidaOnline_pgRespostas = partidaRespostas; 
