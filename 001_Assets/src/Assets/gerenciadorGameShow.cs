@@ -243,10 +243,6 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 	public IEnumerator jogador1ConfigurouQuestoes_processarIENUMERATOR(string questoes)
 	{
 		yield return(StartCoroutine(configurarQuestoesEquivalentes(questoes)));
-		
-		enviarAcao("jogador2ConfigurouQuestoesEquivalentes", string.Empty);
-		
-		StartCoroutine(iniciarPartidaConfiguracao());
 	}
 	
 	public void ativarDesativarLogoFlareSpot(bool ativar)
