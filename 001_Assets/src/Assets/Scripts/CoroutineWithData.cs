@@ -15,11 +15,11 @@ public class CoroutineWithData {
 
 	private IEnumerator Run() {
 		while (target.MoveNext()) {
+			yield return target.Current;
 			if (target.Current is WWW) {
 				www = (WWW)target.Current;
 				text = fug.processarWebReq(www);
 			}
-			yield return target.Current;
 		}
 	}
 }
