@@ -243,6 +243,11 @@ public partial class script_btnClick : MonoBehaviour{
 
 		transform.parent.Find ("iconeAguarde").GetComponent<script_rotacao>().enabled = false;
 		transform.parent.Find ("iconeAguarde").GetComponent<UISprite> ().enabled = false;
+		if (cd.www == null) {
+			btn.Find ("play").GetComponent<UISprite> ().enabled = true;
+			btn.Find ("stop").GetComponent<UISprite> ().enabled = false;
+			yield break;
+		}
 		btn.GetComponent<AudioSource> ().clip = cd.www.audioClip;
 		if (btn.Find ("stop").GetComponent<UISprite> ().enabled) {
 			btn.GetComponent<AudioSource> ().Play ();

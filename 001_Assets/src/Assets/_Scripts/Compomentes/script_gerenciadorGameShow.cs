@@ -349,7 +349,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 				for(int i=0;i<=sequenciaInter.Length-1;i++){
 					string appIdentityInter = sequenciaInter[i];
 					
-					if(!GameObject.Find("_gerenciadorPropaganda").GetComponent<script_gerenciadorPropaganda>().InterstitialCarrregado[appIdentityInter]) ;
+					if(!GameObject.Find("_gerenciadorPropaganda").GetComponent<script_gerenciadorPropaganda>().InterstitialCarrregado[appIdentityInter])
 					GameObject.Find("_gerenciadorPropaganda").GetComponent<script_gerenciadorPropaganda>().invocarInterstitialAdCarregar(appIdentityInter);
 				}
 			}
