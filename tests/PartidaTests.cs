@@ -8,7 +8,9 @@ public class PartidaTests : PartidaBase
 	// job 4: a single match from the play button to the result and back to the menu: one energy spent,
 	// the 9 questions of the category, 7 right answers give the 7th points of "5,10,15,20,25,30,35,40,50";
 	// the report sent holds the hits, the server adds the points to the week's and the season's, each reported
-	// with its own place; an unlimited access that ended plays on energy; the first question's music is prefetched
+	// with its own place; an unlimited access that ended plays on energy; the first question's music is prefetched;
+	// the alternatives come a second after the spoken question (not after the time to read a long text); an
+	// image shown after the answer comes on the big screen when the player answers, though the next question has none
 	[Fact]
 	public void PartidaSimplesDoJogarAoResultado()
 	{
@@ -21,6 +23,12 @@ public class PartidaTests : PartidaBase
 		bruno.SetAttributeValue("pontos4", 200);
 		servidor.loja.Registro("questao", "questaoId", "401").SetAttributeValue("midiaXml",
 			"<midias><midia><midiaTipo>perguntaMusica</midiaTipo><urlId>7</urlId><guid>m401</guid><localMenor></localMenor><inativo>false</inativo><url></url></midia></midias>");
+		XElement q402 = servidor.loja.Registro("questao", "questaoId", "402");
+		string longa = "Qual gás as plantas absorvem do ar, pela folha, durante a fotossíntese, para produzir o açúcar de que se alimentam?";
+		q402.SetAttributeValue("pergunta", longa);
+		q402.SetAttributeValue("apresentarImagemAposResposta", "1");
+		q402.SetAttributeValue("midiaXml",
+			"<midias><midia><midiaTipo>perguntaImagemVideo</midiaTipo><urlId>8</urlId><guid>i402</guid><localMenor></localMenor><inativo>true</inativo><url></url></midia></midias>");
 		CriarCenaPartida();
 		Entrar("1", 4);
 		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
@@ -29,7 +37,17 @@ public class PartidaTests : PartidaBase
 		Assert.Equal("3/4", PlayerPrefs.GetString("tituloEnergia"));
 		Responder(true);
 		Assert.Equal("m401", C<AudioSource>("sons/musicaPergunta").clip.name);
-		foreach (bool certa in new[] { true, false, true, false, true, true, true, true })
+		for (int i = 0; i < 100 && C<UILabel>("NGUI/panelPergunta/pergunta").text != longa; i++)
+			Rodar(0.1f);
+		float inicio = Time.time, fala = C<AudioSource>("NGUI/panelPergunta/pergunta").clip.length;
+		XElement questao = AguardarPergunta();
+		Assert.InRange(Time.time - inicio, fala + 1.7f, fala + 2.2f);
+		Renderer telaoImagem = C<Renderer>(telao + "telaoMidiaImagem");
+		Assert.Null(telaoImagem.material.mainTexture);
+		Clicar(Resposta(Botao(questao, true)));
+		Assert.NotNull(telaoImagem.material.mainTexture);
+		Assert.True(telaoImagem.enabled);
+		foreach (bool certa in new[] { false, true, false, true, true, true, true })
 			Responder(certa);
 		Rodar(10);
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
@@ -44,6 +62,52 @@ public class PartidaTests : PartidaBase
 		Assert.True(panel.visivel("panelMenuInicial2"));
 		Assert.False(gms.partidaEmAndamento);
 		SemErros();
+	}
+
+	// the device goes offline before the last answer: the points report gets no reply, and the report
+	// screen still ends with its exit button, which takes the player back to the menu
+	[Fact]
+	public void RelatorioSemRespostaDoServidor()
+	{
+		CriarCenaPartida();
+		Entrar("1", 4);
+		Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+		PularAbertura();
+		for (int i = 0; i < 8; i++)
+			Responder(true);
+		XElement ultima = AguardarPergunta();
+		System.Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", null);
+		Clicar(Resposta(Botao(ultima, true)));
+		Rodar(10);
+		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
+		Assert.True(C<UILabel>("NGUI/panelRelatorioPontosGanhos/db_btnHMGS_FinalPartidaSimples_SairClick/Label").enabled);
+		Clicar("NGUI/panelRelatorioPontosGanhos/db_btnHMGS_FinalPartidaSimples_SairClick");
+		Rodar(4);
+		Assert.True(panel.visivel("panelMenuInicial2"));
+		Assert.Empty(Pedidos(20));
+	}
+
+	// on a device of low performance an image shown with the question comes on the big screen
+	[Fact]
+	public void ImagemNoAparelhoDeBaixoDesempenho()
+	{
+		bool original = Usuario._hardwareBaixaPerformance;
+		try
+		{
+			Usuario._hardwareBaixaPerformance = true;
+			servidor.loja.Registro("questao", "questaoId", "401").SetAttributeValue("midiaXml",
+				"<midias><midia><midiaTipo>perguntaImagemVideo</midiaTipo><urlId>8</urlId><guid>i401</guid><localMenor></localMenor><inativo>true</inativo><url></url></midia></midias>");
+			CriarCenaPartida();
+			Entrar("1", 4);
+			Clicar("NGUI/panelMenuInicial2/db_btnJogarClick");
+			PularAbertura();
+			AguardarPergunta();
+			Renderer telaoImagem = C<Renderer>(telao + "telaoMidiaImagem");
+			Assert.NotNull(telaoImagem.material.mainTexture);
+			Assert.True(telaoImagem.enabled);
+			SemErros();
+		}
+		finally { Usuario._hardwareBaixaPerformance = original; }
 	}
 
 	// a wrong answer shows the error and the right alternative and the match goes on; the clock shows the
@@ -64,7 +128,7 @@ public class PartidaTests : PartidaBase
 		Assert.Equal(new Color(1, 0.75f, 0.75f), C<UILabel>(Resposta(errada) + "/Label").color);
 		Assert.Equal(new Color(0.5f, 1, 0.5f), C<UILabel>(Resposta(certa) + "/Label").color);
 		AguardarPergunta();
-		Rodar(5);
+		Rodar(5.5f);
 		Assert.Equal("15", C<UILabel>("NGUI/panelOpcoes/tempoCircular").text);
 		Rodar(15);
 		Assert.True(panel.visivel("panelTempoEsgotado"));
