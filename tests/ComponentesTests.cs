@@ -96,7 +96,7 @@ public class ComponentesTests : PartidaBase
 	}
 
 	// script_loader downloads its caminho from the server into its own image and into its destinos
-	// (script_imgContainer or a renderer); a sound path goes into the AudioSources
+	// (script_imgContainer or a renderer); a sound path goes into the AudioSources; a missing file sets nothing
 	[Fact]
 	public void LoaderBaixaOCaminhoParaImagemSomEDestinos()
 	{
@@ -108,6 +108,9 @@ public class ComponentesTests : PartidaBase
 		som.caminho = "http://gameserver.example/pimgs/vinheta.mp3";
 		som.destinos = new[] { Obj("telao/eco", "AudioSource").transform };
 		som.delay = 1;
+		script_loader falta = Obj("telao/faltando", "script_imgContainer,script_loader").GetComponent<script_loader>();
+		falta.caminho = "http://gameserver.example/cartazes/faltando.png";
+		falta.destinos = new[] { Obj("telao/copiaFaltando", "script_imgContainer").transform };
 		Rodar(0.5f);
 		Assert.Null(C<AudioSource>("telao/som").clip);
 		Rodar(1);
@@ -116,6 +119,9 @@ public class ComponentesTests : PartidaBase
 		Assert.Equal(1, C<MeshRenderer>("telao/quadro").material.mainTexture.width);
 		Assert.Equal("vinheta", C<AudioSource>("telao/som").clip.name);
 		Assert.Equal(1f, C<AudioSource>("telao/eco").clip.length);
+		Rodar(2);
+		Assert.Null(C<script_imgContainer>("telao/faltando").textura);
+		Assert.Null(C<script_imgContainer>("telao/copiaFaltando").textura);
 		SemErros();
 	}
 

@@ -45,6 +45,10 @@ public class script_loader : MonoBehaviour {
 			yield return www;
 
 			try{
+				if( !string.IsNullOrEmpty(www.error) ){
+					throw new System.Exception(www.error);
+				} 	
+				tentativas     = (limiteTentativas + 1);//caso tenha chegado aqui o download ocorreu com sucesso, fim da repeticao
 	        	if(url.EndsWith(".mp3") || url.EndsWith(".ogg") || url.EndsWith(".wav")){
 					GetComponent<AudioSource>().clip = www.audioClip;
 				}
@@ -72,12 +76,6 @@ public class script_loader : MonoBehaviour {
 						}
 					}
 				}
-
-				if( !string.IsNullOrEmpty(www.error) ){
-					throw new System.Exception(www.error);
-				} 	
-
-				tentativas     = (limiteTentativas + 1);//caso tenha chegado aqui o download ocorreu com sucesso, fim da repeticao
 			}
 			catch(System.Exception ex){
 			    print("ERRO LOADER:"+ex.Message+" - "+url);
