@@ -97,12 +97,12 @@ public class iTween : MonoBehaviour
 	}
 
 	// A newer tween of the same kind on the same axes takes over from the older ones
-	// as iTween does it, an older tween of the same kind on the same axes ends when the new one starts
+	// as iTween does it, an older tween of the same kind on the same axes, already running, ends when the new one starts
 	void Start()
 	{
 		foreach (iTween o in GetComponents<iTween>())
 		{
-			if (o == this || o.tipo != tipo) continue;
+			if (o == this || !o.iniciado || o.tipo != tipo) continue;
 			if (!(o.eixos[0] && eixos[0]) && !(o.eixos[1] && eixos[1]) && !(o.eixos[2] && eixos[2])) continue;
 			if (tipo == Tipo.sacudirEscala) inicio = o.inicio;	// a punch swings around the scale before any punch
 			DestroyImmediate(o);

@@ -255,6 +255,26 @@ public class ComponentesTests : PartidaBase
 		finally { Usuario._hardwareBaixaPerformance = original; }
 	}
 
+	// the shots while a question waits for its answer: the big screen's while the question shows its media
+	// (focoCamera "telao", as apresentarPerguntaMidia sets it); once the focus moves to the host, the big
+	// screen's next turn hands over to the host's shot, which the camera then follows alone
+	[Fact]
+	public void TransicaoDoTelaoPassaAoApresentador()
+	{
+		CriarCenaPartida();
+		Obj("transicoesCameraTelao/1/b").transform.position = new Vector3(0, 0, 10);
+		Obj("transicoesCameraApresentadorPartidaSimples/1/b").transform.position = new Vector3(5, 0, 0);
+		gms.transicaoCamerasMenuInicial = false;	// as the match's start leaves them
+		gms.partidaEmAndamento = true;
+		gms.focoCamera = "telao";
+		C<script_animacoesGameShow>("_animacoes").iniciarAnimacoesTransicaoCameraJogo(8);
+		Rodar(1);
+		gms.focoCamera = "apresentador";
+		Rodar(11.5f);
+		Assert.Equal(new Vector3(5, 0, 0), gms.camera1_cenario.position);
+		SemErros();
+	}
+
 	void Tecla(KeyCode k)
 	{
 		Input.DefinirTecla(k, true);

@@ -570,6 +570,7 @@ public class script_animacoesGameShow : MonoBehaviour {
 		if(gerenciadorGameShow.focoCamera == "telao"){
 			CancelInvoke("aguardandoRespostaPartidaSimples");
 			iniciarAnimacoesTransicaoCameraJogo(8);
+			return;
 		}
 		
 		print ("aguardandoRespostaPartidaSimples");
@@ -598,6 +599,7 @@ public class script_animacoesGameShow : MonoBehaviour {
 		if(gerenciadorGameShow.focoCamera != "telao"){
 			CancelInvoke("aguardandoRespostaTelao");
 			iniciarAnimacoesTransicaoCameraJogo(8);
+			return;
 		}
 		
 		print ("aguardandoRespostaTelao");
@@ -619,6 +621,7 @@ public class script_animacoesGameShow : MonoBehaviour {
 		if(gerenciadorGameShow.focoCamera == "telao"){
 			CancelInvoke("aguardandoRespostaCampeonato");
 			iniciarAnimacoesTransicaoCameraJogo(8);
+			return;
 		}
 		
 		print ("aguardandoRespostaCampeonato");
