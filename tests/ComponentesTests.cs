@@ -409,7 +409,7 @@ public class ComponentesTests : PartidaBase
 		Painel("panelBancoQuestoesRetornar");
 		UniWebView web = C<UniWebView>("webViewColab");
 		Clicar("NGUI/panelMenuInicial2/db_btnBancoQuestoesClick");
-		Assert.StartsWith("http://colab.example/colab/Default.aspx?s=" + Seguranca.Encrypt("1").Replace("=", "%3D"), web.urlsCarregadas.Single());
+		Assert.StartsWith("https://colab.example/colab/Default.aspx?s=" + Seguranca.Encrypt("1").Replace("=", "%3D"), web.urlsCarregadas.Single());
 		Assert.EndsWith("&cid=1&c=B%C3%ADblia", web.url);
 		Rodar(3.2f);
 		Assert.False(gms.camera1_cenario.gameObject.activeSelf);

@@ -246,7 +246,7 @@ public partial class script_btnClick  : MonoBehaviour {
 		int idCod = fug.codificarId(int.Parse(Usuario.id));
 		string plataforma = fug.plataforma();
 		string parametros = "?s=" + Seguranca.Encrypt(Usuario.id).Replace("=", "%3D") + "&s2=" + Seguranca.Encrypt(idCod.ToString()).Replace("=", "%3D") + "&plataforma=" + plataforma + "&i=" + Usuario.idiomaId() + "&guid=" + Usuario.campoValor("guidTemp") + "&cid=" + Usuario.categoriaId.ToString() + "&c=" + WWW.EscapeURL(Usuario.categoriaNome);
-		string urluniWebViewColab = "http://colab.example/colab/Default.aspx" + parametros;
+		string urluniWebViewColab = "https://colab.example/colab/Default.aspx" + parametros;
 		print(urluniWebViewColab);
 
 		iTween.AudioTo(GameObject.Find("trilhaSonora").gameObject, iTween.Hash("volume", 0, "ignoretimescale", true, "time", 2));
