@@ -242,6 +242,8 @@ public partial class script_btnClick  : MonoBehaviour {
 		}
 	}
 
+	bool webViewColabEventos;
+
 	void db_btnBancoQuestoesClick(){
 		int idCod = fug.codificarId(int.Parse(Usuario.id));
 		string plataforma = fug.plataforma();
@@ -259,17 +261,20 @@ public partial class script_btnClick  : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().zoomEnable = true;
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().url = urluniWebViewColab;
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Load();
-		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnWebViewShouldClose += delegate(UniWebView webView) {
-			GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Hide();
-			fecharUniWebViewColab();
-			return false;
-		};
-		
-		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnReceivedMessage += delegate(UniWebView webView, UniWebViewMessage message) {
-			if(message.path == "sair"){
+		if(!webViewColabEventos){
+			webViewColabEventos = true;
+			GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnWebViewShouldClose += delegate(UniWebView webView) {
+				GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Hide();
 				fecharUniWebViewColab();
-			}
-		};
+				return false;
+			};
+		
+			GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnReceivedMessage += delegate(UniWebView webView, UniWebViewMessage message) {
+				if(message.path == "sair"){
+					fecharUniWebViewColab();
+				}
+			};
+		}
 
 		StartCoroutine(db_btnBancoQuestoesClick_coroutine());
 	}
