@@ -7,7 +7,10 @@ public partial class script_btnClick : MonoBehaviour {
 		panel.fechar("panelMenuGravacao", 0);
 		
 		GameObject.Find("telaoTitulo1").GetComponent<TextMesh>().text = panel.Find("panelMenuGravacao", "txtTelaoTitulo1").GetComponent<UIInput>().value;
-		GameObject.Find("Main Camera").GetComponent<maxCamera>().zoomRate = int.Parse(panel.Find("panelMenuGravacao", "txtMaxCameraZoomRate").GetComponent<UIInput>().value as string);
+		int zoomRate;
+		if(int.TryParse(panel.Find("panelMenuGravacao", "txtMaxCameraZoomRate").GetComponent<UIInput>().value as string, out zoomRate)){
+			GameObject.Find("Main Camera").GetComponent<maxCamera>().zoomRate = zoomRate;
+		}
 		GameObject.Find("telaoTitulo2").GetComponent<TextMesh>().text = panel.Find("panelMenuGravacao", "txtTelaoTitulo2").GetComponent<UIInput>().value;
 		GameObject.Find("telaoTituloPergunta").GetComponent<TextMesh>().text = panel.Find("panelMenuGravacao", "txtTelaoTituloPergunta").GetComponent<UIInput>().value;
 		GameObject.Find("telaoTituloPerguntaNumero").GetComponent<TextMesh>().text = panel.Find("panelMenuGravacao", "txtTelaoTituloPerguntaNumero").GetComponent<UIInput>().value;
