@@ -18,7 +18,7 @@ public class script_itemDinamicoClick : MonoBehaviour {
 	public itemDinamico tipoItem;
 
 	private void OnClick() {
-		if (nomeBotaoVoltar.Length > 0 && nomeBotaoVoltar != "null") {
+		if (nomeBotaoVoltar.Length > 0) {
 			if (nomeBotaoVoltar == "null") {
 				script_tecla.removerVolta();
 			} else {
