@@ -602,6 +602,7 @@ public class fug : MonoBehaviour {
 		} else if (prop == v3Prop.position) {
 			vec = obj.position;
 		} else if (prop == v3Prop.localRotation) {
+			vec = obj.localEulerAngles;
 		}
 		
 		if (tipo == v3TipoValor.x) {
@@ -618,6 +619,8 @@ public class fug : MonoBehaviour {
 			obj.localPosition = vec;
 		} else if (prop == v3Prop.position) {
 			obj.position = vec;
+		} else if (prop == v3Prop.localRotation) {
+			obj.localEulerAngles = vec;
 		}
 	}
 	
@@ -967,7 +970,7 @@ public class fug : MonoBehaviour {
 				}
 				while (!www.isDone)
 				{			
-					if (indiceLoop >= 80) {
+					if (indiceLoop >= tempoEspera) {
 						failed = true;
 						break;
 					}
