@@ -181,6 +181,7 @@ public partial class script_btnClick : MonoBehaviour
 		{
 			{ "link", link },
 			{ "name" , nome}, 
+			{ "picture" , picture}, 
 			{ "caption" , string.Empty }, 
 			{ "description" , posicaoCampeonato }
 			,
