@@ -262,18 +262,18 @@ public partial class script_btnClick  : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().url = urluniWebViewColab;
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Load();
 		if(!webViewColabEventos){
-			webViewColabEventos = true;
-			GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnWebViewShouldClose += delegate(UniWebView webView) {
-				GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Hide();
-				fecharUniWebViewColab();
-				return false;
-			};
+		webViewColabEventos = true;
+		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnWebViewShouldClose += delegate(UniWebView webView) {
+			GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Hide();
+			fecharUniWebViewColab();
+			return false;
+		};
 		
-			GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnReceivedMessage += delegate(UniWebView webView, UniWebViewMessage message) {
-				if(message.path == "sair"){
-					fecharUniWebViewColab();
-				}
-			};
+		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnReceivedMessage += delegate(UniWebView webView, UniWebViewMessage message) {
+			if(message.path == "sair"){
+				fecharUniWebViewColab();
+			}
+		};
 		}
 
 		StartCoroutine(db_btnBancoQuestoesClick_coroutine());
