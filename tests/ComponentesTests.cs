@@ -96,7 +96,7 @@ public class ComponentesTests : PartidaBase
 	}
 
 	// script_loader downloads its caminho from the server into its own image and into its destinos
-	// (script_imgContainer or a renderer); a sound path goes into the AudioSources
+	// (script_imgContainer or a renderer); a sound path goes into the AudioSources; a missing file sets nothing
 	[Fact]
 	public void LoaderBaixaOCaminhoParaImagemSomEDestinos()
 	{
@@ -108,6 +108,9 @@ public class ComponentesTests : PartidaBase
 		som.caminho = "http://gameserver.example/pimgs/vinheta.mp3";
 		som.destinos = new[] { Obj("telao/eco", "AudioSource").transform };
 		som.delay = 1;
+		script_loader falta = Obj("telao/faltando", "script_imgContainer,script_loader").GetComponent<script_loader>();
+		falta.caminho = "http://gameserver.example/cartazes/faltando.png";
+		falta.destinos = new[] { Obj("telao/copiaFaltando", "script_imgContainer").transform };
 		Rodar(0.5f);
 		Assert.Null(C<AudioSource>("telao/som").clip);
 		Rodar(1);
@@ -116,6 +119,9 @@ public class ComponentesTests : PartidaBase
 		Assert.Equal(1, C<MeshRenderer>("telao/quadro").material.mainTexture.width);
 		Assert.Equal("vinheta", C<AudioSource>("telao/som").clip.name);
 		Assert.Equal(1f, C<AudioSource>("telao/eco").clip.length);
+		Rodar(2);
+		Assert.Null(C<script_imgContainer>("telao/faltando").textura);
+		Assert.Null(C<script_imgContainer>("telao/copiaFaltando").textura);
 		SemErros();
 	}
 
@@ -247,6 +253,26 @@ public class ComponentesTests : PartidaBase
 			SemErros();
 		}
 		finally { Usuario._hardwareBaixaPerformance = original; }
+	}
+
+	// the shots while a question waits for its answer: the big screen's while the question shows its media
+	// (focoCamera "telao", as apresentarPerguntaMidia sets it); once the focus moves to the host, the big
+	// screen's next turn hands over to the host's shot, which the camera then follows alone
+	[Fact]
+	public void TransicaoDoTelaoPassaAoApresentador()
+	{
+		CriarCenaPartida();
+		Obj("transicoesCameraTelao/1/b").transform.position = new Vector3(0, 0, 10);
+		Obj("transicoesCameraApresentadorPartidaSimples/1/b").transform.position = new Vector3(5, 0, 0);
+		gms.transicaoCamerasMenuInicial = false;	// as the match's start leaves them
+		gms.partidaEmAndamento = true;
+		gms.focoCamera = "telao";
+		C<script_animacoesGameShow>("_animacoes").iniciarAnimacoesTransicaoCameraJogo(8);
+		Rodar(1);
+		gms.focoCamera = "apresentador";
+		Rodar(11.5f);
+		Assert.Equal(new Vector3(5, 0, 0), gms.camera1_cenario.position);
+		SemErros();
 	}
 
 	void Tecla(KeyCode k)
@@ -383,7 +409,7 @@ public class ComponentesTests : PartidaBase
 		Painel("panelBancoQuestoesRetornar");
 		UniWebView web = C<UniWebView>("webViewColab");
 		Clicar("NGUI/panelMenuInicial2/db_btnBancoQuestoesClick");
-		Assert.StartsWith("http://colab.example/colab/Default.aspx?s=" + Seguranca.Encrypt("1").Replace("=", "%3D"), web.urlsCarregadas.Single());
+		Assert.StartsWith("https://colab.example/colab/Default.aspx?s=" + Seguranca.Encrypt("1").Replace("=", "%3D"), web.urlsCarregadas.Single());
 		Assert.EndsWith("&cid=1&c=B%C3%ADblia", web.url);
 		Rodar(3.2f);
 		Assert.False(gms.camera1_cenario.gameObject.activeSelf);

@@ -242,11 +242,13 @@ public partial class script_btnClick  : MonoBehaviour {
 		}
 	}
 
+	bool webViewColabEventos;
+
 	void db_btnBancoQuestoesClick(){
 		int idCod = fug.codificarId(int.Parse(Usuario.id));
 		string plataforma = fug.plataforma();
 		string parametros = "?s=" + Seguranca.Encrypt(Usuario.id).Replace("=", "%3D") + "&s2=" + Seguranca.Encrypt(idCod.ToString()).Replace("=", "%3D") + "&plataforma=" + plataforma + "&i=" + Usuario.idiomaId() + "&guid=" + Usuario.campoValor("guidTemp") + "&cid=" + Usuario.categoriaId.ToString() + "&c=" + WWW.EscapeURL(Usuario.categoriaNome);
-		string urluniWebViewColab = "http://colab.example/colab/Default.aspx" + parametros;
+		string urluniWebViewColab = "https://colab.example/colab/Default.aspx" + parametros;
 		print(urluniWebViewColab);
 
 		iTween.AudioTo(GameObject.Find("trilhaSonora").gameObject, iTween.Hash("volume", 0, "ignoretimescale", true, "time", 2));
@@ -259,6 +261,8 @@ public partial class script_btnClick  : MonoBehaviour {
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().zoomEnable = true;
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().url = urluniWebViewColab;
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Load();
+		if(!webViewColabEventos){
+		webViewColabEventos = true;
 		GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().OnWebViewShouldClose += delegate(UniWebView webView) {
 			GameObject.FindGameObjectWithTag("UniWebViewColab").GetComponent<UniWebView>().Hide();
 			fecharUniWebViewColab();
@@ -270,6 +274,7 @@ public partial class script_btnClick  : MonoBehaviour {
 				fecharUniWebViewColab();
 			}
 		};
+		}
 
 		StartCoroutine(db_btnBancoQuestoesClick_coroutine());
 	}
