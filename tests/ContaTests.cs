@@ -172,6 +172,10 @@ public class ContaTests : Palco
 		Assert.False(panel.visivel("panelPerfilSelecao"));
 		Assert.Equal("4/4", C<UILabel>("NGUI/panelPauseVolume/tituloEnergia").text);
 		Assert.Same(Usuario.imagemPerfilPadraoFeminino, C<UITexture>("NGUI/panelMenuInicial2/db_btnPerfilClick/icone_profile_usuario").mainTexture);
+		// the sync sends the question files' versions of the player's language, each once
+		XElement manifesto = XElement.Parse(Pedidos(1)[0]["man"]);
+		Assert.Equal(new[] { "elm_1_1", "elm_3_1", "elm_4_1", "elm_5_1", "elm_6_1", "elm_7_1" }, manifesto.Elements().Select(e => e.Name.LocalName));
+		Assert.All(manifesto.Elements(), e => Assert.Equal(Usuario.idiomaUtilizado(), (string)e.Attribute("idioma")));
 		SemErros();
 	}
 
@@ -235,6 +239,21 @@ public class ContaTests : Palco
 		Montar();
 		Assert.True(panel.visivel("panelInicioCategoria"));
 		Assert.Equal(id, (string)XElement.Parse(Pedidos(1)[1]["d"]).Element("usuarioId"));
+		SemErros();
+	}
+
+	// data saved whole, with the player's teams, as earlier versions saved it: the load drops every team element
+	[Fact]
+	public void UsuarioGuardadoComEquipesVoltaSemAsEquipes()
+	{
+		Montar();
+		Entrar("ana@example.com", "segredo1");
+		Assert.Equal(2, Usuario.xdoc.Root.Elements("usuarioEquipe").Count());
+		PlayerPrefs.SetString("dados", Seguranca.Encrypt(Usuario.xdoc.ToString()));
+		PlayerPrefs.Save();
+		NovaExecucao(mesmoAparelho: true);
+		Assert.Equal("1", Usuario.id);
+		Assert.Empty(Usuario.xdoc.Root.Elements("usuarioEquipe"));
 		SemErros();
 	}
 

@@ -393,9 +393,9 @@ public class Usuario : MonoBehaviour
 		}else{
 			email = result["email"].ToString();
 		}
-		gender = result["gender"].ToString();
-		timezone = result["timezone"].ToString();
-		locale = result["locale"].ToString();
+		gender = Convert.ToString(result["gender"]);
+		timezone = Convert.ToString(result["timezone"]);
+		locale = Convert.ToString(result["locale"]);
 		redeSocialId = result["id"].ToString();
 		atualizarLocal();
 	}
@@ -507,7 +507,7 @@ public class Usuario : MonoBehaviour
 			//Remove dados de uma equipe específica
 			if(Usuario.xdoc.Root != null)
 			{
-				foreach(XElement elm in Usuario.xdoc.Root.Elements("usuarioEquipe"))
+				foreach(XElement elm in new List<XElement>(Usuario.xdoc.Root.Elements("usuarioEquipe")))
 				{
 					elm.Remove();
 				}
@@ -609,6 +609,7 @@ public class Usuario : MonoBehaviour
 		}
 		foreach(XElement elm in xdoc.Root.Element("questao").Elements())
 		{
+			if (elm.Attribute("idioma").Value != idiomaUtilizado() || xmlRetorno.Contains(elm.ToString())) continue;
 			string c = elm.Name.ToString().Replace("elm_",string.Empty).Split("_"[0])[0];
 			string q = elm.Name.ToString().Replace("elm_",string.Empty).Split("_"[0])[1];
 			nomeDicionario = "manifesto_" + idiomaUtilizado() + "_" + c + "_" + q;
