@@ -476,6 +476,31 @@ public class ContaTests : Palco
 		Assert.Equal(C<script_Facebook2>("_Facebook").ultimaMensagemErro, Msgbox());
 		Assert.Equal("", Usuario.id);
 		Assert.Empty(servidor.loja.requisicoes);
+		// tapped again, the sign-in fails again: its failure reaches the game once
+		string erro = C<script_Facebook2>("_Facebook").ultimaMensagemErro;
+		int falhas = 0;
+		Application.logMessageReceived += (texto, pilha, tipo) => { if (texto == erro) falhas++; };
+		C<script_Facebook2>("_Facebook").login("_btn", "btnPerfilSelecaoFacebookClick_Callback", "btnPerfilSelecaoFacebookClick_erro", true);
+		Rodar(1);
+		Assert.Equal(1, falhas);
+		SemErros();
+	}
+
+	// after a failed Facebook sign-in the player signs in by e-mail; the Facebook friends' sync, which gives no error handler,
+	// does not run the sign-in's error handler (the profile choice stays closed)
+	[Fact]
+	public void AmigosDoFacebookDepoisDoLoginFalhoNaoReabremAEscolhaDePerfil()
+	{
+		Montar();
+		Clique("panelPerfilSelecao/btnPerfilSelecaoFacebookClick");
+		Rodar(1);
+		C<script_Facebook2>("_Facebook").login("_btn", "btnPerfilSelecaoFacebookClick_Callback", "btnPerfilSelecaoFacebookClick_erro", true);
+		Rodar(1);
+		Entrar("ana@example.com", "segredo1");
+		GameObject.Find("_btn").SendMessage("atualizarListaAmigosServidor");
+		Rodar(1);
+		Assert.True(panel.visivel("panelInicioCategoria"));
+		Assert.False(panel.visivel("panelPerfilSelecao"));
 		SemErros();
 	}
 

@@ -30,8 +30,8 @@ public static class FacebookManager
 	internal static void falharLogin(string mensagem) { disparar(loginFailedEvent, new P31Error(mensagem)); }
 	internal static void falharDialogo(string mensagem) { disparar(dialogFailedEvent, new P31Error(mensagem)); }
 
-	// Each handler on its own: the game adds a handler on every login and never removes one, so a
-	// handler whose objects are gone fails (logged, as Unity logs it) without stopping the others
+	// Each handler on its own: a handler whose objects are gone fails (logged, as Unity logs it)
+	// without stopping the others
 	static void disparar(Action<P31Error> evento, P31Error erro)
 	{
 		if (evento == null) return;

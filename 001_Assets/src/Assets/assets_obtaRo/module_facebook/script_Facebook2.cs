@@ -18,6 +18,10 @@ public class script_Facebook2 : MonoBehaviour {
 	public bool _recuperarDadosUsuarioAposLogin;
 
 	private string[] permissoes = new string[] {"email"};
+	private static System.Action sessaoAberta;
+	private static System.Action<P31Error> loginFalhou, dialogoFalhou;
+	private static System.Action<object> graphRequestConcluido;
+	private static System.Action<string> dialogoConcluido;
 
 	// Use this for initialization
 	void Start () {
@@ -38,13 +42,15 @@ public class script_Facebook2 : MonoBehaviour {
 
 		InvokeRepeating("login_VerificadorSessaoValida", 4.0f, 1.0f);
 
-		FacebookManager.sessionOpenedEvent += delegate {
+		FacebookManager.sessionOpenedEvent -= sessaoAberta;
+		FacebookManager.sessionOpenedEvent += sessaoAberta = delegate {
 			isLoggedIn = true;
 			print("FacebookManager.sessionOpenedEvent");
 			print("sessaoValida:" + sessaoValida());
 		};
 		
-		FacebookManager.loginFailedEvent += delegate( P31Error error ) {
+		FacebookManager.loginFailedEvent -= loginFalhou;
+		FacebookManager.loginFailedEvent += loginFalhou = delegate( P31Error error ) {
 			print(error.message);
 			CancelInvoke("login_VerificadorSessaoValida");
 			if(funcaoCallBackErro != string.Empty) {
@@ -105,7 +111,7 @@ public class script_Facebook2 : MonoBehaviour {
 	public IEnumerator recuperarAmigos(string btnOrigem, string fnCallBack, string fnCallBackErro, bool amigosComAplicativo) {
 		string token = accessToken();
 		if(token == string.Empty) {
-			GameObject.Find(btnOrigem).SendMessage(funcaoCallBackErro);
+			GameObject.Find(btnOrigem).SendMessage(fnCallBackErro);
 		} else {
 			funcaoCallBack = fnCallBack;
 			funcaoCallBackErro = fnCallBackErro;
@@ -162,12 +168,14 @@ public class script_Facebook2 : MonoBehaviour {
 		funcaoCallBack = fnCallBack;
 		funcaoCallBackErro = fnCallBackErro;
 
-		FacebookManager.graphRequestCompletedEvent += delegate( object obj ) {
+		FacebookManager.graphRequestCompletedEvent -= graphRequestConcluido;
+		FacebookManager.graphRequestCompletedEvent += graphRequestConcluido = delegate( object obj ) {
 			print("graphRequestCompletedEvent");
 			print(obj);
 		};
 		
-		FacebookManager.dialogCompletedWithUrlEvent += delegate(string url) {
+		FacebookManager.dialogCompletedWithUrlEvent -= dialogoConcluido;
+		FacebookManager.dialogCompletedWithUrlEvent += dialogoConcluido = delegate(string url) {
 			ultimoRetornoRequest = url;
 			if(url.ToLower().Contains("error")) {
 				if(fnCallBackErro != string.Empty) {
@@ -177,7 +185,8 @@ public class script_Facebook2 : MonoBehaviour {
 				GameObject.Find(botaoOrigem).SendMessage(funcaoCallBack);
 		};
 
-		FacebookManager.dialogFailedEvent += delegate( P31Error obj ) {
+		FacebookManager.dialogFailedEvent -= dialogoFalhou;
+		FacebookManager.dialogFailedEvent += dialogoFalhou = delegate( P31Error obj ) {
 			ultimaMensagemErro = obj.message;
 			if(fnCallBackErro != string.Empty) {
 				GameObject.Find(botaoOrigem).SendMessage(funcaoCallBackErro);
