@@ -206,6 +206,17 @@ public class LojaTests : CenaLoja
 		SemErros();
 	}
 
+	// a player who rated the app already, with no video ad to watch: the free option offered is the match with a friend
+	[Fact]
+	public void SemEnergiaJaAvaliadoOfereceAPartidaComAmigo()
+	{
+		CenaEnergia(0, "2");
+		Assert.True(Ativo("db_btnEnergiaEsgotada_PartidaAmigoClick"));
+		Assert.False(Ativo("db_btnEnergiaEsgotada_ClassificarClick"));
+		Assert.True(Ativo("lblOpcoesGratis"));
+		SemErros();
+	}
+
 	// job: rating the app (mtd=24) opens the store's page and gives one energy back (reloadEnergy, mtd=25)
 	[Fact]
 	public void AvaliarOAppDaUmaEnergia()
@@ -220,6 +231,36 @@ public class LojaTests : CenaLoja
 		Assert.Equal(new[] { "1", "0" }, new[] { Guardado("quantidadeEnergia"), Pedidos(25)[0]["rt"] });
 		Assert.True(panel.visivel("panelMenuInicial2"));
 		Assert.False(panel.visivel("panelEnergiaEsgotada"));
+		SemErros();
+	}
+
+	// the rating refused by the server (the player rated the app on another device since the last sync): no store page,
+	// the wait screen closes and the menu comes back
+	[Fact]
+	public void AvaliacaoRecusadaVoltaAoMenu()
+	{
+		CenaEnergia(0, "0");
+		servidor.loja.Usuario("1").SetAttributeValue("avaliacaoAppFornecedorId", "2");
+		int urls = Application.urlsAbertas.Count;
+		Clicar("NGUI/panelEnergiaEsgotada/db_btnEnergiaEsgotada_ClassificarClick");
+		Rodar(2);
+		Assert.Equal("avaliacaoOk=0", Pedidos(24)[0].resposta);
+		Assert.Equal(urls, Application.urlsAbertas.Count);
+		Assert.False(panel.visivel("panelAguarde"));
+		Assert.False(panel.visivel("panelBgPadrao"));
+		Assert.True(panel.visivel("panelMenuInicial2"));
+		SemErros();
+	}
+
+	// the new-version button of the Bible edition opens that edition's store page
+	[Fact]
+	public void NovaVersaoDaEdicaoBiblicaAbreSuaLoja()
+	{
+		Obj("NGUI/db_btnNovaVersaoClick", "script_btnClick,BoxCollider");
+		Usuario.aplicativoSelecionado = Usuario.aplicativo.Max_Quiz_Biblia_Legal_GRATIS;
+		try { Clicar("NGUI/db_btnNovaVersaoClick"); }
+		finally { Usuario.aplicativoSelecionado = Usuario.aplicativo.Max_Quiz_GRATIS; }
+		Assert.Equal("https://play.google.com/store/apps/details?id=com.lordanix.maxquizbible", Application.urlsAbertas[Application.urlsAbertas.Count - 1]);
 		SemErros();
 	}
 

@@ -460,7 +460,7 @@ public partial class script_btnClick:MonoBehaviour
         {
             urlMarketPlace = "https://play.google.com/store/apps/details?id=com.lordanix.maxquiz";
         }
-        else if (Usuario.aplicativoSelecionado == Usuario.aplicativo.Max_Quiz_GRATIS)
+        else if (Usuario.aplicativoSelecionado == Usuario.aplicativo.Max_Quiz_Biblia_Legal_GRATIS)
         {
             urlMarketPlace = "https://play.google.com/store/apps/details?id=com.lordanix.maxquizbible";
         }

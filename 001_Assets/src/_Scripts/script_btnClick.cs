@@ -183,7 +183,7 @@ public partial class script_btnClick : MonoBehaviour {
             }
             else if (permitirRecargaPartidaAmigo == "1")
             {
-                panel.Find("panelEnergiaEsgotada", "itemRef_classificar").GetComponent<script_itemReferencia>().item.gameObject.SetActive(true);
+                panel.Find("panelEnergiaEsgotada", "itemRef_partidaAmigo").GetComponent<script_itemReferencia>().item.gameObject.SetActive(true);
             }
             else
             {
@@ -235,6 +235,12 @@ public partial class script_btnClick : MonoBehaviour {
             panel.fechar("panelAguarde");
             panel.fechar("panelBgPadrao", 4);
             
+            panel.abrir("panelMenuInicial2");
+        }
+        else
+        {
+            panel.fechar("panelAguarde");
+            panel.fechar("panelBgPadrao", 4);
             panel.abrir("panelMenuInicial2");
         }
     }
