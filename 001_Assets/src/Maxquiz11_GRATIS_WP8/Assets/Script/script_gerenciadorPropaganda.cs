@@ -26,6 +26,7 @@ public class script_gerenciadorPropaganda : MonoBehaviour {
 		InterstitialCarrregado.Add ("admob",false);
 		InterstitialCarrregado.Add ("adduplex",false);
 		InterstitialCarrregado.Add ("amazon",false);
+		InterstitialCarrregado.Add ("appnext",false);
 
 		configurarVideoAds ();	
 	}
@@ -81,6 +82,7 @@ public class script_gerenciadorPropaganda : MonoBehaviour {
 
 		if (!InterstitialCarrregado [provedor]) {
 			abrirInterstitialAposCarga = true;
+			btnRetorno = callBack;
 			invocarInterstitialAdCarregar (provedor);
 			return;
 		}
@@ -117,6 +119,9 @@ public class script_gerenciadorPropaganda : MonoBehaviour {
 					adUnit = "ADMOB_INTERSTITIAL_AD_UNIT_ID_QUIZ";
 				}
 				
+				if (admobInterstitialAd != null) {
+					admobInterstitialAd.Destroy ();
+				}
 				admobInterstitialAd = new InterstitialAd(adUnit);	
 				
 				admobInterstitialAd.AdLoaded += admobHandleInterstitialLoaded;
