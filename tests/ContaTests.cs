@@ -172,6 +172,10 @@ public class ContaTests : Palco
 		Assert.False(panel.visivel("panelPerfilSelecao"));
 		Assert.Equal("4/4", C<UILabel>("NGUI/panelPauseVolume/tituloEnergia").text);
 		Assert.Same(Usuario.imagemPerfilPadraoFeminino, C<UITexture>("NGUI/panelMenuInicial2/db_btnPerfilClick/icone_profile_usuario").mainTexture);
+		// the sync sends the question files' versions of the player's language, each once
+		XElement manifesto = XElement.Parse(Pedidos(1)[0]["man"]);
+		Assert.Equal(new[] { "elm_1_1", "elm_3_1", "elm_4_1", "elm_5_1", "elm_6_1", "elm_7_1" }, manifesto.Elements().Select(e => e.Name.LocalName));
+		Assert.All(manifesto.Elements(), e => Assert.Equal(Usuario.idiomaUtilizado(), (string)e.Attribute("idioma")));
 		SemErros();
 	}
 
@@ -235,6 +239,21 @@ public class ContaTests : Palco
 		Montar();
 		Assert.True(panel.visivel("panelInicioCategoria"));
 		Assert.Equal(id, (string)XElement.Parse(Pedidos(1)[1]["d"]).Element("usuarioId"));
+		SemErros();
+	}
+
+	// data saved whole, with the player's teams, as earlier versions saved it: the load drops every team element
+	[Fact]
+	public void UsuarioGuardadoComEquipesVoltaSemAsEquipes()
+	{
+		Montar();
+		Entrar("ana@example.com", "segredo1");
+		Assert.Equal(2, Usuario.xdoc.Root.Elements("usuarioEquipe").Count());
+		PlayerPrefs.SetString("dados", Seguranca.Encrypt(Usuario.xdoc.ToString()));
+		PlayerPrefs.Save();
+		NovaExecucao(mesmoAparelho: true);
+		Assert.Equal("1", Usuario.id);
+		Assert.Empty(Usuario.xdoc.Root.Elements("usuarioEquipe"));
 		SemErros();
 	}
 
@@ -457,6 +476,31 @@ public class ContaTests : Palco
 		Assert.Equal(C<script_Facebook2>("_Facebook").ultimaMensagemErro, Msgbox());
 		Assert.Equal("", Usuario.id);
 		Assert.Empty(servidor.loja.requisicoes);
+		// tapped again, the sign-in fails again: its failure reaches the game once
+		string erro = C<script_Facebook2>("_Facebook").ultimaMensagemErro;
+		int falhas = 0;
+		Application.logMessageReceived += (texto, pilha, tipo) => { if (texto == erro) falhas++; };
+		C<script_Facebook2>("_Facebook").login("_btn", "btnPerfilSelecaoFacebookClick_Callback", "btnPerfilSelecaoFacebookClick_erro", true);
+		Rodar(1);
+		Assert.Equal(1, falhas);
+		SemErros();
+	}
+
+	// after a failed Facebook sign-in the player signs in by e-mail; the Facebook friends' sync, which gives no error handler,
+	// does not run the sign-in's error handler (the profile choice stays closed)
+	[Fact]
+	public void AmigosDoFacebookDepoisDoLoginFalhoNaoReabremAEscolhaDePerfil()
+	{
+		Montar();
+		Clique("panelPerfilSelecao/btnPerfilSelecaoFacebookClick");
+		Rodar(1);
+		C<script_Facebook2>("_Facebook").login("_btn", "btnPerfilSelecaoFacebookClick_Callback", "btnPerfilSelecaoFacebookClick_erro", true);
+		Rodar(1);
+		Entrar("ana@example.com", "segredo1");
+		GameObject.Find("_btn").SendMessage("atualizarListaAmigosServidor");
+		Rodar(1);
+		Assert.True(panel.visivel("panelInicioCategoria"));
+		Assert.False(panel.visivel("panelPerfilSelecao"));
 		SemErros();
 	}
 
