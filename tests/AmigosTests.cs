@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
@@ -221,6 +222,11 @@ public class AmigosTests : CenaAmigos
 		Assert.Equal("2", C<script_text>("NGUI/panelPerfilOnline/usuarioId_donoPerfil").texto);
 		AbrirPerfil("Carla Dias");
 		Assert.False(C<UILabel>(Perfil + "secao_amigoSeguidor/lblSeuSeguidor").enabled);
+		Assert.Equal("Nivel 1", Rotulo(Perfil + "secao_inicio/lblNivelDonoPerfil"));	// neither has played the category
+		Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", null);	// offline: the profile's request (mtd=85) fails and the profile closes
+		Tocar(Linhas(Amigos + "/table").First(l => l.Find("lblNome").GetComponent<UILabel>().text == "Bruno Lima"));
+		Rodar(1);
+		Assert.False(panel.visivel("panelPerfilOnline"));
 		SemErros();
 	}
 

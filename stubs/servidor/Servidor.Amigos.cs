@@ -113,7 +113,7 @@ namespace servidor
 			return Resposta("ok", p == null ? "0" : "1");
 		}
 
-		// another player's profile: points of each category and how the two players relate
+		// another player's profile: points of each category either player has played and how the two players relate
 		string Mtd85(Requisicao r)
 		{
 			string id = r["s"];
@@ -125,6 +125,7 @@ namespace servidor
 			XElement raiz = new XElement("root");
 			for (int c = 1; c <= 7; c++)
 			{
+				if (Loja.Campo(eu, "pontos" + c) == "" && (dono == null || Loja.Campo(dono, "pontos" + c) == "")) continue;
 				int meus = Loja.Numero(eu, "pontos" + c), dele = dono == null ? 0 : Loja.Numero(dono, "pontos" + c);
 				raiz.Add(new XElement("usuarioPontuacaoCategoria", new XElement("categoriaId", c),
 					new XElement("usuarioId1_menorId", euMenor ? id : donoId),

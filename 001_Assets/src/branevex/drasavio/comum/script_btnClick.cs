@@ -346,7 +346,7 @@ public partial class script_btnClick : MonoBehaviour
         XDocument xdoc = XDocument.Parse(xmlRetorno);
 
         string categoriaId = panel.Find("panelPartidaDesafioModo", "categoriaId").GetComponent<script_text>().texto;
-        string pontuacaoTodasTemporadas_donoPerfil = string.Empty;
+        string pontuacaoTodasTemporadas_donoPerfil = "0";
         foreach (XElement childNode in xdoc.Root.Elements())
         {
             if (childNode.Name == "usuarioPontuacaoCategoria")

@@ -309,6 +309,10 @@ public partial class script_btnClick : MonoBehaviour {
 
         xmlRetorno = Seguranca.Decrypt(fug.retornarValorSeparacao(retornoWeb, "xml", ";").Replace("!", "="));
         print(xmlRetorno);
+        if (xmlRetorno == string.Empty) {
+            btnPanelPerfilOnlineVoltarClick();
+            yield break;
+        }
         panel.Find("panelPerfilOnline", "xmlConfronto").GetComponent<script_text>().texto = xmlRetorno;
 
         panel.Find("panelPerfilOnline", "secao_aguardeRef").GetComponent<script_itemReferencia>().item.gameObject.SetActive(false);

@@ -89,8 +89,8 @@ public partial class script_btnClick : MonoBehaviour {
         
         string placar = "0 x 0";
         
-        string pontuacaoTodasTemporadas_visitado = string.Empty;
-        string pontuacaoTodasTemporadas_visitante = string.Empty;
+        string pontuacaoTodasTemporadas_visitado = "0";
+        string pontuacaoTodasTemporadas_visitante = "0";
                     
         foreach (XElement childNode in xdoc.Root.Elements())
         {
