@@ -327,4 +327,27 @@ public class AmigosTests : CenaAmigos
 		Assert.Empty(Usuario.xdoc.Root.Elements("amigo"));
 		SemErros();
 	}
+
+	// a Facebook friend who does not play, as the game keeps it (no gender), is listed among the player's friends;
+	// the social network gives no profile (the sign-in stand-in has no token), so the profile closes
+	[Fact]
+	public void AmigoDoFacebookSemPerfilNaRede()
+	{
+		CriarPalco();
+		Rodar(4);
+		CriarCena();
+		Entrar("1");
+		Usuario.xdoc.Root.Add(new XElement("amigo", new XElement("usuarioId", "0"), new XElement("usuarioOrigemId", "1"), new XElement("dataUltimoConvite"),
+			new XElement("codigo"), new XElement("imagemEstiloId", "2"), new XElement("personagemGuid"), new XElement("prsp", "0"),
+			new XElement("redeSocialId", "555"), new XElement("nome", "Davi Rocha")));
+		Clicar("NGUI/panelPerfil/btnpanelPerfil_Menu_01a_btnpanelPerfilAmigosClick");
+		Rodar(1);
+		Clicar("NGUI/panelPerfilAmigos/btnMeusAmigos_panelPerfilAmigosClick");
+		Rodar(1);
+		Tocar(Linhas(Amigos + "/table").Single(l => l.Find("lblNome").GetComponent<UILabel>().text == "Davi Rocha"));
+		Rodar(1);
+		Assert.False(panel.visivel("panelPerfilOnline"));
+		Assert.Empty(Pedidos(85));
+		SemErros();
+	}
 }

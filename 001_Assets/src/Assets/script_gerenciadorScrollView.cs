@@ -292,7 +292,9 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 						item.transform.Find("usuarioId").GetComponent<script_text>().texto			  = amigo.Element("usuarioId").Value;
 						item.transform.Find("redeSocialId").GetComponent<script_text>().texto 				  = amigo.Element("redeSocialId").Value;
 						item.transform.Find("codigo").GetComponent<script_text>().texto  			  = amigo.Element("codigo").Value;
-						item.transform.Find("masculino").GetComponent<script_text>().texto            = amigo.Element("masculino").Value;
+						if(amigo.Element("masculino") != null){
+							item.transform.Find("masculino").GetComponent<script_text>().texto            = amigo.Element("masculino").Value;
+						}
 						item.transform.Find("usuarioOrigemId").GetComponent<script_text>().texto      = amigo.Element("usuarioOrigemId").Value;
 						item.transform.Find("prsp").GetComponent<script_text>().texto                 = amigo.Element("prsp").Value;//psp - usado
 						if(amigo.Element("personagemGuid") != null){

@@ -269,6 +269,7 @@ public partial class script_btnClick : MonoBehaviour {
 
                 if (retorno == string.Empty) {
                     print("FB não retornou informações do perfil... Você está passando um TOKEN válido?");
+                    btnPanelPerfilOnlineVoltarClick();
                     yield break;
                 }
 
