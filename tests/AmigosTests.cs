@@ -288,6 +288,20 @@ public class AmigosTests : CenaAmigos
 		SemErros();
 	}
 
+	// offline, the people's search (mtd=96) fails: the list stays empty and the waiting label goes
+	[Fact]
+	public void ComunidadeSemServidor()
+	{
+		CriarCena();
+		Entrar("1");
+		Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", null);
+		Clicar("NGUI/panelPerfil/btnpanelPerfil_Menu_01a_btnpanelPerfilAmigosClick");
+		Rodar(1);
+		Assert.Empty(Linhas(Amigos + "/table"));
+		Assert.False(C<UILabel>("NGUI/panelPerfilAmigos/lblAguarde").enabled);
+		SemErros();
+	}
+
 	// the friends list shows a page of 18 and the next page when the player drags to its end; the typed filter
 	// looks only at the names
 	[Fact]

@@ -109,6 +109,11 @@ public partial class script_btnClick : MonoBehaviour
 
         string xmlRetorno = Seguranca.Decrypt(fug.retornarValorSeparacao(retornoWeb, "xml", ";").Replace("!", "="));
         print(xmlRetorno);
+        if (xmlRetorno == string.Empty)
+        {
+            panel.Find("panelPerfilAmigos", "lblAguarde").GetComponent<UILabel>().enabled = false;
+            yield break;
+        }
 
         XDocument xdoc = XDocument.Parse(xmlRetorno);
         panel.Find("panelPerfilAmigos", "panelPerfilAmigosScrollView").GetComponent<script_gerenciadorScrollView>().totalItens = -1;
