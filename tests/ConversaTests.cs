@@ -82,15 +82,18 @@ public class ConversaTests : CenaAmigos
 		Registro("mensagem", "codigo", "c1", "usuarioId_remetente", "3", "usuarioId_destinatario", "1", "mensagem", "Feliz Natal", "lida", "1", "dataInclusao", "2015/12/25 14:05:00");
 		Registro("mensagem", "codigo", "c2", "usuarioId_remetente", "1", "usuarioId_destinatario", "2", "mensagem", "Antiga", "lida", "1", "dataInclusao", "2016/01/02 08:00:00");
 		Registro("mensagem", "codigo", "c3", "usuarioId_remetente", "2", "usuarioId_destinatario", "1", "mensagem", "Bom dia", "lida", "0", "dataInclusao", DateTime.Today.ToString("yyyy/MM/dd") + " 09:30:00");
+		string davi = Registro("usuario", "first_name", "Davi", "last_name", "Rocha", "usuarioOrigemId", "4").Attribute("usuarioId").Value;
+		Registro("mensagem", "codigo", "c4", "usuarioId_remetente", davi, "usuarioId_destinatario", "1", "mensagem", "Oi", "lida", "0", "dataInclusao", DateTime.Today.ToString("yyyy/MM/dd"));
 		Clicar("NGUI/panelPerfil/btnpanelPerfilMensagensRecebidasClick");
 		Rodar(1);
 		Transform[] linhas = Linhas(Conversas);
-		Assert.Equal(new[] { "Bruno Lima", "Carla Dias" }, Nomes(Conversas));
-		Assert.Equal(new[] { "Bom dia", "Feliz Natal" }, linhas.Select(l => Rot(l, "lblMensagem")));
-		Assert.StartsWith("09:30", Rot(linhas[0], "lblData"));
-		Assert.Equal("25/12/2015", Rot(linhas[1], "lblData"));
-		Assert.True(linhas[0].Find("iconeMensagemRecebida").GetComponent<UISprite>().enabled);
-		Assert.Equal("2", Usuario.xdoc.Root.Elements("conversa").Count().ToString());
+		Assert.Equal(new[] { "Davi Rocha", "Bruno Lima", "Carla Dias" }, Nomes(Conversas));
+		Assert.Equal(new[] { "Oi", "Bom dia", "Feliz Natal" }, linhas.Select(l => Rot(l, "lblMensagem")));
+		Assert.Equal(DateTime.Today.ToString("dd/MM/yyyy"), Rot(linhas[0], "lblData"));	// today's without an hour: its date
+		Assert.StartsWith("09:30", Rot(linhas[1], "lblData"));
+		Assert.Equal("25/12/2015", Rot(linhas[2], "lblData"));
+		Assert.True(linhas[1].Find("iconeMensagemRecebida").GetComponent<UISprite>().enabled);
+		Assert.Equal("3", Usuario.xdoc.Root.Elements("conversa").Count().ToString());
 		SemErros();
 	}
 

@@ -239,7 +239,7 @@ namespace servidor
 			return Resposta("ok", n.ToString());
 		}
 
-		// the last message of each conversation, newest first (dates d/m/y)
+		// the last message of each conversation, newest first (dates d/m/y, with the hour when the message has one)
 		string Mtd55(Requisicao r)
 		{
 			string id = r["s"];
@@ -249,10 +249,11 @@ namespace servidor
 			{
 				XElement outro = loja.Usuario(Outro(m, id));
 				if (outro == null) continue;
-				DateTime data = DateTime.ParseExact(Loja.Campo(m, "dataInclusao"), "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+				string quando = Loja.Campo(m, "dataInclusao");
+				DateTime data = DateTime.ParseExact(quando, new[] { "yyyy/MM/dd HH:mm:ss", "yyyy/MM/dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
 				raiz.Add(new XElement("conversa", new XElement("mensagemId", Loja.Campo(m, "mensagemId")), new XElement("mensagem", Loja.Campo(m, "mensagem")),
 					new XElement("usuarioId_remetente", Loja.Campo(m, "usuarioId_remetente")), new XElement("usuarioId_destinatario", Loja.Campo(m, "usuarioId_destinatario")),
-					new XElement("dataInclusao", data.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture)), Pessoa(outro).Where(e => e.Name != "usuarioId")));
+					new XElement("dataInclusao", data.ToString(quando.Contains(" ") ? "dd/MM/yyyy HH:mm:ss" : "dd/MM/yyyy", CultureInfo.InvariantCulture)), Pessoa(outro).Where(e => e.Name != "usuarioId")));
 			}
 			return Resposta("xml", Cifrar(raiz.ToString(SaveOptions.DisableFormatting)));
 		}

@@ -138,7 +138,7 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 
 					if( ano == DateTime.Today.Year){
 						if(mes == DateTime.Today.Month){
-							if(dia == DateTime.Today.Day){
+							if(dia == DateTime.Today.Day && amigo.Element("dataInclusao").Value.Contains(" ")){
 								dataInclusao   = amigo.Element("dataInclusao").Value.Split(' ')[1];//mostrar so a hora
 								dataInclusao   = fug.horaFormatada(dataInclusao);
 							}
