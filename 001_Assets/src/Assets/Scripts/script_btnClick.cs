@@ -26,7 +26,7 @@ public partial class script_btnClick : MonoBehaviour {
                 {
                     ids+=",";
                 }
-                ids += dataIds[i].Split('\"')[0];
+                ids += dataIds[i].Split('\"')[1];
             }
 
             StartCoroutine(carregarEquipeAmigosFacebook_parte2(ids));
