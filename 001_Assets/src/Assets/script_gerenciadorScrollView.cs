@@ -187,7 +187,7 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 
 	//psp - carregar amigos ativos no gameshow - panelPerfilAmigos
 	public void carregarMaisAmigos_panelPerfilAmigos(String filtro){
-		carregarMaisAmigos(filtro, panel.Find("panelPartidaDesafio","panelNovaPartida").GetComponent<UIScrollView>(), panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView/table"), panel.Find("panelPerfilAmigos","itemRefAmigo").GetComponent<script_itemReferencia>().item,"abrirPerfilAmigoClick", 18, 30, 0); 			
+		carregarMaisAmigos(filtro, panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView").GetComponent<UIScrollView>(), panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView/table"), panel.Find("panelPerfilAmigos","itemRefAmigo").GetComponent<script_itemReferencia>().item,"abrirPerfilAmigoClick", 18, 30, 0); 			
 	}
 
 	bool listaPossuiItem(Transform table, String nomeItemProcurado){//verifica se o item procurado por ja existe na lista

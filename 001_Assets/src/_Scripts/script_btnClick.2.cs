@@ -325,18 +325,21 @@ public partial class script_btnClick : MonoBehaviour
     {
         Transform table = GameObject.Find("panelPessoaConversaScrollView/table").transform;
         int qtdItens = table.childCount;
+        int qtdSelecionado = 0;
         for (int i = 0; i <= qtdItens - 1; i++)
         {
             if(table.GetChild(i).Find("itemConversaRecebidaClick").GetComponent<Collider>().enabled)
             {
                 table.GetChild(i).Find("itemConversaRecebidaClick/borda").GetComponent<UISprite>().enabled = true;
+                qtdSelecionado++;
             }
             else if(table.GetChild(i).Find("itemConversaEnviadaClick").GetComponent<Collider>().enabled)
             {
                 table.GetChild(i).Find("itemConversaEnviadaClick/borda").GetComponent<UISprite>().enabled = true;
+                qtdSelecionado++;
             }
         }
-        GameObject.Find("quantidadeConversasSelecionadas").GetComponent<script_text>().texto = qtdItens.ToString();
+        GameObject.Find("quantidadeConversasSelecionadas").GetComponent<script_text>().texto = qtdSelecionado.ToString();
         fug.ativarDesativarBotao(GameObject.Find("btnPanelPessoaConversaSelecionarTudoClick"),false, false);
         fug.ativarDesativarBotao(GameObject.Find("btnPanelPessoaConversaDeselecionarTudoClick"), true, true);
         GameObject.Find("btnPanelPessoaConversaExcluirClick").GetComponent<Collider>().enabled = true;

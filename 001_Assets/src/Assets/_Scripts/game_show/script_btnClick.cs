@@ -571,6 +571,7 @@ public partial class script_btnClick : MonoBehaviour
 			WWW www = new WWW(urlImagem);
 			yield return www;
 			obj.GetComponent<UITexture>().mainTexture = www.texture;
+			www.Dispose();
             obj.GetComponent<UITexture>().enabled = true;
 		}
     }
@@ -628,6 +629,7 @@ public partial class script_btnClick : MonoBehaviour
                 }
             }
             catch { }
+            www.Dispose();
         }
         try
         {

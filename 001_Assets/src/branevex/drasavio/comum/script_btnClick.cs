@@ -170,6 +170,7 @@ public partial class script_btnClick : MonoBehaviour
         if (www.error != null && www.error.Length > 0)
         {
             novaPartidaValidarAmigoFacebook_coroutine_tratamentoErro(www.error);
+            www.Dispose();
             yield break;
         }
         www.Dispose();

@@ -196,6 +196,7 @@ public partial class script_btnClick : MonoBehaviour {
         yield return www;
 
         ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil")).GetComponent<UITexture>().mainTexture = fug.retornarImagemQuadrada(www.texture);
+        www.Dispose();
     }
 
     IEnumerator abrirPerfilPessoaClick_coroutine(
