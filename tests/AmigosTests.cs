@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
@@ -221,6 +222,11 @@ public class AmigosTests : CenaAmigos
 		Assert.Equal("2", C<script_text>("NGUI/panelPerfilOnline/usuarioId_donoPerfil").texto);
 		AbrirPerfil("Carla Dias");
 		Assert.False(C<UILabel>(Perfil + "secao_amigoSeguidor/lblSeuSeguidor").enabled);
+		Assert.Equal("Nivel 1", Rotulo(Perfil + "secao_inicio/lblNivelDonoPerfil"));	// neither has played the category
+		Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", null);	// offline: the profile's request (mtd=85) fails and the profile closes
+		Tocar(Linhas(Amigos + "/table").First(l => l.Find("lblNome").GetComponent<UILabel>().text == "Bruno Lima"));
+		Rodar(1);
+		Assert.False(panel.visivel("panelPerfilOnline"));
 		SemErros();
 	}
 
@@ -282,6 +288,20 @@ public class AmigosTests : CenaAmigos
 		SemErros();
 	}
 
+	// offline, the people's search (mtd=96) fails: the list stays empty and the waiting label goes
+	[Fact]
+	public void ComunidadeSemServidor()
+	{
+		CriarCena();
+		Entrar("1");
+		Environment.SetEnvironmentVariable("HMAPP_SERVIDOR", null);
+		Clicar("NGUI/panelPerfil/btnpanelPerfil_Menu_01a_btnpanelPerfilAmigosClick");
+		Rodar(1);
+		Assert.Empty(Linhas(Amigos + "/table"));
+		Assert.False(C<UILabel>("NGUI/panelPerfilAmigos/lblAguarde").enabled);
+		SemErros();
+	}
+
 	// the friends list shows a page of 18 and the next page when the player drags to its end; the typed filter
 	// looks only at the names
 	[Fact]
@@ -319,6 +339,29 @@ public class AmigosTests : CenaAmigos
 		Rodar(2);
 		Assert.Empty(Pedidos(43));
 		Assert.Empty(Usuario.xdoc.Root.Elements("amigo"));
+		SemErros();
+	}
+
+	// a Facebook friend who does not play, as the game keeps it (no gender), is listed among the player's friends;
+	// the social network gives no profile (the sign-in stand-in has no token), so the profile closes
+	[Fact]
+	public void AmigoDoFacebookSemPerfilNaRede()
+	{
+		CriarPalco();
+		Rodar(4);
+		CriarCena();
+		Entrar("1");
+		Usuario.xdoc.Root.Add(new XElement("amigo", new XElement("usuarioId", "0"), new XElement("usuarioOrigemId", "1"), new XElement("dataUltimoConvite"),
+			new XElement("codigo"), new XElement("imagemEstiloId", "2"), new XElement("personagemGuid"), new XElement("prsp", "0"),
+			new XElement("redeSocialId", "555"), new XElement("nome", "Davi Rocha")));
+		Clicar("NGUI/panelPerfil/btnpanelPerfil_Menu_01a_btnpanelPerfilAmigosClick");
+		Rodar(1);
+		Clicar("NGUI/panelPerfilAmigos/btnMeusAmigos_panelPerfilAmigosClick");
+		Rodar(1);
+		Tocar(Linhas(Amigos + "/table").Single(l => l.Find("lblNome").GetComponent<UILabel>().text == "Davi Rocha"));
+		Rodar(1);
+		Assert.False(panel.visivel("panelPerfilOnline"));
+		Assert.Empty(Pedidos(85));
 		SemErros();
 	}
 }

@@ -113,7 +113,7 @@ namespace servidor
 			return Resposta("ok", p == null ? "0" : "1");
 		}
 
-		// another player's profile: points of each category and how the two players relate
+		// another player's profile: points of each category either player has played and how the two players relate
 		string Mtd85(Requisicao r)
 		{
 			string id = r["s"];
@@ -125,6 +125,7 @@ namespace servidor
 			XElement raiz = new XElement("root");
 			for (int c = 1; c <= 7; c++)
 			{
+				if (Loja.Campo(eu, "pontos" + c) == "" && (dono == null || Loja.Campo(dono, "pontos" + c) == "")) continue;
 				int meus = Loja.Numero(eu, "pontos" + c), dele = dono == null ? 0 : Loja.Numero(dono, "pontos" + c);
 				raiz.Add(new XElement("usuarioPontuacaoCategoria", new XElement("categoriaId", c),
 					new XElement("usuarioId1_menorId", euMenor ? id : donoId),
@@ -238,7 +239,7 @@ namespace servidor
 			return Resposta("ok", n.ToString());
 		}
 
-		// the last message of each conversation, newest first (dates d/m/y)
+		// the last message of each conversation, newest first (dates d/m/y, with the hour when the message has one)
 		string Mtd55(Requisicao r)
 		{
 			string id = r["s"];
@@ -248,10 +249,11 @@ namespace servidor
 			{
 				XElement outro = loja.Usuario(Outro(m, id));
 				if (outro == null) continue;
-				DateTime data = DateTime.ParseExact(Loja.Campo(m, "dataInclusao"), "yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+				string quando = Loja.Campo(m, "dataInclusao");
+				DateTime data = DateTime.ParseExact(quando, new[] { "yyyy/MM/dd HH:mm:ss", "yyyy/MM/dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
 				raiz.Add(new XElement("conversa", new XElement("mensagemId", Loja.Campo(m, "mensagemId")), new XElement("mensagem", Loja.Campo(m, "mensagem")),
 					new XElement("usuarioId_remetente", Loja.Campo(m, "usuarioId_remetente")), new XElement("usuarioId_destinatario", Loja.Campo(m, "usuarioId_destinatario")),
-					new XElement("dataInclusao", data.ToString("dd/MM/yyyy HH:mm:ss", CultureInfo.InvariantCulture)), Pessoa(outro).Where(e => e.Name != "usuarioId")));
+					new XElement("dataInclusao", data.ToString(quando.Contains(" ") ? "dd/MM/yyyy HH:mm:ss" : "dd/MM/yyyy", CultureInfo.InvariantCulture)), Pessoa(outro).Where(e => e.Name != "usuarioId")));
 			}
 			return Resposta("xml", Cifrar(raiz.ToString(SaveOptions.DisableFormatting)));
 		}

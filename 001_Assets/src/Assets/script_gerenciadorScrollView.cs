@@ -138,7 +138,7 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 
 					if( ano == DateTime.Today.Year){
 						if(mes == DateTime.Today.Month){
-							if(dia == DateTime.Today.Day){
+							if(dia == DateTime.Today.Day && amigo.Element("dataInclusao").Value.Contains(" ")){
 								dataInclusao   = amigo.Element("dataInclusao").Value.Split(' ')[1];//mostrar so a hora
 								dataInclusao   = fug.horaFormatada(dataInclusao);
 							}
@@ -187,7 +187,7 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 
 	//psp - carregar amigos ativos no gameshow - panelPerfilAmigos
 	public void carregarMaisAmigos_panelPerfilAmigos(String filtro){
-		carregarMaisAmigos(filtro, panel.Find("panelPartidaDesafio","panelNovaPartida").GetComponent<UIScrollView>(), panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView/table"), panel.Find("panelPerfilAmigos","itemRefAmigo").GetComponent<script_itemReferencia>().item,"abrirPerfilAmigoClick", 18, 30, 0); 			
+		carregarMaisAmigos(filtro, panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView").GetComponent<UIScrollView>(), panel.Find("panelPerfilAmigos","panelPerfilAmigosScrollView/table"), panel.Find("panelPerfilAmigos","itemRefAmigo").GetComponent<script_itemReferencia>().item,"abrirPerfilAmigoClick", 18, 30, 0); 			
 	}
 
 	bool listaPossuiItem(Transform table, String nomeItemProcurado){//verifica se o item procurado por ja existe na lista
@@ -292,7 +292,9 @@ public class script_gerenciadorScrollView : MonoBehaviour {
 						item.transform.Find("usuarioId").GetComponent<script_text>().texto			  = amigo.Element("usuarioId").Value;
 						item.transform.Find("redeSocialId").GetComponent<script_text>().texto 				  = amigo.Element("redeSocialId").Value;
 						item.transform.Find("codigo").GetComponent<script_text>().texto  			  = amigo.Element("codigo").Value;
-						item.transform.Find("masculino").GetComponent<script_text>().texto            = amigo.Element("masculino").Value;
+						if(amigo.Element("masculino") != null){
+							item.transform.Find("masculino").GetComponent<script_text>().texto            = amigo.Element("masculino").Value;
+						}
 						item.transform.Find("usuarioOrigemId").GetComponent<script_text>().texto      = amigo.Element("usuarioOrigemId").Value;
 						item.transform.Find("prsp").GetComponent<script_text>().texto                 = amigo.Element("prsp").Value;//psp - usado
 						if(amigo.Element("personagemGuid") != null){

@@ -196,6 +196,7 @@ public partial class script_btnClick : MonoBehaviour {
         yield return www;
 
         ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil")).GetComponent<UITexture>().mainTexture = fug.retornarImagemQuadrada(www.texture);
+        www.Dispose();
     }
 
     IEnumerator abrirPerfilPessoaClick_coroutine(
@@ -269,6 +270,7 @@ public partial class script_btnClick : MonoBehaviour {
 
                 if (retorno == string.Empty) {
                     print("FB não retornou informações do perfil... Você está passando um TOKEN válido?");
+                    btnPanelPerfilOnlineVoltarClick();
                     yield break;
                 }
 
@@ -309,6 +311,10 @@ public partial class script_btnClick : MonoBehaviour {
 
         xmlRetorno = Seguranca.Decrypt(fug.retornarValorSeparacao(retornoWeb, "xml", ";").Replace("!", "="));
         print(xmlRetorno);
+        if (xmlRetorno == string.Empty) {
+            btnPanelPerfilOnlineVoltarClick();
+            yield break;
+        }
         panel.Find("panelPerfilOnline", "xmlConfronto").GetComponent<script_text>().texto = xmlRetorno;
 
         panel.Find("panelPerfilOnline", "secao_aguardeRef").GetComponent<script_itemReferencia>().item.gameObject.SetActive(false);
