@@ -144,6 +144,28 @@ public class ComponentesTests : PartidaBase
 		Input.Limpar();
 		Rodar(0.5f);
 		Assert.All(personagens, p => Assert.True(p.Find("base3").GetComponent<Animation>().IsPlaying("idle")));
+
+		// with the control inverted the host walks back and faces the way it walks
+		float camera = GameObject.Find("_animacoes/Main Camera").transform.eulerAngles.y;
+		apresentador = personagens[0].parent.localPosition;
+		C<script_gerenciadorInput>("_gerenciadorInput").controleInvertido = true;
+		Input.DefinirEixo("Axis 9", 1);
+		Rodar(0.5f);
+		Input.Limpar();
+		Rodar(0.3f);
+		Assert.Equal(-1f, personagens[0].parent.localPosition.x - apresentador.x, 1);
+		Assert.Equal((camera + 270) % 360, personagens[0].Find("base3").eulerAngles.y, 1);
+
+		// the right stick in the sector around 180 degrees (down and a little left): the host's scared mouth, as the
+		// scene's preconfigured host holds it
+		GameObject assustado = Obj("_animacoes/containerApresentador/apresentador/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/boca/panel_0001_assustado");
+		assustado.SetActive(false);
+		personagens[0].GetComponent<script_customPlayer>().bocaAssustado = assustado;
+		Input.DefinirEixo("Axis 1", -0.3f);
+		Input.DefinirEixo("Axis 2", 1);
+		Rodar(0.1f);
+		Input.Limpar();
+		Assert.True(assustado.activeSelf);
 		SemErros();
 	}
 

@@ -56,7 +56,7 @@ public class script_gerenciadorInput : MonoBehaviour {
 		if (GameObject.Find ("containerPlayer1/player1")) {
 			p2 = GameObject.Find ("containerPlayer1/player1").transform;
 		}
-		if (p1.name == "apresentador" && p2.name == "player1") {
+		if (p1 && p2 && p1.name == "apresentador" && p2.name == "player1") {
 			CancelInvoke ("configurarPlayers");
 		} 
 
@@ -142,7 +142,7 @@ public class script_gerenciadorInput : MonoBehaviour {
 					trans.animation.CrossFade (param.animacoesRun [0]);
 				} else if (Input.GetKey (param.botao_l2) && !Input.GetKey (param.botao_l1) && Input.GetKey (param.botao_r2)) {
 					trans.animation.CrossFade (param.animacoesRun [1]);
-				} else if (!Input.GetKey(param.botao_l2) && Input.GetKey (param.botao_l1) && !Input.GetKey(param.botao_r1)) {
+				} else if (!Input.GetKey(param.botao_l2) && Input.GetKey (param.botao_l1) && !Input.GetKey(param.botao_r2)) {
 					trans.animation.CrossFade (param.animacoesWalk [1]);
 				} else if (!Input.GetKey(param.botao_l2) && !Input.GetKey (param.botao_l1) && Input.GetKey (param.botao_r2)) {
 					trans.animation.CrossFade (param.animacoesWalk [2]);
@@ -201,7 +201,7 @@ public class script_gerenciadorInput : MonoBehaviour {
                     -Input.GetAxis(param.eixoY_tradicional)) * 57.2957795F);
                 rotacao += GameObject.Find("_animacoes/Main Camera").transform.eulerAngles.y;
 
-                iTween.RotateTo(p.Find("base3").gameObject, iTween.Hash("y", rotacao,
+                iTween.RotateTo(p.Find("base3").gameObject, iTween.Hash("y", controleInvertido ? rotacao + 180f : rotacao,
                              "easetype", "linear",
                              "islocal", false,
                              "time", .25f
@@ -242,16 +242,11 @@ public class script_gerenciadorInput : MonoBehaviour {
                     rotacao = 135f;
                 }
 
-                iTween.RotateTo(p.GetChild(0).gameObject, iTween.Hash("y", rotacao,
+                iTween.RotateTo(p.GetChild(0).gameObject, iTween.Hash("y", controleInvertido ? rotacao + 180f : rotacao,
                                 "easetype", "linear",
                                 "islocal", true,
                                 "time", .25f
             ));
-            }
-
-            if (controleInvertido)
-            {
-                rotacao += 180f;
             }
         }
     }
@@ -368,7 +363,7 @@ public class script_gerenciadorInput : MonoBehaviour {
             {
                 selecao = 0;
             }
-            else if (rotacao > 135)
+            else if (rotacao > 135 || rotacao <= -135)
             {
                 selecao = 1;
             }
