@@ -149,8 +149,8 @@ public class PersonagemTests : Palco
 	}
 
 	// the string's rules for textures: set on a part, its size stepped by 0.25 within [0.25, 10] (first step written "1.25f"),
-	// kept when the colour changes, dropped with the texture; a string with a size dresses the model and the photo studio;
-	// an overlay mixed onto a face texture covers every pixel
+	// kept when the colour changes, dropped with the texture; a string with a size dresses the model and the photo studio,
+	// read and stepped alike in pt-BR; an overlay mixed onto a face texture covers every pixel
 	[Fact]
 	public void TexturaETamanhoNaConfiguracao()
 	{
@@ -180,11 +180,48 @@ public class PersonagemTests : Palco
 		Rodar(2);
 		SemErros();
 
+		// on a device in the game's own locale (pt-BR, a comma for decimals) a stored size such as 0.75 reads the same,
+		// and a step is written with a dot
+		System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+		try
+		{
+			cp.configuracao = cp.configuracaoPadraoMasculina().Replace("camisa:cor/122,1,10", "camisa:cor/122,1,10+textura/estampas_0001+texturaTamanho/0.75");
+			cp.configuracaoAplicar();
+			estudio = GameObject.Find("loader_estudioFotografia/estudioFotografia/mesa").transform.GetChild(0).Find("camisa").GetComponent<Renderer>().material;
+			modelo = cp.transform.Find("base3/corpo/camisa/0001/camisa").GetComponent<Renderer>().material;
+			foreach (Material m in new[] { estudio, modelo })
+				Assert.Equal(new Vector2(0.75f, 0.75f), m.GetTextureScale("_DecalTex"));
+			Assert.EndsWith("texturaTamanho/1", cp.fac_aumentarReduzirTamanhoTextura("corpo/camisa", "0001", "camisa", true));
+			Assert.EndsWith("texturaTamanho/1.25", cp.fac_aumentarReduzirTamanhoTextura("corpo/camisa", "0001", "camisa", true));
+			Rodar(2);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = cultura;
+		}
+		SemErros();
+
 		// an overlay on a face texture covers every pixel
 		Texture2D branca = new Texture2D(2, 2), vermelha = new Texture2D(2, 2);
 		branca.SetPixels(Enumerable.Repeat(Color.white, 4).ToArray());
 		vermelha.SetPixels(Enumerable.Repeat(Color.red, 4).ToArray());
 		Assert.All(((Texture2D)fug.mesclarTexturas(branca, vermelha)).GetPixels(), p => Assert.Equal(Color.red, p));
+	}
+
+	// the photo studio with an eye that this device's item library lacks: the studio leaves the item out and takes both photos
+	[Fact]
+	public void EstudioFotografaSemOItemNaBiblioteca()
+	{
+		script_customPlayer cp = CriarTela("cena/personagem");
+		Renderer cabeca = cp.transform.Find("base3/cabeca").GetComponent<Renderer>();
+		Assert.Null(cabeca.material.mainTexture);
+		cp.configuracao = cp.configuracaoPadraoMasculina().Replace("cabeca/olho=0001", "cabeca/olho=0004");
+		cp.configuracaoAplicar();
+		Rodar(1.5f);
+		Assert.Same(C<script_estudioFotografia>("loader_estudioFotografia/estudioFotografia").renderTextCabecaLista[0], cabeca.material.mainTexture);
+		Assert.True(cp.personagemConfigurado);
+		SemErros();
 	}
 
 	// the screen's character: it blinks every 3 s, smiles when a mouth is chosen (mouth 0008 takes the white set 000B in the

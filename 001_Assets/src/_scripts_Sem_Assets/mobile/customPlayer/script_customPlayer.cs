@@ -634,7 +634,7 @@ public class script_customPlayer : MonoBehaviour {
 								item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.SetTexture("_DecalTex", GameObject.Find("loader_customPlayer/customPlayer/texturas/"+ itemTextura).GetComponent<script_imgContainer>().textura);
 								itemValorDetalheRegistroTextura= fac_retornaTexturaTamanhoRegistro(itemValorDetalheRegistroCor).Replace("f", string.Empty);
 								if(itemValorDetalheRegistroTextura != string.Empty){									
-									item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.SetTextureScale("_DecalTex", new Vector2(float.Parse(itemValorDetalheRegistroTextura), float.Parse(itemValorDetalheRegistroTextura)));
+									item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.SetTextureScale("_DecalTex", new Vector2(float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture), float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture)));
 								}
 							}
 							else if(itemTextura == string.Empty &&((Shader)item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.shader).ToString().Contains("Decal"))
@@ -659,7 +659,7 @@ public class script_customPlayer : MonoBehaviour {
 											item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.mainTexture= fug.texturaCor(corIten);
 											item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.SetTexture("_DecalTex", GameObject.Find("loader_customPlayer/customPlayer/texturas/"+ itemTextura).GetComponent<script_imgContainer>().textura);
 											if(itemValorDetalheRegistroTextura != string.Empty){											
-												item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.SetTextureScale("_DecalTex", new Vector2(float.Parse(itemValorDetalheRegistroTextura), float.Parse(itemValorDetalheRegistroTextura)));
+												item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.SetTextureScale("_DecalTex", new Vector2(float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture), float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture)));
 											}
 										}
 										else if(itemTextura == string.Empty &&((Shader)item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.shader).ToString().Contains("Decal"))
@@ -858,14 +858,14 @@ public class script_customPlayer : MonoBehaviour {
 							if(itemValorTemp7[k].Split("/"[0])[0]=="texturaTamanho"){
 								//0.5f
 								string itemTemp0= itemValorTemp7[k].Split("/"[0])[1];
-								float itemTemp1= float.Parse(itemTemp0.Replace("f", string.Empty));
+								float itemTemp1= float.Parse(itemTemp0.Replace("f", string.Empty), System.Globalization.CultureInfo.InvariantCulture);
 								if(aumentar==true && itemTemp1<10){
 									itemTemp1+= 0.25f;
 								}
 								if(aumentar==false && itemTemp1>0.25f){
 									itemTemp1-= 0.25f;
 								}
-								itemValorTemp6+= "texturaTamanho/"+ itemTemp1;
+								itemValorTemp6+= "texturaTamanho/"+ itemTemp1.ToString(System.Globalization.CultureInfo.InvariantCulture);
 							} else{
 								itemValorTemp6+= itemValorTemp7[k];
 							}
@@ -939,7 +939,7 @@ public class script_customPlayer : MonoBehaviour {
 							itemValorTemp6+= "+textura/"+ texturaNome;
 						}
 						//CORRIGINDO DEFEITO
-						if(itemValorTemp6.EndsWith("+")){
+						while(itemValorTemp6.EndsWith("+")){
 							itemValorTemp6= itemValorTemp6.Substring(0, (itemValorTemp6.Length-1));
 						}
 						itemValorTemp4+= itemValorTemp6;
