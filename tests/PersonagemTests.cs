@@ -225,7 +225,7 @@ public class PersonagemTests : Palco
 	}
 
 	// the screen's character: it blinks every 3 s, smiles when a mouth is chosen (mouth 0008 takes the white set 000B in the
-	// chosen colour), talks, and turns when dragged on the right of the screen
+	// chosen colour), talks, turns when dragged on the right of the screen, and keeps its eyes while its gaze moves
 	[Fact]
 	public void PersonagemDaTelaPiscaSorriFalaEGira()
 	{
@@ -262,6 +262,15 @@ public class PersonagemTests : Palco
 		Input.Limpar();
 		Input.mousePosition = Vector3.zero;
 		Assert.NotEqual(0f, cp.transform.localEulerAngles.y);
+
+		// the reading gaze looks right, then left: the eyes stay on
+		GameObject painelOlho = cp.transform.Find(pescoco.Substring(1) + "olho/panel_olho_0001").gameObject;
+		olhos.alterarOlharTipo(script_olhos.olharTipo.leitura);
+		Assert.Equal("direita", olhos.imagemAplicada);
+		Assert.True(painelOlho.activeSelf);
+		olhos.olharLeitura();
+		Assert.Equal("esquerda", olhos.imagemAplicada);
+		Assert.True(painelOlho.activeSelf);
 		SemErros();
 	}
 

@@ -156,7 +156,7 @@ public class script_olhos : MonoBehaviour {
 			transform.Find("base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/olho/panel_olho_0004/esquerda/piscando").GetComponent<UISprite>().enabled = true;
 			if(transform.Find("base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/olho/panel_olho_" + customPlayer.olhoSelecionado + "/direita/borda")) {
 				transform.Find("base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/olho/panel_olho_" + customPlayer.olhoSelecionado + "/direita/borda").GetComponent<UISprite>().enabled = false;
-				transform.Find("base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/olho/panel_olho_" + customPlayer.olhoSelecionado + "/esquerda/borda").GetComponent<UISprite>().enabled = true;
+				transform.Find("base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/olho/panel_olho_" + customPlayer.olhoSelecionado + "/esquerda/borda").GetComponent<UISprite>().enabled = false;
 			}
 		} else if(p == "fechado") {
 			customPlayer.panelCustomPlayerAtivar("olho", "panel_olho_" + customPlayer.olhoSelecionado);
@@ -166,7 +166,9 @@ public class script_olhos : MonoBehaviour {
 			customPlayer.panelCustomPlayerAtivar("olho", "panel_olho_" + customPlayer.olhoSelecionado);
 
 		} else if(p == "esquerda") {
+			customPlayer.panelCustomPlayerAtivar("olho", "panel_olho_" + customPlayer.olhoSelecionado);
 		} else if(p == "direita") {
+			customPlayer.panelCustomPlayerAtivar("olho", "panel_olho_" + customPlayer.olhoSelecionado);
 			fug.ativarDesativarSubPanels(transform.Find("base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck/olho/panel_olho_" + customPlayer.olhoSelecionado).gameObject, true, true);
 		} else if(p == "cima") {
 			customPlayer.panelCustomPlayerAtivar("olho", "panel_olho_" + customPlayer.olhoSelecionado);
