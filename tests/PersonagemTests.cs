@@ -107,6 +107,35 @@ public class PersonagemTests : Palco
 		SemErros();
 	}
 
+	// the profile picture of a Facebook player whose picture cannot be fetched (the stand-in has no Facebook pictures):
+	// the screen keeps its icon, and after a photo picked from the album the Facebook button keeps that photo and its style
+	[Fact]
+	public void FotoDoFacebookQueFalhaMantemAFotoAtual()
+	{
+		Usuario.campoValorAtualizar("usuarioId", "2");
+		Usuario.campoValorAtualizar("usuarioOrigemId", "1");
+		Usuario.campoValorAtualizar("redeSocialId", "100");
+		Usuario.imagemEstiloId = "2";
+		Painel("panelPerfilFoto", "icone:UITexture", "iconeAguarde:UISprite", "lblSubTituloFoto:UILabel", "btnPanelPerfilFoto_03_EscolherFoto_Click",
+			"btnPanelPerfilFoto_04_Facebook_Click");
+		Obj("_gerenciadorPerfilFoto", "script_gerenciadorPerfilFoto");
+		Rodar(1.5f);
+		UITexture icone = C<UITexture>("NGUI/panelPerfilFoto/icone");
+		Assert.Null(icone.mainTexture);
+		VoxelBusters.NativePlugins.MediaLibrary.imagemEntregue = new Texture2D(400, 300);
+		Clicar("NGUI/panelPerfilFoto/btnPanelPerfilFoto_03_EscolherFoto_Click");
+		Texture foto = Usuario.imagem;
+		Assert.Equal("3", Usuario.imagemEstiloId);
+		Clicar("NGUI/panelPerfilFoto/btnPanelPerfilFoto_04_Facebook_Click");
+		Rodar(1);
+		Assert.Equal("3", Usuario.imagemEstiloId);
+		Assert.True(foto != null);
+		Assert.Same(foto, Usuario.imagem);
+		Assert.Same(foto, icone.mainTexture);
+		Assert.True(icone.enabled && !C<UISprite>("NGUI/panelPerfilFoto/iconeAguarde").enabled);
+		SemErros();
+	}
+
 	// the string's rules: the presets the opponent's string may name, and the string sent (encrypted, '=' as '!') read back
 	[Fact]
 	public void PresetsEStringEnviadaSaoLidosDeVolta()

@@ -38,7 +38,9 @@ public class script_gerenciadorPerfilFoto : MonoBehaviour {
 			
 			yield return www;
 			
-			GameObject.Find("icone").GetComponent<UITexture>().mainTexture = www.texture;
+			if (www.error == null){
+				GameObject.Find("icone").GetComponent<UITexture>().mainTexture = www.texture;
+			}
 		} else if (Usuario.imagemEstiloId == "3"){
 			GameObject.Find("icone").GetComponent<UITexture>().mainTexture = Usuario.imagem;
 		}

@@ -497,11 +497,17 @@ public partial class script_btnClick : MonoBehaviour
 		panel.Find("panelPerfilFoto","icone").GetComponent<UITexture>().enabled = false;
 		panel.Find("panelPerfilFoto","iconeAguarde").GetComponent<UISprite>().enabled = true;
 		
-		Usuario.imagemEstiloId = "2";
-		Usuario.atualizarLocal();
 		string urlImagem = "http://graph.facebook.com/" + Usuario.redeSocialId + "/picture?type=large";
 		WWW www = new WWW(urlImagem);
 		yield return www;
+		if (www.error != null)
+		{
+			panel.Find("panelPerfilFoto","icone").GetComponent<UITexture>().enabled = true;
+			panel.Find("panelPerfilFoto","iconeAguarde").GetComponent<UISprite>().enabled = false;
+			yield break;
+		}
+		Usuario.imagemEstiloId = "2";
+		Usuario.atualizarLocal();
 		
 		Texture2D img = www.texture;
 		fug.destroyImage(Usuario.imagem);
