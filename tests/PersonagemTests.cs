@@ -107,6 +107,35 @@ public class PersonagemTests : Palco
 		SemErros();
 	}
 
+	// the profile picture of a Facebook player whose picture cannot be fetched (the stand-in has no Facebook pictures):
+	// the screen keeps its icon, and after a photo picked from the album the Facebook button keeps that photo and its style
+	[Fact]
+	public void FotoDoFacebookQueFalhaMantemAFotoAtual()
+	{
+		Usuario.campoValorAtualizar("usuarioId", "2");
+		Usuario.campoValorAtualizar("usuarioOrigemId", "1");
+		Usuario.campoValorAtualizar("redeSocialId", "100");
+		Usuario.imagemEstiloId = "2";
+		Painel("panelPerfilFoto", "icone:UITexture", "iconeAguarde:UISprite", "lblSubTituloFoto:UILabel", "btnPanelPerfilFoto_03_EscolherFoto_Click",
+			"btnPanelPerfilFoto_04_Facebook_Click");
+		Obj("_gerenciadorPerfilFoto", "script_gerenciadorPerfilFoto");
+		Rodar(1.5f);
+		UITexture icone = C<UITexture>("NGUI/panelPerfilFoto/icone");
+		Assert.Null(icone.mainTexture);
+		VoxelBusters.NativePlugins.MediaLibrary.imagemEntregue = new Texture2D(400, 300);
+		Clicar("NGUI/panelPerfilFoto/btnPanelPerfilFoto_03_EscolherFoto_Click");
+		Texture foto = Usuario.imagem;
+		Assert.Equal("3", Usuario.imagemEstiloId);
+		Clicar("NGUI/panelPerfilFoto/btnPanelPerfilFoto_04_Facebook_Click");
+		Rodar(1);
+		Assert.Equal("3", Usuario.imagemEstiloId);
+		Assert.True(foto != null);
+		Assert.Same(foto, Usuario.imagem);
+		Assert.Same(foto, icone.mainTexture);
+		Assert.True(icone.enabled && !C<UISprite>("NGUI/panelPerfilFoto/iconeAguarde").enabled);
+		SemErros();
+	}
+
 	// the string's rules: the presets the opponent's string may name, and the string sent (encrypted, '=' as '!') read back
 	[Fact]
 	public void PresetsEStringEnviadaSaoLidosDeVolta()
@@ -149,8 +178,8 @@ public class PersonagemTests : Palco
 	}
 
 	// the string's rules for textures: set on a part, its size stepped by 0.25 within [0.25, 10] (first step written "1.25f"),
-	// kept when the colour changes, dropped with the texture; a string with a size dresses the model and the photo studio;
-	// an overlay mixed onto a face texture covers every pixel
+	// kept when the colour changes, dropped with the texture; a string with a size dresses the model and the photo studio,
+	// read and stepped alike in pt-BR; an overlay mixed onto a face texture covers every pixel
 	[Fact]
 	public void TexturaETamanhoNaConfiguracao()
 	{
@@ -180,6 +209,28 @@ public class PersonagemTests : Palco
 		Rodar(2);
 		SemErros();
 
+		// on a device in the game's own locale (pt-BR, a comma for decimals) a stored size such as 0.75 reads the same,
+		// and a step is written with a dot
+		System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+		try
+		{
+			cp.configuracao = cp.configuracaoPadraoMasculina().Replace("camisa:cor/122,1,10", "camisa:cor/122,1,10+textura/estampas_0001+texturaTamanho/0.75");
+			cp.configuracaoAplicar();
+			estudio = GameObject.Find("loader_estudioFotografia/estudioFotografia/mesa").transform.GetChild(0).Find("camisa").GetComponent<Renderer>().material;
+			modelo = cp.transform.Find("base3/corpo/camisa/0001/camisa").GetComponent<Renderer>().material;
+			foreach (Material m in new[] { estudio, modelo })
+				Assert.Equal(new Vector2(0.75f, 0.75f), m.GetTextureScale("_DecalTex"));
+			Assert.EndsWith("texturaTamanho/1", cp.fac_aumentarReduzirTamanhoTextura("corpo/camisa", "0001", "camisa", true));
+			Assert.EndsWith("texturaTamanho/1.25", cp.fac_aumentarReduzirTamanhoTextura("corpo/camisa", "0001", "camisa", true));
+			Rodar(2);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = cultura;
+		}
+		SemErros();
+
 		// an overlay on a face texture covers every pixel
 		Texture2D branca = new Texture2D(2, 2), vermelha = new Texture2D(2, 2);
 		branca.SetPixels(Enumerable.Repeat(Color.white, 4).ToArray());
@@ -187,8 +238,23 @@ public class PersonagemTests : Palco
 		Assert.All(((Texture2D)fug.mesclarTexturas(branca, vermelha)).GetPixels(), p => Assert.Equal(Color.red, p));
 	}
 
+	// the photo studio with an eye that this device's item library lacks: the studio leaves the item out and takes both photos
+	[Fact]
+	public void EstudioFotografaSemOItemNaBiblioteca()
+	{
+		script_customPlayer cp = CriarTela("cena/personagem");
+		Renderer cabeca = cp.transform.Find("base3/cabeca").GetComponent<Renderer>();
+		Assert.Null(cabeca.material.mainTexture);
+		cp.configuracao = cp.configuracaoPadraoMasculina().Replace("cabeca/olho=0001", "cabeca/olho=0004");
+		cp.configuracaoAplicar();
+		Rodar(1.5f);
+		Assert.Same(C<script_estudioFotografia>("loader_estudioFotografia/estudioFotografia").renderTextCabecaLista[0], cabeca.material.mainTexture);
+		Assert.True(cp.personagemConfigurado);
+		SemErros();
+	}
+
 	// the screen's character: it blinks every 3 s, smiles when a mouth is chosen (mouth 0008 takes the white set 000B in the
-	// chosen colour), talks, and turns when dragged on the right of the screen
+	// chosen colour), talks, turns when dragged on the right of the screen, and keeps its eyes while its gaze moves
 	[Fact]
 	public void PersonagemDaTelaPiscaSorriFalaEGira()
 	{
@@ -225,6 +291,15 @@ public class PersonagemTests : Palco
 		Input.Limpar();
 		Input.mousePosition = Vector3.zero;
 		Assert.NotEqual(0f, cp.transform.localEulerAngles.y);
+
+		// the reading gaze looks right, then left: the eyes stay on
+		GameObject painelOlho = cp.transform.Find(pescoco.Substring(1) + "olho/panel_olho_0001").gameObject;
+		olhos.alterarOlharTipo(script_olhos.olharTipo.leitura);
+		Assert.Equal("direita", olhos.imagemAplicada);
+		Assert.True(painelOlho.activeSelf);
+		olhos.olharLeitura();
+		Assert.Equal("esquerda", olhos.imagemAplicada);
+		Assert.True(painelOlho.activeSelf);
 		SemErros();
 	}
 
