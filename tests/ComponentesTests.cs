@@ -305,6 +305,30 @@ public class ComponentesTests : PartidaBase
 		Rodar(0.5f);
 	}
 
+	// the recording menu (its hidden button) shows the big screen's titles and the camera's zoom rate; OK applies
+	// the titles and their visibility, and a zoom rate left empty keeps the camera's
+	[Fact]
+	public void MenuDeGravacaoAplicaOsTitulos()
+	{
+		string[] titulos = { "telaoTitulo1", "telaoTitulo2", "telaoTituloPergunta", "telaoTituloPerguntaNumero" };
+		Painel("panelMenuGravacao_botaoOculto", "btnMenuOcultoGravacaoClick");
+		Painel("panelMenuGravacao", new[] { "btnMenuGravacaoOkClick", "txtMaxCameraZoomRate:UIInput", "checkTituloPergunta_visivel:UIToggle",
+			"checkTituloPerguntaNumero_visivel:UIToggle", "checkTelaoTitulo1_visivel:UIToggle", "checkTelaoTitulo2_visivel:UIToggle" }
+			.Concat(titulos.Select(t => "txtT" + t.Substring(1) + ":UIInput")).ToArray());
+		Obj("Main Camera", "Camera,maxCamera");
+		foreach (string t in titulos) Obj(t, "TextMesh,MeshRenderer");
+		Clicar("NGUI/panelMenuGravacao_botaoOculto/btnMenuOcultoGravacaoClick");
+		Assert.Equal("40", C<UIInput>("NGUI/panelMenuGravacao/txtMaxCameraZoomRate").value);
+		C<UIInput>("NGUI/panelMenuGravacao/txtMaxCameraZoomRate").value = "";
+		C<UIInput>("NGUI/panelMenuGravacao/txtTelaoTitulo2").value = "Final";
+		C<UIToggle>("NGUI/panelMenuGravacao/checkTelaoTitulo2_visivel").value = false;
+		Clicar("NGUI/panelMenuGravacao/btnMenuGravacaoOkClick");
+		Assert.Equal("Final", C<TextMesh>("telaoTitulo2").text);
+		Assert.False(C<MeshRenderer>("telaoTitulo2").enabled);
+		Assert.Equal(40f, C<maxCamera>("Main Camera").zoomRate);
+		SemErros();
+	}
+
 	// the back key: with no screen on the stack and outside the main menu it does nothing; at the
 	// main menu (level zero) it asks whether to quit, freezing the game; Escape then clicks the
 	// question's No (the top of the stack), which closes it; Yes quits
