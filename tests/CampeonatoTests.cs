@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
@@ -263,21 +264,26 @@ public class CampeonatoTests : PartidaBase
 		Assert.Contains("enviarAcaoNode('jogador2ConfigurouQuestoesEquivalentes','')", node.scriptsExecutados);
 		bool[] minhas = { true, false, false };
 		string[] escolhidas = new string[3];
+		CultureInfo cultura = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); // the game's own locale (decimal comma); the times go out and come in with a point
 		for (int i = 0; i < minhas.Length; i++)
 		{
 			XElement questao = AguardarPergunta();
 			Assert.Equal((409 - i).ToString(), questao.Attribute("questaoId").Value);
-			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12");
+			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12.5");
+			Assert.Equal(12.5f, typeof(script_gerenciadorGameShow).GetField("partidaOnline_JogadorAdversarioTempoResposta", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gms));
 			string botao = Resposta(Botao(questao, minhas[i]));
 			escolhidas[i] = C<script_text>(botao).texto;
 			Clicar(botao);
 		}
+		CultureInfo.CurrentCulture = cultura;
 		Rodar(12);
 		Assert.True(panel.visivel("panelOnlineDerrota"));
 		Assert.Empty(Pedidos(2));
 		string[] enviadas = node.scriptsExecutados.Where(j => j.StartsWith("enviarAcaoNode('adversarioOnlineTentativa'")).Select(j => j.Split('\'')[3]).ToArray();
 		Assert.Equal(escolhidas, enviadas.Select(e => e.Split('|')[0]));
 		Imediatos(string.Join(",", enviadas.Select(e => e.Split('|')[1])));
+		Assert.All(enviadas, e => Assert.InRange(float.Parse(e.Split('|')[1], NumberStyles.Float, CultureInfo.InvariantCulture), 0f, 1f));
 		Assert.True(gms.jogadorConectado);
 		node.receberMensagem("uniwebview://acao?acao=DISCONNESSO");
 		Assert.False(gms.jogadorConectado);

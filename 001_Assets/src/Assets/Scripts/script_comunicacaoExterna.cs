@@ -251,7 +251,7 @@ public class script_comunicacaoExterna : MonoBehaviour {
 			gerenciadorGameShow.partidaOnlineSincronizarTelaRemota();
 		} else if (msg.Contains("adversarioOnlineTentativa")) {
 			int tentativa = int.Parse(parametros.Split('|')[0]);
-			float secundos = float.Parse(parametros.Split('|')[1]);
+			float secundos = float.Parse(parametros.Split('|')[1], System.Globalization.CultureInfo.InvariantCulture);
 			
 			gerenciadorGameShow.processarRespostaAdversarioOnline(tentativa, secundos);
 		} else if (msg.Contains("adversarioOnlineCarta")) {

@@ -18,7 +18,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 		processarRespostaPartidaComAdversario_continuacao(alternativa);
 		if (modoJogoOnline == "1" || modoJogoOnline == "2")
 		{
-			string parametro = alternativa.ToString()+"|"+partidaOnline_JogadorLocalTempoResposta.ToString();
+			string parametro = alternativa.ToString()+"|"+partidaOnline_JogadorLocalTempoResposta.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			enviarAcao("adversarioOnlineTentativa", parametro);
 		} // -----------------------------------		
 		if (botaoNumero != 1) iTween.MoveTo(panel.Find("panelAlternativas", "db_btnHMGSResposta1Click").gameObject, iTween.Hash("x", -400, "islocal", true, "time", 0.5f));

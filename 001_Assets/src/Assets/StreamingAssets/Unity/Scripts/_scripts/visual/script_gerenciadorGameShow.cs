@@ -755,7 +755,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
         else if (acao == "adversarioOnlineTentativa")
         {
             int resultado = int.Parse(parametro.Split("|"[0])[0]);
-            float tempoRespostaNaoNormatizadoEmSegundos =  float.Parse( parametro.Split("|"[0])[1] );
+            float tempoRespostaNaoNormatizadoEmSegundos =  float.Parse( parametro.Split("|"[0])[1], System.Globalization.CultureInfo.InvariantCulture );
 
             processarRespostaAdversarioOnline(resultado, tempoRespostaNaoNormatizadoEmSegundos); 
 
