@@ -235,7 +235,8 @@ public class CampeonatoTests : PartidaBase
 	}
 
 	// job 5: the online opponent as the node connection's web view delivers its messages: connected, the
-	// opponent found (he is player 1), his questions (the same ones from the server, mtd=35), his answers;
+	// opponent found (he is player 1), his questions (the same ones from the server, mtd=35), his screen ready
+	// before the player's at the first question (the next one waits for him again), his answers;
 	// the player's answers go out as the alternatives chosen, with the times used; 1-2 after the round: the
 	// player loses (no report). Then the connection drops, and "sair" closes the browser back to the menu
 	[Fact]
@@ -268,6 +269,11 @@ public class CampeonatoTests : PartidaBase
 		CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); // the game's own locale (decimal comma); the times go out and come in with a point
 		for (int i = 0; i < minhas.Length; i++)
 		{
+			if (i == 0) // the opponent's screen is ready first: his flag comes while the question is read out
+			{
+				for (int k = 0; k < 300 && C<UILabel>("NGUI/panelPergunta/pergunta").text == ""; k++) Rodar(0.1f);
+				node.receberMensagem("uniwebview://acao?acao=comunicarFlagTelaSincronizada");
+			}
 			XElement questao = AguardarPergunta();
 			Assert.Equal((409 - i).ToString(), questao.Attribute("questaoId").Value);
 			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12.5");
@@ -275,6 +281,11 @@ public class CampeonatoTests : PartidaBase
 			string botao = Resposta(Botao(questao, minhas[i]));
 			escolhidas[i] = C<script_text>(botao).texto;
 			Clicar(botao);
+			if (i == 0)
+			{
+				Rodar(4);
+				Assert.False(gms.partidaOnlineTelasSincronizadas_flagRemoto); // the next screen waits for the opponent again
+			}
 		}
 		CultureInfo.CurrentCulture = cultura;
 		Rodar(12);

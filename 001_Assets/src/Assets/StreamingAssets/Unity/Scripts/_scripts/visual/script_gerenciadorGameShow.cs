@@ -618,7 +618,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 
 		this.partidaOnlineTelasSincronizadas_verificacao();
 	    
-        if (modoJogoOnline != "3" )
+        if (modoJogoOnline != "3" && partidaOnlineTelasSincronizadas_flagLocal)
         {
             InvokeRepeating("partidaOnlineSincronizarTela_TIMEOUT", 3, 3 );
 	    }
