@@ -1,6 +1,6 @@
 // Stand-in for two Unity engine services (namespace UnityEngine): Social, the platform's
 // achievements (no account here: every report fails, callback false), and the Google Analytics
-// component the game finds as Analytics (plain: keeps appName and trackingID, sends nothing).
+// component the game finds as Analytics (plain: keeps appName, trackingID and appVersion, sends nothing).
 using System;
 
 namespace UnityEngine
@@ -18,5 +18,6 @@ namespace UnityEngine
 	{
 		public string appName = "";
 		public string trackingID = "";
+		public string appVersion = "";
 	}
 }

@@ -322,7 +322,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 				GameObject.Find ("Analytics").GetComponent<Analytics>().trackingID = "UA-00000000-1";
 			}
 			
-			GameObject.Find ("Analytics").GetComponent<Analytics>().trackingID = Usuario.versaoLocal;
+			GameObject.Find ("Analytics").GetComponent<Analytics>().appVersion = Usuario.versaoLocal;
 			
 			
 			GameObject.Find ("Analytics").GetComponent<Analytics>().enabled = true; //ativa o google analytics
