@@ -179,7 +179,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 		
 		_animacoes.GetComponent<script_animacoesGameShow>().camera2_cenario.gameObject.SetActive(false);
 		
-		GameObject.Find("apresentador/base3").transform.localRotation = new Quaternion(0, 0, 0, 0);
+		GameObject.Find("apresentador/base3").transform.localRotation = Quaternion.identity;
 		
 		if(modo == modoJogo.partidaSimples)
 		{
