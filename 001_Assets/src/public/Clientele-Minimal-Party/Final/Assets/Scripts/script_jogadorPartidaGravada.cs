@@ -99,7 +99,7 @@ public class script_jogadorPartidaGravada : MonoBehaviour {
 			yield break;
 		}
 		
-		int alternativa = int.Parse(respostas[questaoNumero - 1]);
+		int alternativa = respostas[questaoNumero - 1] == string.Empty ? 0 : int.Parse(respostas[questaoNumero - 1]);
 		sgj.processarRespostaAdversarioOnline(alternativa,tempo);
 	}
 	
