@@ -114,6 +114,8 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 		StartCoroutine(iniciarPartidaConfiguracao());
 	}
 	
+	private UniWebView.LoadCompleteDelegate nodeCarregamentoConcluido;
+	
 	public void nodeProcurarAdversario(string enderecoServidor)
 	{
 		if(!procurandoAdversario)
@@ -124,9 +126,11 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 
 		GameObject.FindGameObjectWithTag("UniWebViewNode").GetComponent<UniWebView>().url = enderecoServidor;
 		GameObject.FindGameObjectWithTag("UniWebViewNode").GetComponent<UniWebView>().Load();
-		GameObject.FindGameObjectWithTag("UniWebViewNode").GetComponent<UniWebView>().OnLoadComplete += (UniWebView webView, bool success, string errorMessage) => {
+		GameObject.FindGameObjectWithTag("UniWebViewNode").GetComponent<UniWebView>().OnLoadComplete -= nodeCarregamentoConcluido;
+		nodeCarregamentoConcluido = (UniWebView webView, bool success, string errorMessage) => {
 		  	nodeConectarCliente(enderecoServidor);
 		};
+		GameObject.FindGameObjectWithTag("UniWebViewNode").GetComponent<UniWebView>().OnLoadComplete += nodeCarregamentoConcluido;
 	}
 	
 	public void nodeConectarCliente(string enderecoServidor)
