@@ -213,6 +213,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 					{
 						fornecedor.Add(id, (Texture)www.texture);
 					}
+					www.Dispose();
 				}
 			}
 		}
