@@ -208,7 +208,7 @@ public class CampeonatoTests : PartidaBase
 	[Fact]
 	public void ContraMaquinaComPartidaGravada()
 	{
-		Gravada(4, "2,1,3,1,1,1,1,1,1", "6,6,6,6,6,6,6,6,6");
+		Gravada(4, "2,1,3,1,1,1,1,1,1", "6.5,6.5,6.5,6.5,6.5,6.5,6.5,6.5,6.5");
 		CriarCena("1", 4);
 		ProcurarEJogarContraMaquina();
 		Rodar(1);
@@ -217,7 +217,10 @@ public class CampeonatoTests : PartidaBase
 		Assert.Equal("Carla Dias", gms.adversario.nome);
 		Assert.Equal("3", gms.adversario.usuarioId);
 		Assert.Equal("Nivel 3", C<UILabel>("NGUI/panelPartidaOnlineInfo/lblPartidaInfo_NivelAdversario").text);
+		CultureInfo cultura = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); // the game's own locale: the recorded times are read, and the player's written, with a point
 		string minhas = Jogar(true, false, true);
+		CultureInfo.CurrentCulture = cultura;
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
 		Assert.Equal("Voce passou para as quartas e ganhou 50 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumo").text);
 		Assert.Equal("50", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineMsgRelatorio_temporadaPontos").text);

@@ -223,7 +223,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 			if(modoJogoOnline == "1" || modoJogoOnline == "2"){		
 				partidaOnline_pgCartaValor = cartaValor.ToString();
 				partidaOnline_pgCartaUtilizadaNaPergunta = perguntaNumero.ToString();
-				partidaOnline_pgCartaUtilizadaNaPerguntaTempo = GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().tempoAtual.ToString();			
+				partidaOnline_pgCartaUtilizadaNaPerguntaTempo = GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().tempoAtual.ToString(System.Globalization.CultureInfo.InvariantCulture);			
 				
 				enviarAcao("adversarioOnlineCarta",cartaValor.ToString());
 			}
@@ -736,7 +736,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		
 		partidaRespostas += alternativa.ToString();
 		
-		partidaTempo += GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().tempoAtual.ToString();
+		partidaTempo += GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().tempoAtual.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		
 		if(jogadorLocal){
 			partidaOnline_pgRespostas = partidaRespostas; 

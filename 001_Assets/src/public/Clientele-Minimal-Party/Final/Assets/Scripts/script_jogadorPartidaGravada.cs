@@ -77,7 +77,7 @@ public class script_jogadorPartidaGravada : MonoBehaviour {
 	
 	//psp - responder a pergunta
 	public IEnumerator responder(int questaoNumero){
-		float tempo = float.Parse(tempoRespostas[questaoNumero-1]);
+		float tempo = float.Parse(tempoRespostas[questaoNumero-1], System.Globalization.CultureInfo.InvariantCulture);
 		print("tempo para resposta:"+tempo);
 		yield return new WaitForSeconds(tempo);
 		
@@ -105,7 +105,7 @@ public class script_jogadorPartidaGravada : MonoBehaviour {
 	
 	//psp - utilizar carta
 	public IEnumerator utilizarCarta(){
-		yield return new WaitForSeconds(float.Parse(cartaUtilizadaNaPerguntaTempo));
+		yield return new WaitForSeconds(float.Parse(cartaUtilizadaNaPerguntaTempo, System.Globalization.CultureInfo.InvariantCulture));
 		StartCoroutine(sgj.processarCartaPartidaAdversarioOnline(int.Parse(cartaValor)));
 	}
 }
