@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
@@ -207,7 +208,7 @@ public class CampeonatoTests : PartidaBase
 	[Fact]
 	public void ContraMaquinaComPartidaGravada()
 	{
-		Gravada(4, "2,1,3,1,1,1,1,1,1", "6,6,6,6,6,6,6,6,6");
+		Gravada(4, "2,1,3,1,1,1,1,1,1", "6.5,6.5,6.5,6.5,6.5,6.5,6.5,6.5,6.5");
 		CriarCena("1", 4);
 		ProcurarEJogarContraMaquina();
 		Rodar(1);
@@ -216,7 +217,10 @@ public class CampeonatoTests : PartidaBase
 		Assert.Equal("Carla Dias", gms.adversario.nome);
 		Assert.Equal("3", gms.adversario.usuarioId);
 		Assert.Equal("Nivel 3", C<UILabel>("NGUI/panelPartidaOnlineInfo/lblPartidaInfo_NivelAdversario").text);
+		CultureInfo cultura = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); // the game's own locale: the recorded times are read, and the player's written, with a point
 		string minhas = Jogar(true, false, true);
+		CultureInfo.CurrentCulture = cultura;
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
 		Assert.Equal("Voce passou para as quartas e ganhou 50 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumo").text);
 		Assert.Equal("50", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineMsgRelatorio_temporadaPontos").text);
@@ -234,7 +238,8 @@ public class CampeonatoTests : PartidaBase
 	}
 
 	// job 5: the online opponent as the node connection's web view delivers its messages: connected, the
-	// opponent found (he is player 1), his questions (the same ones from the server, mtd=35), his answers;
+	// opponent found (he is player 1), his questions (the same ones from the server, mtd=35), his screen ready
+	// before the player's at the first question (the next one waits for him again), his answers;
 	// the player's answers go out as the alternatives chosen, with the times used; 1-2 after the round: the
 	// player loses (no report). Then the connection drops, and "sair" closes the browser back to the menu
 	[Fact]
@@ -263,21 +268,36 @@ public class CampeonatoTests : PartidaBase
 		Assert.Contains("enviarAcaoNode('jogador2ConfigurouQuestoesEquivalentes','')", node.scriptsExecutados);
 		bool[] minhas = { true, false, false };
 		string[] escolhidas = new string[3];
+		CultureInfo cultura = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); // the game's own locale (decimal comma); the times go out and come in with a point
 		for (int i = 0; i < minhas.Length; i++)
 		{
+			if (i == 0) // the opponent's screen is ready first: his flag comes while the question is read out
+			{
+				for (int k = 0; k < 300 && C<UILabel>("NGUI/panelPergunta/pergunta").text == ""; k++) Rodar(0.1f);
+				node.receberMensagem("uniwebview://acao?acao=comunicarFlagTelaSincronizada");
+			}
 			XElement questao = AguardarPergunta();
 			Assert.Equal((409 - i).ToString(), questao.Attribute("questaoId").Value);
-			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12");
+			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12.5");
+			Assert.Equal(12.5f, typeof(script_gerenciadorGameShow).GetField("partidaOnline_JogadorAdversarioTempoResposta", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gms));
 			string botao = Resposta(Botao(questao, minhas[i]));
 			escolhidas[i] = C<script_text>(botao).texto;
 			Clicar(botao);
+			if (i == 0)
+			{
+				Rodar(4);
+				Assert.False(gms.partidaOnlineTelasSincronizadas_flagRemoto); // the next screen waits for the opponent again
+			}
 		}
+		CultureInfo.CurrentCulture = cultura;
 		Rodar(12);
 		Assert.True(panel.visivel("panelOnlineDerrota"));
 		Assert.Empty(Pedidos(2));
 		string[] enviadas = node.scriptsExecutados.Where(j => j.StartsWith("enviarAcaoNode('adversarioOnlineTentativa'")).Select(j => j.Split('\'')[3]).ToArray();
 		Assert.Equal(escolhidas, enviadas.Select(e => e.Split('|')[0]));
 		Imediatos(string.Join(",", enviadas.Select(e => e.Split('|')[1])));
+		Assert.All(enviadas, e => Assert.InRange(float.Parse(e.Split('|')[1], NumberStyles.Float, CultureInfo.InvariantCulture), 0f, 1f));
 		Assert.True(gms.jogadorConectado);
 		node.receberMensagem("uniwebview://acao?acao=DISCONNESSO");
 		Assert.False(gms.jogadorConectado);
