@@ -85,6 +85,7 @@ public class PartidaTests : PartidaBase
 		Rodar(4);
 		Assert.True(panel.visivel("panelMenuInicial2"));
 		Assert.Empty(Pedidos(20));
+		SemErros();
 	}
 
 	// on a device of low performance an image shown with the question comes on the big screen

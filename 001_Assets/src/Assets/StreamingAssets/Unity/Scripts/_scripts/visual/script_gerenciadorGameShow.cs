@@ -211,7 +211,8 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 
 
 		// ------------------------------
-		Usuario.totalPontos = int.Parse(pontosUsuario_todasTemporadas);
+		int pontosTodasTemporadas;
+		if (int.TryParse(pontosUsuario_todasTemporadas, out pontosTodasTemporadas)) Usuario.totalPontos = pontosTodasTemporadas;
 		// ------------------------------
         
 
