@@ -217,10 +217,8 @@ public class CampeonatoTests : PartidaBase
 		Assert.Equal("Carla Dias", gms.adversario.nome);
 		Assert.Equal("3", gms.adversario.usuarioId);
 		Assert.Equal("Nivel 3", C<UILabel>("NGUI/panelPartidaOnlineInfo/lblPartidaInfo_NivelAdversario").text);
-		CultureInfo cultura = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); // the game's own locale: the recorded times are read, and the player's written, with a point
-		string minhas = Jogar(true, false, true);
-		CultureInfo.CurrentCulture = cultura;
+		string minhas = null;
+		EmPortugues(() => minhas = Jogar(true, false, true)); // the recorded times are read, and the player's written, with a point
 		Assert.True(panel.visivel("panelRelatorioPontosGanhos"));
 		Assert.Equal("Voce passou para as quartas e ganhou 50 pontos", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineResumo").text);
 		Assert.Equal("50", C<UILabel>("NGUI/panelRelatorioPontosGanhos/lblVitoriaOnlineMsgRelatorio_temporadaPontos").text);
@@ -268,29 +266,29 @@ public class CampeonatoTests : PartidaBase
 		Assert.Contains("enviarAcaoNode('jogador2ConfigurouQuestoesEquivalentes','')", node.scriptsExecutados);
 		bool[] minhas = { true, false, false };
 		string[] escolhidas = new string[3];
-		CultureInfo cultura = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("pt-BR"); // the game's own locale (decimal comma); the times go out and come in with a point
-		for (int i = 0; i < minhas.Length; i++)
+		EmPortugues(() => // the times go out and come in with a point
 		{
-			if (i == 0) // the opponent's screen is ready first: his flag comes while the question is read out
+			for (int i = 0; i < minhas.Length; i++)
 			{
-				for (int k = 0; k < 300 && C<UILabel>("NGUI/panelPergunta/pergunta").text == ""; k++) Rodar(0.1f);
-				node.receberMensagem("uniwebview://acao?acao=comunicarFlagTelaSincronizada");
+				if (i == 0) // the opponent's screen is ready first: his flag comes while the question is read out
+				{
+					for (int k = 0; k < 300 && C<UILabel>("NGUI/panelPergunta/pergunta").text == ""; k++) Rodar(0.1f);
+					node.receberMensagem("uniwebview://acao?acao=comunicarFlagTelaSincronizada");
+				}
+				XElement questao = AguardarPergunta();
+				Assert.Equal((409 - i).ToString(), questao.Attribute("questaoId").Value);
+				node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12.5");
+				Assert.Equal(12.5f, typeof(script_gerenciadorGameShow).GetField("partidaOnline_JogadorAdversarioTempoResposta", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gms));
+				string botao = Resposta(Botao(questao, minhas[i]));
+				escolhidas[i] = C<script_text>(botao).texto;
+				Clicar(botao);
+				if (i == 0)
+				{
+					Rodar(4);
+					Assert.False(gms.partidaOnlineTelasSincronizadas_flagRemoto); // the next screen waits for the opponent again
+				}
 			}
-			XElement questao = AguardarPergunta();
-			Assert.Equal((409 - i).ToString(), questao.Attribute("questaoId").Value);
-			node.receberMensagem("uniwebview://acao?acao=adversarioOnlineTentativa&parametro=" + (i == 0 ? "2" : "1") + "|12.5");
-			Assert.Equal(12.5f, typeof(script_gerenciadorGameShow).GetField("partidaOnline_JogadorAdversarioTempoResposta", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gms));
-			string botao = Resposta(Botao(questao, minhas[i]));
-			escolhidas[i] = C<script_text>(botao).texto;
-			Clicar(botao);
-			if (i == 0)
-			{
-				Rodar(4);
-				Assert.False(gms.partidaOnlineTelasSincronizadas_flagRemoto); // the next screen waits for the opponent again
-			}
-		}
-		CultureInfo.CurrentCulture = cultura;
+		});
 		Rodar(12);
 		Assert.True(panel.visivel("panelOnlineDerrota"));
 		Assert.Empty(Pedidos(2));

@@ -130,6 +130,15 @@ public abstract class Cena : IDisposable
 
 	protected void Rodar(float segundos) { Motor.Rodar(segundos); }
 
+	// steps run on a device in the game's own locale (pt-BR: a comma for decimals); the locale goes back after them
+	protected static void EmPortugues(Action passos)
+	{
+		System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+		try { passos(); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = cultura; }
+	}
+
 	// no exception was logged by the game's code
 	protected void SemErros() { Assert.True(erros.Count == 0, string.Join("\n", erros)); }
 

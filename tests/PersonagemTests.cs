@@ -211,9 +211,7 @@ public class PersonagemTests : Palco
 
 		// on a device in the game's own locale (pt-BR, a comma for decimals) a stored size such as 0.75 reads the same,
 		// and a step is written with a dot
-		System.Globalization.CultureInfo cultura = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
-		try
+		EmPortugues(() =>
 		{
 			cp.configuracao = cp.configuracaoPadraoMasculina().Replace("camisa:cor/122,1,10", "camisa:cor/122,1,10+textura/estampas_0001+texturaTamanho/0.75");
 			cp.configuracaoAplicar();
@@ -224,11 +222,7 @@ public class PersonagemTests : Palco
 			Assert.EndsWith("texturaTamanho/1", cp.fac_aumentarReduzirTamanhoTextura("corpo/camisa", "0001", "camisa", true));
 			Assert.EndsWith("texturaTamanho/1.25", cp.fac_aumentarReduzirTamanhoTextura("corpo/camisa", "0001", "camisa", true));
 			Rodar(2);
-		}
-		finally
-		{
-			System.Globalization.CultureInfo.CurrentCulture = cultura;
-		}
+		});
 		SemErros();
 
 		// an overlay on a face texture covers every pixel
