@@ -457,7 +457,7 @@ public class CampeonatoTests : PartidaBase
 		ProcurarEJogarContraMaquina();
 		string minhas = string.Join(",", new[] { true, false, true, true, false, false }.Select(Responder));
 		AguardarPergunta();
-		Rodar(1.5f);
+		Rodar(2);
 		Assert.False(panel.visivel("panelAlternativas"));
 		minhas += ",0," + Jogar(false);
 		Assert.True(panel.visivel("panelOnlineDerrota"));
