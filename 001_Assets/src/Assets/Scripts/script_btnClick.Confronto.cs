@@ -11,25 +11,25 @@ public partial class script_btnClick : MonoBehaviour {
 		string texto = string.Empty;
 		string textoIcone = string.Empty;
 		
-        ((Transform)panel.Find("panelPerfilOnline", 
+        panel.Find("panelPerfilOnline", 
                             "secao_amigoSeguidorRef").GetComponent<script_itemReferencia>().item.Find(
-                            "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeAguarde")).GetComponent<UISprite>().enabled = false;		
-		((Transform)panel.Find("panelPerfilOnline", 
-                            "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeBloqueado")).GetComponent<UISprite>().enabled = false;
-		((Transform)panel.Find("panelPerfilOnline", "lblPedidoAmizade")).GetComponent<UILabel>().enabled = false;		
-        fug.ativarDesativarBotao(((Transform)panel.Find("panelPerfilOnline",
-                                                    "btnPanelPerfilOnlinePedidoAmizadeAceitarClick")).gameObject, false, false);
-        fug.ativarDesativarBotao(((Transform)panel.Find("panelPerfilOnline",
-                                                    "btnPanelPerfilOnlinePedidoAmizadeRecusarClick")).gameObject, false, false);
+                            "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeAguarde").GetComponent<UISprite>().enabled = false;		
+		panel.Find("panelPerfilOnline", 
+                            "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeBloqueado").GetComponent<UISprite>().enabled = false;
+		panel.Find("panelPerfilOnline", "lblPedidoAmizade").GetComponent<UILabel>().enabled = false;		
+        fug.ativarDesativarBotao(panel.Find("panelPerfilOnline",
+                                                    "btnPanelPerfilOnlinePedidoAmizadeAceitarClick").gameObject, false, false);
+        fug.ativarDesativarBotao(panel.Find("panelPerfilOnline",
+                                                    "btnPanelPerfilOnlinePedidoAmizadeRecusarClick").gameObject, false, false);
 		        
-        string informacoesAdicionais_aguardandoAprovacaoAmizade = ((Transform)panel.Find("panelPerfilOnline", 
-                                                                                        "informacoesAdicionais_aguardandoAprovacaoAmizade")).GetComponent<script_text>().texto;
-        string informacoesAdicionais_aguardandoVoceAprovarAmizade = ((Transform)panel.Find("panelPerfilOnline", 
-                                                                                        "informacoesAdicionais_aguardandoVoceAprovarAmizade")).GetComponent<script_text>().texto;
-        string informacoesAdicionais_nivelPrivacidadePedidoAmizadeId = ((Transform)panel.Find("panelPerfilOnline",
-                                                                                            "informacoesAdicionais_nivelPrivacidadePedidoAmizadeId")).GetComponent<script_text>().texto;
-        string informacoesAdicionais_acabouDeDisputarUmaPartida = ((Transform)panel.Find("panelPerfilOnline",
-                                                                                        "informacoesAdicionais_acabouDeDisputarUmaPartida")).GetComponent<script_text>().texto;
+        string informacoesAdicionais_aguardandoAprovacaoAmizade = panel.Find("panelPerfilOnline", 
+                                                                                        "informacoesAdicionais_aguardandoAprovacaoAmizade").GetComponent<script_text>().texto;
+        string informacoesAdicionais_aguardandoVoceAprovarAmizade = panel.Find("panelPerfilOnline", 
+                                                                                        "informacoesAdicionais_aguardandoVoceAprovarAmizade").GetComponent<script_text>().texto;
+        string informacoesAdicionais_nivelPrivacidadePedidoAmizadeId = panel.Find("panelPerfilOnline",
+                                                                                            "informacoesAdicionais_nivelPrivacidadePedidoAmizadeId").GetComponent<script_text>().texto;
+        string informacoesAdicionais_acabouDeDisputarUmaPartida = panel.Find("panelPerfilOnline",
+                                                                                        "informacoesAdicionais_acabouDeDisputarUmaPartida").GetComponent<script_text>().texto;
         // cada caso abaixo irá mudar o texto do botão (parte de baixo do botão) e o icone do botão (parte de cima do botão)
 
         // e visitanto já é amigo. Apresentar um botao Remover Amigo.
@@ -37,10 +37,10 @@ public partial class script_btnClick : MonoBehaviour {
         {
             texto = GameObject.Find("txtRemoverAmigo").GetComponent<script_text>().texto;
             textoIcone = "-";
-			((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineBatePapoClick/iconeBloqueado")).GetComponent<UISprite>().enabled = false;
-			((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineDesafiarClick/iconeBloqueado")).GetComponent<UISprite>().enabled = false;
-			((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/Label")).GetComponent<UILabel>().enabled = true;
-			((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/LabelIcone")).GetComponent<UILabel>().enabled = true;
+			panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineBatePapoClick/iconeBloqueado").GetComponent<UISprite>().enabled = false;
+			panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineDesafiarClick/iconeBloqueado").GetComponent<UISprite>().enabled = false;
+			panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/Label").GetComponent<UILabel>().enabled = true;
+			panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/LabelIcone").GetComponent<UILabel>().enabled = true;
         }
         else
         {            
@@ -48,7 +48,7 @@ public partial class script_btnClick : MonoBehaviour {
             if (informacoesAdicionais_aguardandoAprovacaoAmizade == "1")
             {
                 texto = GameObject.Find("txtAguardandoAprovacao").GetComponent<script_text>().texto;
-				((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeAguarde")).GetComponent<UISprite>().enabled = true;           
+				panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeAguarde").GetComponent<UISprite>().enabled = true;           
             }
             // e visitante e nao eh mais amigo. Apresentar um botao Adicionar Aos Amigos.
             else
@@ -62,29 +62,29 @@ public partial class script_btnClick : MonoBehaviour {
                 
                 texto = GameObject.Find("txtAdicionarAosAmigos").GetComponent<script_text>().texto;
                 textoIcone = "+";
-				((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/LabelIcone")).GetComponent<UILabel>().enabled = true;
-				((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeBloqueado")).GetComponent<UISprite>().enabled = !ativarBotao;
+				panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/LabelIcone").GetComponent<UILabel>().enabled = true;
+				panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/iconeBloqueado").GetComponent<UISprite>().enabled = !ativarBotao;
             }
         }
 		
-		((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/Label")).GetComponent<UILabel>().text = texto;
-		((Transform)panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/LabelIcone")).GetComponent<UILabel>().text = textoIcone;
+		panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/Label").GetComponent<UILabel>().text = texto;
+		panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineAdicionarRemoverAmigoClick/LabelIcone").GetComponent<UILabel>().text = textoIcone;
 		
         // e o visitado e nao eh amigo do visitante e tem uma solicitacao aguardando visitado aprovar virar amigo de visitante.
         // entao habilitar botoes (aceitar e recusar) e label (Pedido de amizade).
         // e desabilitar o botao "Adicionar aos amigos" (neste caso o outro botao vai ser o aceitar e recusar).
         if (informacoesAdicionais_aguardandoVoceAprovarAmizade == "1")
         {
-			((Transform)panel.Find("panelPerfilOnline", "lblPedidoAmizade")).GetComponent<UILabel>().enabled = true;
-            fug.ativarDesativarBotao(((Transform)panel.Find("panelPerfilOnline","btnPanelPerfilOnlinePedidoAmizadeAceitarClick")).gameObject, true, true);
-            fug.ativarDesativarBotao(((Transform)panel.Find("panelPerfilOnline","btnPanelPerfilOnlinePedidoAmizadeRecusarClick")).gameObject, true, true);
-            fug.ativarDesativarBotao(((Transform)panel.Find("panelPerfilOnline","btnPanelPerfilOnlineAdicionarRemoverAmigoClick")).gameObject, false, false);
+			panel.Find("panelPerfilOnline", "lblPedidoAmizade").GetComponent<UILabel>().enabled = true;
+            fug.ativarDesativarBotao(panel.Find("panelPerfilOnline","btnPanelPerfilOnlinePedidoAmizadeAceitarClick").gameObject, true, true);
+            fug.ativarDesativarBotao(panel.Find("panelPerfilOnline","btnPanelPerfilOnlinePedidoAmizadeRecusarClick").gameObject, true, true);
+            fug.ativarDesativarBotao(panel.Find("panelPerfilOnline","btnPanelPerfilOnlineAdicionarRemoverAmigoClick").gameObject, false, false);
         }
     }
 
     private void apresentarConfronto(string categoriaId)
     {        
-        string resultado = ((Transform)panel.Find("panelPerfilOnline", "xmlConfronto")).GetComponent<script_text>().texto;
+        string resultado = panel.Find("panelPerfilOnline", "xmlConfronto").GetComponent<script_text>().texto;
         XDocument xdoc = XDocument.Parse(resultado);
         
         string placar = "0 x 0";
@@ -121,23 +121,23 @@ public partial class script_btnClick : MonoBehaviour {
             }
         }
         
-        ((Transform)panel.Find("panelPerfilOnline", "lblPlacar")).GetComponent<UILabel>().text = placar;
+        panel.Find("panelPerfilOnline", "lblPlacar").GetComponent<UILabel>().text = placar;
 
         string nivel = fug.retornarNivelPelaPontuacao(int.Parse(pontuacaoTodasTemporadas_visitado)).ToString();
-        ((Transform)panel.Find("panelPerfilOnline", "nivel_donoPerfil")).GetComponent<script_text>().texto = nivel;
+        panel.Find("panelPerfilOnline", "nivel_donoPerfil").GetComponent<script_text>().texto = nivel;
         nivel = GameObject.Find("txtRefNivel").GetComponent<script_text>().texto.Replace("{nivel}", nivel);
-        ((Transform)panel.Find("panelPerfilOnline", "lblNivelDonoPerfil")).GetComponent<UILabel>().text = nivel;
+        panel.Find("panelPerfilOnline", "lblNivelDonoPerfil").GetComponent<UILabel>().text = nivel;
         
         nivel = fug.retornarNivelPelaPontuacao(int.Parse(pontuacaoTodasTemporadas_visitante)).ToString();
         nivel = GameObject.Find("txtRefNivel").GetComponent<script_text>().texto.Replace("{nivel}", nivel);
-        ((Transform)panel.Find("panelPerfilOnline", "lblNivelVisitantePerfil")).GetComponent<UILabel>().text = nivel;
+        panel.Find("panelPerfilOnline", "lblNivelVisitantePerfil").GetComponent<UILabel>().text = nivel;
 
         apresentarConfrontoModeloTela(categoriaId);
     }
 
     private void apresentarConfrontoModeloTela(string categoriaId)
     {
-        ((Transform)panel.Find("panelPerfilOnline", "categoriaId")).GetComponent<script_text>().texto = categoriaId;
+        panel.Find("panelPerfilOnline", "categoriaId").GetComponent<script_text>().texto = categoriaId;
 
         Texture iconeCategoria = null;
         string icone = string.Empty;
@@ -145,35 +145,35 @@ public partial class script_btnClick : MonoBehaviour {
 
         if (categoriaId == "3")
         {
-            iconeCategoria = ((Transform)panel.Find("panelInicioCategoria", "btnInicioCategoria_02_Esporte/Texture")).GetComponent<UITexture>().mainTexture;
+            iconeCategoria = panel.Find("panelInicioCategoria", "btnInicioCategoria_02_Esporte/Texture").GetComponent<UITexture>().mainTexture;
             icone = "iconeCampeonato";
-            cor = ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_02_Esporte_Click/bg").GetComponent<UISprite>().color;
+            cor = panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_02_Esporte_Click/bg").GetComponent<UISprite>().color;
         }
         else if (categoriaId == "4")
         {
-            iconeCategoria = ((Transform)panel.Find("panelInicioCategoria", "btnInicioCategoria_05_Ciencia/Texture")).GetComponent<UITexture>().mainTexture;
+            iconeCategoria = panel.Find("panelInicioCategoria", "btnInicioCategoria_05_Ciencia/Texture").GetComponent<UITexture>().mainTexture;
             icone = "iconeCiencias";
-            cor = ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_05_Ciencia_Click/bg").GetComponent<UISprite>().color;
+            cor = panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_05_Ciencia_Click/bg").GetComponent<UISprite>().color;
         }
         else if(categoriaId == "5")
         {
-            iconeCategoria = ((Transform)panel.Find("panelInicioCategoria","btnInicioCategoria_04_Mundo/Texture")).GetComponent<UITexture>().mainTexture;
+            iconeCategoria = panel.Find("panelInicioCategoria","btnInicioCategoria_04_Mundo/Texture").GetComponent<UITexture>().mainTexture;
             icone = "iconeMundo";
-            cor = ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_04_Mundo_Click/bg").GetComponent<UISprite>().color;
+            cor = panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_04_Mundo_Click/bg").GetComponent<UISprite>().color;
         }
         // desafio dos Filmes.
         else if (categoriaId == "6")
         {
-            iconeCategoria = ((Transform)panel.Find("panelInicioCategoria","btnInicioCategoria_01_Cinema/Texture")).GetComponent<UITexture>().mainTexture;
+            iconeCategoria = panel.Find("panelInicioCategoria","btnInicioCategoria_01_Cinema/Texture").GetComponent<UITexture>().mainTexture;
             icone = "iconeCinema";
-            cor = ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_01_Cinema_Click/bg").GetComponent<UISprite>().color;
+            cor = panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_01_Cinema_Click/bg").GetComponent<UISprite>().color;
         }
         // desafio dos Jogos.
         else if (categoriaId == "7")
         {
-            iconeCategoria = ((Transform)panel.Find("panelInicioCategoria", "btnInicioCategoria_03_Games/Texture")).GetComponent<UITexture>().mainTexture;
+            iconeCategoria = panel.Find("panelInicioCategoria", "btnInicioCategoria_03_Games/Texture").GetComponent<UITexture>().mainTexture;
             icone = "iconeGames";
-            cor = ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_03_Games_Click/bg").GetComponent<UISprite>().color;
+            cor = panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("table/btnPanelPerfilOnline_item_03_Games_Click/bg").GetComponent<UISprite>().color;
         }
         // aplicativo Max Quiz Bíblico.
         else if (Usuario.aplicativoSelecionado == Usuario.aplicativo.Max_Quiz_Biblia_Legal_GRATIS)
@@ -183,13 +183,13 @@ public partial class script_btnClick : MonoBehaviour {
             cor = new Color(90f / 255f, 140f / 255f, 242f / 255f);
         }
 
-        ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("iconeCategoria").GetComponent<UITexture>().mainTexture = iconeCategoria;
-		((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("bgTile").GetComponent<UISprite>().spriteName = icone;        			
+        panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeCategoria").GetComponent<UITexture>().mainTexture = iconeCategoria;
+		panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("bgTile").GetComponent<UISprite>().spriteName = icone;        			
 		cor.a = 0.1f;
-		((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("bg").GetComponent<UISprite>().color = cor;        		
+		panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("bg").GetComponent<UISprite>().color = cor;        		
 		cor.a = 0.9f;
-		((Transform)panel.Find("panelPerfilOnline", "secao_tituloInicioRef")).GetComponent<script_itemReferencia>().item.Find("bgHead").GetComponent<UISprite>().color = cor;        
-        ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef")).GetComponent<script_itemReferencia>().item.Find("secao_01_base/bg").GetComponent<UISprite>().color = cor;
+		panel.Find("panelPerfilOnline", "secao_tituloInicioRef").GetComponent<script_itemReferencia>().item.Find("bgHead").GetComponent<UISprite>().color = cor;        
+        panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("secao_01_base/bg").GetComponent<UISprite>().color = cor;
     }
 
     private void btnPanelPerfilOnlineVoltarClick()
@@ -197,7 +197,7 @@ public partial class script_btnClick : MonoBehaviour {
         panel.fechar("panelPerfilOnline", 4);
         script_tecla.removerVolta();
 
-        if (((Transform)panel.Find("panelPerfilOnline", "panelRetorno")).GetComponent<script_text>().texto == "panelPessoaConversa")
+        if (panel.Find("panelPerfilOnline", "panelRetorno").GetComponent<script_text>().texto == "panelPessoaConversa")
         {
             panel.abrir("panelPessoaConversa", 1);
         }
@@ -340,7 +340,7 @@ public partial class script_btnClick : MonoBehaviour {
 
         CoroutineWithData cd = new CoroutineWithData(this, fug.w(url));
         yield return cd.coroutine;
-        string retornoWeb = (string)cd.text;
+        string retornoWeb = cd.text;
 
         string xmlRetorno = Seguranca.Decrypt(fug.retornarValorSeparacao(retornoWeb, "conversa", ";").Replace("!", "="));
         print(xmlRetorno);

@@ -9,7 +9,7 @@ public partial class script_btnClick : MonoBehaviour
 {
     private void btnpanelPerfil_Menu_01a_btnpanelPerfilAmigosClick()
     {
-        ((script_text)panel.Find("panelPerfilAmigos", "itemPanelRetorno").GetComponent<script_text>()).texto = "panelPerfil";
+        panel.Find("panelPerfilAmigos", "itemPanelRetorno").GetComponent<script_text>().texto = "panelPerfil";
         panel.abrir("panelPerfilAmigos"
             , valorEfeitoEntrar: 1
             );
@@ -26,7 +26,7 @@ public partial class script_btnClick : MonoBehaviour
 
     private void btnPanelPerfilAmigosVoltarClick()
     {
-        string panelFechar = ((script_text)panel.Find("panelPerfilAmigos", "itemPanelRetorno").GetComponent<script_text>()).texto;
+        string panelFechar = panel.Find("panelPerfilAmigos", "itemPanelRetorno").GetComponent<script_text>().texto;
         panel.abrir(panelFechar
             , valorEfeitoEntrar: 1
             );

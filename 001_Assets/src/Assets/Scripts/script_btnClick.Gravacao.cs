@@ -8,7 +8,7 @@ public partial class script_btnClick : MonoBehaviour {
 		
 		GameObject.Find("telaoTitulo1").GetComponent<TextMesh>().text = panel.Find("panelMenuGravacao", "txtTelaoTitulo1").GetComponent<UIInput>().value;
 		int zoomRate;
-		if(int.TryParse(panel.Find("panelMenuGravacao", "txtMaxCameraZoomRate").GetComponent<UIInput>().value as string, out zoomRate)){
+		if(int.TryParse(panel.Find("panelMenuGravacao", "txtMaxCameraZoomRate").GetComponent<UIInput>().value, out zoomRate)){
 			GameObject.Find("Main Camera").GetComponent<maxCamera>().zoomRate = zoomRate;
 		}
 		GameObject.Find("telaoTitulo2").GetComponent<TextMesh>().text = panel.Find("panelMenuGravacao", "txtTelaoTitulo2").GetComponent<UIInput>().value;

@@ -169,14 +169,14 @@ public partial class script_btnClick : MonoBehaviour {
     }
 
     void abrirPerfilAmigoClick() {
-        string usuarioId = ((Transform)transform.Find("usuarioId")).GetComponent<script_text>().texto;
-        string lblNome = ((Transform)transform.Find("lblNome")).GetComponent<UILabel>().text;
-        string redeSocialId = ((Transform)transform.Find("redeSocialId")).GetComponent<script_text>().texto;
-        string imagemEstiloId = ((Transform)transform.Find("imagemEstiloId")).GetComponent<script_text>().texto;
-        string usuarioOrigemId = ((Transform)transform.Find("usuarioOrigemId")).GetComponent<script_text>().texto;
+        string usuarioId = transform.Find("usuarioId").GetComponent<script_text>().texto;
+        string lblNome = transform.Find("lblNome").GetComponent<UILabel>().text;
+        string redeSocialId = transform.Find("redeSocialId").GetComponent<script_text>().texto;
+        string imagemEstiloId = transform.Find("imagemEstiloId").GetComponent<script_text>().texto;
+        string usuarioOrigemId = transform.Find("usuarioOrigemId").GetComponent<script_text>().texto;
 
 
-        Texture iconeTexture = ((Transform)transform.Find("icone")).GetComponent<UITexture>().mainTexture;
+        Texture iconeTexture = transform.Find("icone").GetComponent<UITexture>().mainTexture;
 
         StartCoroutine(
             abrirPerfilPessoaClick_coroutine(
@@ -195,7 +195,7 @@ public partial class script_btnClick : MonoBehaviour {
         WWW www = new WWW(urlImagem);
         yield return www;
 
-        ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil")).GetComponent<UITexture>().mainTexture = fug.retornarImagemQuadrada(www.texture);
+        panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil").GetComponent<UITexture>().mainTexture = fug.retornarImagemQuadrada(www.texture);
         www.Dispose();
     }
 
@@ -229,10 +229,10 @@ public partial class script_btnClick : MonoBehaviour {
 
         // icone da pessoa que o perfil pertence
         if (iconeDonoPerfil != null) {
-            ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil")).GetComponent<UITexture>().mainTexture = iconeDonoPerfil;
+            panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeDonoPerfil").GetComponent<UITexture>().mainTexture = iconeDonoPerfil;
         }
         // Foto do jogador local
-        ((Transform)panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeVisitantePerfil")).GetComponent<UITexture>().material = panel.Find("panelMenuInicial2", "icone_profile_usuario").GetComponent<UITexture>().material;
+        panel.Find("panelPerfilOnline", "secao_inicioRef").GetComponent<script_itemReferencia>().item.Find("iconeVisitantePerfil").GetComponent<UITexture>().material = panel.Find("panelMenuInicial2", "icone_profile_usuario").GetComponent<UITexture>().material;
 
         // Ao clicar em Batepapo/Desafio é esta informação que será utilizada para enviar o convite
         panel.Find("panelPerfilOnline", "usuarioId_donoPerfil").GetComponent<script_text>().texto = usuarioId_donoPerfil;
@@ -337,8 +337,8 @@ public partial class script_btnClick : MonoBehaviour {
 
 
         XDocument xdoc = XDocument.Parse(xmlRetorno);
-        XElement node = (XElement)xdoc.Root;
-        XElement childNode = (XElement)node.Element("informacoesAdicionais");
+        XElement node = xdoc.Root;
+        XElement childNode = node.Element("informacoesAdicionais");
 
         // Codes atualizado para editar no XML e no objeto da tela a qual está listado o AMIGO também.
         usuarioId_donoPerfil = childNode.Element("usuarioId_donoPerfil").Value;
@@ -415,7 +415,7 @@ public partial class script_btnClick : MonoBehaviour {
         if (seguindoEssePerfil == "1") {
 
             panel.Find("panelPerfilOnline", "LabelIconeDeixar").GetComponent<UILabel>().enabled = true;
-            panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineSeguirOuDeixarClick/Label").GetComponent<UILabel>().text = ((GameObject)GameObject.Find("txtSeguirDeixar")).GetComponent<script_text>().texto;
+            panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineSeguirOuDeixarClick/Label").GetComponent<UILabel>().text = GameObject.Find("txtSeguirDeixar").GetComponent<script_text>().texto;
 
             // Se você segue o perfil pelo menos, você libera para BatePapo e Desafio sem a necessidade de enviar convite...
             if (nivelPrivacidadeBatePapoId == "2" || nivelPrivacidadeBatePapoId == "3") {
@@ -426,7 +426,7 @@ public partial class script_btnClick : MonoBehaviour {
             }
         } else {
             panel.Find("panelPerfilOnline", "LabelIconeDeixar").GetComponent<UILabel>().enabled = false;
-            panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineSeguirOuDeixarClick/Label").GetComponent<UILabel>().text = ((GameObject)GameObject.Find("txtSeguir")).GetComponent<script_text>().texto;
+            panel.Find("panelPerfilOnline", "btnPanelPerfilOnlineSeguirOuDeixarClick/Label").GetComponent<UILabel>().text = GameObject.Find("txtSeguir").GetComponent<script_text>().texto;
         }
 
         // ==========================================
@@ -452,11 +452,11 @@ public partial class script_btnClick : MonoBehaviour {
             int qntAmigos = tableAmigos.childCount;
             for (int i = 0; i <= qntAmigos - 1; i++) {
                 Transform item = tableAmigos.GetChild(i);
-                if (((Transform)item.Find("redeSocialId")).GetComponent<script_text>().texto == redeSocialId_donoPerfil && ((Transform)item.Find("usuarioOrigemId")).GetComponent<script_text>().texto == usuarioOrigemId_donoPerfil) {
-                    ((Transform)item.Find("usuarioId")).GetComponent<script_text>().texto = usuarioId_donoPerfil;
-                    ((Transform)item.Find("codigo")).GetComponent<script_text>().texto = childNode.Element("codigo").Value;
-                    ((Transform)item.Find("imagemEstiloId")).GetComponent<script_text>().texto = childNode.Element("imagemEstiloId").Value;
-                    ((Transform)item.Find("personagemGuid")).GetComponent<script_text>().texto = childNode.Element("personagemGuid").Value;
+                if (item.Find("redeSocialId").GetComponent<script_text>().texto == redeSocialId_donoPerfil && item.Find("usuarioOrigemId").GetComponent<script_text>().texto == usuarioOrigemId_donoPerfil) {
+                    item.Find("usuarioId").GetComponent<script_text>().texto = usuarioId_donoPerfil;
+                    item.Find("codigo").GetComponent<script_text>().texto = childNode.Element("codigo").Value;
+                    item.Find("imagemEstiloId").GetComponent<script_text>().texto = childNode.Element("imagemEstiloId").Value;
+                    item.Find("personagemGuid").GetComponent<script_text>().texto = childNode.Element("personagemGuid").Value;
                     break;
                 }
             }

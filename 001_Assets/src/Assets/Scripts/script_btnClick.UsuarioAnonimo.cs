@@ -410,7 +410,7 @@ public partial class script_btnClick : MonoBehaviour
         CoroutineWithData cd = new CoroutineWithData(this, fug.w(url, null));
 
         yield return cd.coroutine;
-        string retornoWeb = (string)cd.text;
+        string retornoWeb = cd.text;
 
         Debug.Log(retornoWeb);
 
@@ -503,7 +503,7 @@ public partial class script_btnClick : MonoBehaviour
         CoroutineWithData cd = new CoroutineWithData(this, fug.w(url, form1));
 
         yield return cd.coroutine;
-        string retornoWeb = (string)cd.text;
+        string retornoWeb = cd.text;
 
         Debug.Log(retornoWeb);
 

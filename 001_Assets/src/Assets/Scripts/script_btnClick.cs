@@ -84,7 +84,7 @@ public partial class script_btnClick : MonoBehaviour {
 		url+="db2.aspx?mtd=12&s="+Seguranca.Encrypt(Usuario.id)+"&eqid="+Seguranca.Encrypt(Usuario.equipe.Element("equipeId").Value)+"&s2="+Seguranca.Encrypt("0")+"&c="+Seguranca.Encrypt(Usuario.categoriaId.ToString());
 		CoroutineWithData cd = new CoroutineWithData(this, fug.w(url));
 		yield return cd.coroutine;
-		var retornoWeb = (string) cd.text;
+		var retornoWeb = cd.text;
 		print(retornoWeb);
 		int equipeNecessitaNovoLider = int.Parse(fug.retornarValorSeparacao(retornoWeb,"equipeNecessitaNovoLider",";"));
 		if (equipeNecessitaNovoLider == 1)
@@ -367,14 +367,14 @@ public partial class script_btnClick : MonoBehaviour {
 
 	private IEnumerator db_btnEquipeParticiparClick()
 	{
-		string equipeId = ((script_text)this.transform.GetComponent<script_text>()).texto;
+		string equipeId = this.transform.GetComponent<script_text>().texto;
 		panel.fechar("panelEquipeParticipar");
 		panel.abrir("panelAguarde");
 		string url = fug.retornarUrlComunicacaoExterna();
 		url+="db2.aspx?mtd=14&s="+Seguranca.Encrypt(Usuario.id)+"&eqid="+Seguranca.Encrypt(equipeId)+"&eqid2="+Seguranca.Encrypt(fug.codificarId(int.Parse(equipeId)).ToString())+"&li="+Seguranca.Encrypt(this.transform.Find("liderId").GetComponent<script_text>().texto)+"&s2="+Seguranca.Encrypt(fug.codificarId(int.Parse(Usuario.id)).ToString())+"&c="+Seguranca.Encrypt(Usuario.categoriaId.ToString());
 		CoroutineWithData cd = new CoroutineWithData(this, fug.w(url));
 		yield return cd.coroutine;
-		var retornoWeb = (string) cd.text;
+		var retornoWeb = cd.text;
 		panel.fechar("panelAguarde");
 		if(Usuario.equipe.Element("categoriaId").Value=="0")
 		{

@@ -89,11 +89,11 @@ public class script_compra : MonoBehaviour {
 			yield break;
 		}
 		if (assinatura) {
-			url += "db2.aspx?mtd=28&s=" + Seguranca.Encrypt(Usuario.id) + "&s2=" + Seguranca.Encrypt(usuarioIdCod.ToString()) + "&t=" + Seguranca.Encrypt(Usuario.xdoc.Root.Element("usuario").Element("chaveAleatoria").Value as string) +  "&po=" + Seguranca.Encrypt(pedidoOrigem);
+			url += "db2.aspx?mtd=28&s=" + Seguranca.Encrypt(Usuario.id) + "&s2=" + Seguranca.Encrypt(usuarioIdCod.ToString()) + "&t=" + Seguranca.Encrypt(Usuario.xdoc.Root.Element("usuario").Element("chaveAleatoria").Value) +  "&po=" + Seguranca.Encrypt(pedidoOrigem);
 			Usuario.xdoc.Root.Element("acessoIlimitado").Element("assinante").Value = "1";
 			Usuario.xdoc.Root.Element("acessoIlimitado").Element("assinantePedidoOrigemId").Value = pedidoOrigem;
 		} else {
-			url += "db2.aspx?mtd=26&s=" + Seguranca.Encrypt(Usuario.id) + "&s2=" + Seguranca.Encrypt(usuarioIdCod.ToString()) + "&t=" + Seguranca.Encrypt(Usuario.xdoc.Root.Element("usuario").Element("chaveAleatoria").Value as string) +  "&po=" + Seguranca.Encrypt(pedidoOrigem) + "&pd=" + Seguranca.Encrypt(produtoId.ToString());
+			url += "db2.aspx?mtd=26&s=" + Seguranca.Encrypt(Usuario.id) + "&s2=" + Seguranca.Encrypt(usuarioIdCod.ToString()) + "&t=" + Seguranca.Encrypt(Usuario.xdoc.Root.Element("usuario").Element("chaveAleatoria").Value) +  "&po=" + Seguranca.Encrypt(pedidoOrigem) + "&pd=" + Seguranca.Encrypt(produtoId.ToString());
 			Usuario.xdoc.Root.Element("acessoIlimitado").Element("acessoIlimitadoDataLimite").Value = dt.Year.ToString() + "/" + dt.Month.ToString() + "/" + dt.Day.ToString();
 			Debug.Log(Usuario.xdoc.Root.Element("acessoIlimitado").Element("acessoIlimitadoDataLimite").Value);
 		}

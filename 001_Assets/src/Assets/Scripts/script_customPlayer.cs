@@ -637,7 +637,7 @@ public class script_customPlayer : MonoBehaviour {
 									item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.SetTextureScale("_DecalTex", new Vector2(float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture), float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture)));
 								}
 							}
-							else if(itemTextura == string.Empty &&((Shader)item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.shader).ToString().Contains("Decal"))
+							else if(itemTextura == string.Empty &&item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.shader.ToString().Contains("Decal"))
 							{
 								item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.SetTexture("_DecalTex", null);
 								item3d.Find(itemValorDetalheRegistroParte).GetComponent<Renderer>().material.SetTexture("_MainTex", null);
@@ -662,7 +662,7 @@ public class script_customPlayer : MonoBehaviour {
 												item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.SetTextureScale("_DecalTex", new Vector2(float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture), float.Parse(itemValorDetalheRegistroTextura, System.Globalization.CultureInfo.InvariantCulture)));
 											}
 										}
-										else if(itemTextura == string.Empty &&((Shader)item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.shader).ToString().Contains("Decal"))
+										else if(itemTextura == string.Empty &&item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.shader.ToString().Contains("Decal"))
 										{
 											item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.SetTexture("_DecalTex", null);
 											item3d.Find(scriptItemCustomizavelParteTemp.copiarParaItem3d[y]).GetComponent<Renderer>().material.SetTexture("_MainTex", null);

@@ -105,7 +105,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 		CoroutineWithData cd = new CoroutineWithData(this, fug.w(url));
 		yield return cd.coroutine;
 		
-		string retorno = (string)cd.text;
+		string retorno = cd.text;
 		perguntasPartidaString = Seguranca.Decrypt(fug.valorChave(retorno, "questoes", "=", ";").Replace("!", "="));
 		perguntasPartida = perguntasPartidaString.Split("^"[0]);
 		

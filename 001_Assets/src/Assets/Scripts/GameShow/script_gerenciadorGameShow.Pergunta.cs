@@ -150,7 +150,7 @@ IEnumerator apresentarPerguntaMidia(string momento) {
 							iTween.AudioTo(GameObject.Find("musicaTempo"), iTween.Hash("volume", 0, "time", 1f)); //vai parando a musica do tempo
 							GameObject.Find("musicaPergunta").GetComponent<AudioSource>().volume = 0;
 							iTween.AudioTo(GameObject.Find("musicaPergunta"), iTween.Hash("volume", GameObject.Find("musicaPergunta").GetComponent<script_volumeOriginal>().volume, "time", 1f));
-							GameObject.Find("musicaPergunta").GetComponent<AudioSource>().clip = (AudioClip)di.audioClip;
+							GameObject.Find("musicaPergunta").GetComponent<AudioSource>().clip = di.audioClip;
 							GameObject.Find("musicaPergunta").GetComponent<AudioSource>().Play();
 						}
 

@@ -257,7 +257,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 				}
 				GameObject.Find ("telaoTituloPergunta").GetComponent<Renderer>().enabled=false;
 				GameObject.Find ("telaoTituloPerguntaNumero").GetComponent<Renderer>().enabled=false;
-				if ((bool)telaoMidiaVideo)telaoMidiaVideo.GetComponent<Renderer>().enabled = false;
+				if (telaoMidiaVideo)telaoMidiaVideo.GetComponent<Renderer>().enabled = false;
 				GameObject.Find ("telaoMidiaImagem").GetComponent<Renderer>().enabled=false;
 				GameObject.Find ("telaoParabens").GetComponent<Renderer>().enabled=true;
 				if(Usuario.usuarioOrigemId == "3" && Conectividade.internetDisponivel())
