@@ -603,10 +603,10 @@ public class script_animacoesGameShow : MonoBehaviour {
 		}
 		
 		print ("aguardandoRespostaTelao");
-		string Rnk_transicoesCameraTelao = Random.Range(1, GameObject.Find("transicoesCameraTelao").transform.childCount+1).ToString();
+		string transicaoSorteada = Random.Range(1, GameObject.Find("transicoesCameraTelao").transform.childCount+1).ToString();
 		string transicoesCameraGo = "transicoesCameraTelao";
-		Transform ref1 = GameObject.Find(transicoesCameraGo).transform.Find(Rnk_transicoesCameraTelao+"/a");
-		Transform ref2 = GameObject.Find(transicoesCameraGo).transform.Find(Rnk_transicoesCameraTelao+"/b");
+		Transform ref1 = GameObject.Find(transicoesCameraGo).transform.Find(transicaoSorteada+"/a");
+		Transform ref2 = GameObject.Find(transicoesCameraGo).transform.Find(transicaoSorteada+"/b");
 		
 		Transform cam = cameraAtual();
 		cam.position = ref1.position;
@@ -693,18 +693,18 @@ public class script_animacoesGameShow : MonoBehaviour {
 			transicoesCameraGo = "transicoesCameraApresentadorCampeonato";
 		}
 		
-		string Rnk_transicoesCameraApresentadorPartidaSimples = Random.Range(1, GameObject.Find(transicoesCameraGo).transform.childCount+1).ToString();
+		string transicaoSorteada = Random.Range(1, GameObject.Find(transicoesCameraGo).transform.childCount+1).ToString();
 		if(!gerenciadorGameShow.partidaEmAndamento){
 			transicoesCameraGo = "transicoesCameraFinal";
-			Rnk_transicoesCameraApresentadorPartidaSimples = 
+			transicaoSorteada = 
 				Random.Range(1, GameObject.Find("transicoesCameraFinal").transform.childCount+1).ToString();
 		}
 		
 		
 		//iniciar transicao na camera com animcao de panicanco
 		
-		Transform ref1 = GameObject.Find(transicoesCameraGo).transform.Find(Rnk_transicoesCameraApresentadorPartidaSimples+"/a");
-		Transform ref2 = GameObject.Find(transicoesCameraGo).transform.Find(Rnk_transicoesCameraApresentadorPartidaSimples+"/b");
+		Transform ref1 = GameObject.Find(transicoesCameraGo).transform.Find(transicaoSorteada+"/a");
+		Transform ref2 = GameObject.Find(transicoesCameraGo).transform.Find(transicaoSorteada+"/b");
 		Transform cam = cameraAtual();
 		
 		if(ref1 != null){
@@ -733,14 +733,14 @@ public class script_animacoesGameShow : MonoBehaviour {
 		print ("tomadaVitoriaCampeonato");
 		string transicoesCameraGo = "transicoesCameraFinal";
 		
-		string Rnk_transicoesCameraApresentadorPartidaSimples = 
+		string transicaoSorteada = 
 			Random.Range(1, GameObject.Find("transicoesCameraFinal").transform.childCount+1).ToString();
 		
 		
 		//iniciar transicao na camera com animcao de panicanco
 		
-		Transform ref1 = GameObject.Find(transicoesCameraGo).transform.Find(Rnk_transicoesCameraApresentadorPartidaSimples+"/a");
-		Transform ref2 = GameObject.Find(transicoesCameraGo).transform.Find(Rnk_transicoesCameraApresentadorPartidaSimples+"/b");
+		Transform ref1 = GameObject.Find(transicoesCameraGo).transform.Find(transicaoSorteada+"/a");
+		Transform ref2 = GameObject.Find(transicoesCameraGo).transform.Find(transicaoSorteada+"/b");
 		Transform cam = cameraAtual();
 		
 		if(ref1 != null){

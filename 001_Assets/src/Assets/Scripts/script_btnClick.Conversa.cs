@@ -26,8 +26,8 @@ public partial class script_btnClick : MonoBehaviour
 
     private void btnPanelPerfilAmigosVoltarClick()
     {
-        string panelFechar = panel.Find("panelPerfilAmigos", "itemPanelRetorno").GetComponent<script_text>().texto;
-        panel.abrir(panelFechar
+        string panelRetorno = panel.Find("panelPerfilAmigos", "itemPanelRetorno").GetComponent<script_text>().texto;
+        panel.abrir(panelRetorno
             , valorEfeitoEntrar: 1
             );
         btnpanelPerfilMensagensRecebidasClick();
@@ -148,21 +148,21 @@ public partial class script_btnClick : MonoBehaviour
         if(panelOnline){
             script_tecla.removerVolta();
         }else{
-            bool panelFechar = false;
+            bool acabouDeDisputarUmaPartida = false;
             if (GameObject.Find("panelRelatorioPontosGanhos")
             && GameObject.Find("panelRelatorioPontosGanhos").GetComponent<UIPanel>().enabled
             && GameObject.Find("panelRelatorioPontosGanhos").GetComponent<UIPanel>().alpha == 1
             )
             {
-                panelFechar = true;
+                acabouDeDisputarUmaPartida = true;
             }
-            if(!panelFechar)
+            if(!acabouDeDisputarUmaPartida)
             if (GameObject.Find("panelOnlineDerrota")
             && GameObject.Find("panelOnlineDerrota").GetComponent<UIPanel>().enabled
             && GameObject.Find("panelOnlineDerrota").GetComponent<UIPanel>().alpha == 1
             )
             {
-                panelFechar = true;
+                acabouDeDisputarUmaPartida = true;
             }
 
             string pessoaId = panel.Find("panelPessoaConversa", "pessoaConversaParamUsuarioId").GetComponent<script_text>().texto;
@@ -171,7 +171,7 @@ public partial class script_btnClick : MonoBehaviour
             string pessoaImagemEstilo = panel.Find("panelPessoaConversa", "pessoaConversaParamImagemEstiloId").GetComponent<script_text>().texto;
             string usuarioOrigemId = panel.Find("panelPessoaConversa", "pessoaConversaParamUsuarioOrigemId").GetComponent<script_text>().texto;
             Texture pessoaImagemTexture = panel.Find("panelPessoaConversa", "iconeUsuarioConversa").GetComponent<UITexture>().mainTexture;
-            StartCoroutine(abrirPerfilPessoaClick_coroutine(panelFechar
+            StartCoroutine(abrirPerfilPessoaClick_coroutine(acabouDeDisputarUmaPartida
                 , pessoaId
                 , pessoaNome
                 , pessoaImagemEstilo
@@ -185,8 +185,8 @@ public partial class script_btnClick : MonoBehaviour
     private void btnPanelPessoaConversaFecharClick()
     {
         script_tecla.removerVolta();
-        string panelFechar = GameObject.Find("pessoaConversaPanelRetornoRef").GetComponent<script_text>().texto;
-        if (panelFechar != string.Empty)
+        string panelRetorno = GameObject.Find("pessoaConversaPanelRetornoRef").GetComponent<script_text>().texto;
+        if (panelRetorno != string.Empty)
         {
             panel.abrir(GameObject.Find("pessoaConversaPanelRetornoRef").GetComponent<script_text>().texto
             , valorEfeitoEntrar: 1

@@ -68,14 +68,14 @@ public partial class script_btnClick : MonoBehaviour
 		panel.Find("panelPartidaDesafio", "totalHistorico").GetComponent<script_text>().texto = totalHistorico.ToString();
 		
 		IEnumerable<XElement> childList = from el in xdoc.Root.Elements() select el;
-		foreach (XElement CrtXobject in childList)
+		foreach (XElement desafio in childList)
 		{
-			print(CrtXobject);
+			print(desafio);
 			
 			total++;
-			if (CrtXobject.Element("dataDisputa").Value == string.Empty)
+			if (desafio.Element("dataDisputa").Value == string.Empty)
 			{
-				if (CrtXobject.Element("usuarioId_anfitriao").Value == Usuario.id)
+				if (desafio.Element("usuarioId_anfitriao").Value == Usuario.id)
 				{
 					totalVezDoOponente++;
 				}
@@ -113,9 +113,9 @@ public partial class script_btnClick : MonoBehaviour
 			intanciaIndice = 0;
 			
 			childList = from el in xdoc.Root.Elements() select el;
-			foreach (XElement CrtXobject in childList)
+			foreach (XElement desafio in childList)
 			{
-				if (CrtXobject.Element("dataDisputa").Value == string.Empty && CrtXobject.Element("usuarioId_anfitriao").Value != Usuario.id)
+				if (desafio.Element("dataDisputa").Value == string.Empty && desafio.Element("usuarioId_anfitriao").Value != Usuario.id)
 				{
 					intanciaIndice++;
 					
@@ -126,19 +126,19 @@ public partial class script_btnClick : MonoBehaviour
 					instancia.localPosition = new Vector3(0, 0, 0);
 					instancia.gameObject.SetActive(true);
 					
-					instancia.Find("desafioId").GetComponent<script_text>().texto = CrtXobject.Element("desafioId").Value;
-					instancia.Find("usuarioId").GetComponent<script_text>().texto = CrtXobject.Element("usuarioId_anfitriao").Value;
-					instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = CrtXobject.Element("imagemEstiloId_anfitriao").Value;
-					instancia.Find("redeSocialId").GetComponent<script_text>().texto = CrtXobject.Element("redeSocialId_anfitriao").Value;
-					instancia.Find("masculino").GetComponent<script_text>().texto = CrtXobject.Element("masculino_anfitriao").Value;
-					instancia.Find("personagemGuid").GetComponent<script_text>().texto = CrtXobject.Element("personagemGuid_anfitriao").Value;
-					instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = CrtXobject.Element("imagemPersonalizada_anfitriao").Value;
-					instancia.Find("idioma").GetComponent<script_text>().texto = CrtXobject.Element("idioma_anfitriao").Value;
-					instancia.Find("pontuacaoTodasTemporadas").GetComponent<script_text>().texto = CrtXobject.Element("pontuacaoTodasTemporadas_anfitriao").Value;
+					instancia.Find("desafioId").GetComponent<script_text>().texto = desafio.Element("desafioId").Value;
+					instancia.Find("usuarioId").GetComponent<script_text>().texto = desafio.Element("usuarioId_anfitriao").Value;
+					instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = desafio.Element("imagemEstiloId_anfitriao").Value;
+					instancia.Find("redeSocialId").GetComponent<script_text>().texto = desafio.Element("redeSocialId_anfitriao").Value;
+					instancia.Find("masculino").GetComponent<script_text>().texto = desafio.Element("masculino_anfitriao").Value;
+					instancia.Find("personagemGuid").GetComponent<script_text>().texto = desafio.Element("personagemGuid_anfitriao").Value;
+					instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = desafio.Element("imagemPersonalizada_anfitriao").Value;
+					instancia.Find("idioma").GetComponent<script_text>().texto = desafio.Element("idioma_anfitriao").Value;
+					instancia.Find("pontuacaoTodasTemporadas").GetComponent<script_text>().texto = desafio.Element("pontuacaoTodasTemporadas_anfitriao").Value;
 					
-					instancia.Find("lblNome").GetComponent<UILabel>().text = CrtXobject.Element("nome_anfitriao").Value;
+					instancia.Find("lblNome").GetComponent<UILabel>().text = desafio.Element("nome_anfitriao").Value;
 					
-					instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, CrtXobject.Element("imagemEstiloId_anfitriao").Value, CrtXobject.Element("redeSocialId_anfitriao").Value, CrtXobject.Element("personagemGuid_anfitriao").Value, CrtXobject.Element("imagemPersonalizada_anfitriao").Value);
+					instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, desafio.Element("imagemEstiloId_anfitriao").Value, desafio.Element("redeSocialId_anfitriao").Value, desafio.Element("personagemGuid_anfitriao").Value, desafio.Element("imagemPersonalizada_anfitriao").Value);
 					
 				}
 			}
@@ -161,9 +161,9 @@ public partial class script_btnClick : MonoBehaviour
 			
 			
 			childList = from el in xdoc.Root.Elements() select el;
-			foreach (XElement CrtXobject in childList)
+			foreach (XElement desafio in childList)
 			{
-				if (CrtXobject.Element("dataDisputa").Value == string.Empty && CrtXobject.Element("usuarioId_anfitriao").Value == Usuario.id)
+				if (desafio.Element("dataDisputa").Value == string.Empty && desafio.Element("usuarioId_anfitriao").Value == Usuario.id)
 				{
 					intanciaIndice++;
 					
@@ -174,19 +174,19 @@ public partial class script_btnClick : MonoBehaviour
 					instancia.localPosition = new Vector3(0, 0, 0);
 					instancia.gameObject.SetActive(true);
 					
-					instancia.Find("desafioId").GetComponent<script_text>().texto = CrtXobject.Element("desafioId").Value;
-					instancia.Find("usuarioId").GetComponent<script_text>().texto = CrtXobject.Element("usuarioId_convidado").Value;
-					instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = CrtXobject.Element("imagemEstiloId_convidado").Value;
-					instancia.Find("redeSocialId").GetComponent<script_text>().texto = CrtXobject.Element("redeSocialId_convidado").Value;
-					instancia.Find("masculino").GetComponent<script_text>().texto = CrtXobject.Element("masculino_convidado").Value;
-					instancia.Find("personagemGuid").GetComponent<script_text>().texto = CrtXobject.Element("personagemGuid_convidado").Value;
-					instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = CrtXobject.Element("imagemPersonalizada_convidado").Value;
+					instancia.Find("desafioId").GetComponent<script_text>().texto = desafio.Element("desafioId").Value;
+					instancia.Find("usuarioId").GetComponent<script_text>().texto = desafio.Element("usuarioId_convidado").Value;
+					instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = desafio.Element("imagemEstiloId_convidado").Value;
+					instancia.Find("redeSocialId").GetComponent<script_text>().texto = desafio.Element("redeSocialId_convidado").Value;
+					instancia.Find("masculino").GetComponent<script_text>().texto = desafio.Element("masculino_convidado").Value;
+					instancia.Find("personagemGuid").GetComponent<script_text>().texto = desafio.Element("personagemGuid_convidado").Value;
+					instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = desafio.Element("imagemPersonalizada_convidado").Value;
 					
-					instancia.Find("lblNome").GetComponent<UILabel>().text = CrtXobject.Element("nome_convidado").Value;
+					instancia.Find("lblNome").GetComponent<UILabel>().text = desafio.Element("nome_convidado").Value;
 					
-					instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, CrtXobject.Element("imagemEstiloId_convidado").Value, CrtXobject.Element("redeSocialId_convidado").Value, CrtXobject.Element("personagemGuid_convidado").Value, CrtXobject.Element("imagemPersonalizada_convidado").Value);
+					instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, desafio.Element("imagemEstiloId_convidado").Value, desafio.Element("redeSocialId_convidado").Value, desafio.Element("personagemGuid_convidado").Value, desafio.Element("imagemPersonalizada_convidado").Value);
 					
-					instancia.Find("lblData").GetComponent<UILabel>().text = fug.dataFormatada(CrtXobject.Element("dataInclusao").Value);
+					instancia.Find("lblData").GetComponent<UILabel>().text = fug.dataFormatada(desafio.Element("dataInclusao").Value);
 					
 				}
 			}
@@ -208,9 +208,9 @@ public partial class script_btnClick : MonoBehaviour
 			intanciaIndice = 0;
 			
 			childList = from el in xdoc.Root.Elements() select el;
-			foreach (XElement CrtXobject in childList)
+			foreach (XElement desafio in childList)
 			{
-				if (CrtXobject.Element("dataDisputa").Value != string.Empty)
+				if (desafio.Element("dataDisputa").Value != string.Empty)
 				{
 					intanciaIndice++;
 					
@@ -221,56 +221,56 @@ public partial class script_btnClick : MonoBehaviour
 					instancia.localPosition = new Vector3(0, 0, 0);
 					instancia.gameObject.SetActive(true);
 					
-					instancia.Find("desafioId").GetComponent<script_text>().texto = CrtXobject.Element("desafioId").Value;
+					instancia.Find("desafioId").GetComponent<script_text>().texto = desafio.Element("desafioId").Value;
 					
-					instancia.Find("lblData").GetComponent<UILabel>().text = fug.dataFormatada(CrtXobject.Element("dataDisputa").Value);
+					instancia.Find("lblData").GetComponent<UILabel>().text = fug.dataFormatada(desafio.Element("dataDisputa").Value);
 					
-					instancia.Find("usuarioId_anfitriao").GetComponent<script_text>().texto = CrtXobject.Element("usuarioId_anfitriao").Value;
-					if (CrtXobject.Element("usuarioId_anfitriao").Value == Usuario.id)
+					instancia.Find("usuarioId_anfitriao").GetComponent<script_text>().texto = desafio.Element("usuarioId_anfitriao").Value;
+					if (desafio.Element("usuarioId_anfitriao").Value == Usuario.id)
 					{
-						instancia.Find("usuarioId").GetComponent<script_text>().texto = CrtXobject.Element("usuarioId_convidado").Value;
-						instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = CrtXobject.Element("imagemEstiloId_convidado").Value;
-						instancia.Find("redeSocialId").GetComponent<script_text>().texto = CrtXobject.Element("redeSocialId_convidado").Value;
-						instancia.Find("masculino").GetComponent<script_text>().texto = CrtXobject.Element("masculino_convidado").Value;
-						instancia.Find("personagemGuid").GetComponent<script_text>().texto = CrtXobject.Element("personagemGuid_convidado").Value;
-						instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = CrtXobject.Element("imagemPersonalizada_convidado").Value;
+						instancia.Find("usuarioId").GetComponent<script_text>().texto = desafio.Element("usuarioId_convidado").Value;
+						instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = desafio.Element("imagemEstiloId_convidado").Value;
+						instancia.Find("redeSocialId").GetComponent<script_text>().texto = desafio.Element("redeSocialId_convidado").Value;
+						instancia.Find("masculino").GetComponent<script_text>().texto = desafio.Element("masculino_convidado").Value;
+						instancia.Find("personagemGuid").GetComponent<script_text>().texto = desafio.Element("personagemGuid_convidado").Value;
+						instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = desafio.Element("imagemPersonalizada_convidado").Value;
 						
-						instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, CrtXobject.Element("imagemEstiloId_convidado").Value, CrtXobject.Element("redeSocialId_convidado").Value, CrtXobject.Element("personagemGuid_convidado").Value, CrtXobject.Element("imagemPersonalizada_convidado").Value);
+						instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, desafio.Element("imagemEstiloId_convidado").Value, desafio.Element("redeSocialId_convidado").Value, desafio.Element("personagemGuid_convidado").Value, desafio.Element("imagemPersonalizada_convidado").Value);
 						
-						instancia.Find("lblNome").GetComponent<UILabel>().text = CrtXobject.Element("nome_convidado").Value;
+						instancia.Find("lblNome").GetComponent<UILabel>().text = desafio.Element("nome_convidado").Value;
 						
-						if (CrtXobject.Element("anfitriaoVencedor").Value == "1")
+						if (desafio.Element("anfitriaoVencedor").Value == "1")
 						{
-							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVoceVenceu").GetComponent<script_text>().texto.Replace("{n}", CrtXobject.Element("nome_convidado").Value);
+							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVoceVenceu").GetComponent<script_text>().texto.Replace("{n}", desafio.Element("nome_convidado").Value);
 							instancia.Find("lblMensagem").GetComponent<UILabel>().color = instancia.Find("lblCorVitoria").GetComponent<UILabel>().color;
 						}
 						else
 						{
-							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVocePerdeu").GetComponent<script_text>().texto.Replace("{n}", CrtXobject.Element("nome_convidado").Value);
+							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVocePerdeu").GetComponent<script_text>().texto.Replace("{n}", desafio.Element("nome_convidado").Value);
 							instancia.Find("lblMensagem").GetComponent<UILabel>().color = instancia.Find("lblCorDerrota").GetComponent<UILabel>().color;
 						}
 					}
 					else
 					{
-						instancia.Find("usuarioId").GetComponent<script_text>().texto = CrtXobject.Element("usuarioId_anfitriao").Value;
-						instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = CrtXobject.Element("imagemEstiloId_anfitriao").Value;
-						instancia.Find("redeSocialId").GetComponent<script_text>().texto = CrtXobject.Element("redeSocialId_anfitriao").Value;
-						instancia.Find("masculino").GetComponent<script_text>().texto = CrtXobject.Element("masculino_anfitriao").Value;
-						instancia.Find("personagemGuid").GetComponent<script_text>().texto = CrtXobject.Element("personagemGuid_anfitriao").Value;
-						instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = CrtXobject.Element("imagemPersonalizada_anfitriao").Value;
+						instancia.Find("usuarioId").GetComponent<script_text>().texto = desafio.Element("usuarioId_anfitriao").Value;
+						instancia.Find("imagemEstiloId").GetComponent<script_text>().texto = desafio.Element("imagemEstiloId_anfitriao").Value;
+						instancia.Find("redeSocialId").GetComponent<script_text>().texto = desafio.Element("redeSocialId_anfitriao").Value;
+						instancia.Find("masculino").GetComponent<script_text>().texto = desafio.Element("masculino_anfitriao").Value;
+						instancia.Find("personagemGuid").GetComponent<script_text>().texto = desafio.Element("personagemGuid_anfitriao").Value;
+						instancia.Find("imagemPersonalizada").GetComponent<script_text>().texto = desafio.Element("imagemPersonalizada_anfitriao").Value;
 						
-						instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, CrtXobject.Element("imagemEstiloId_anfitriao").Value, CrtXobject.Element("redeSocialId_anfitriao").Value, CrtXobject.Element("personagemGuid_anfitriao").Value, CrtXobject.Element("imagemPersonalizada_anfitriao").Value);
+						instancia.Find("iconeAbrirPerfilClick").GetComponent<script_text>().texto = fug.retornarUrlImagemPerfil(false, desafio.Element("imagemEstiloId_anfitriao").Value, desafio.Element("redeSocialId_anfitriao").Value, desafio.Element("personagemGuid_anfitriao").Value, desafio.Element("imagemPersonalizada_anfitriao").Value);
 						
-						instancia.Find("lblNome").GetComponent<UILabel>().text = CrtXobject.Element("nome_anfitriao").Value;
+						instancia.Find("lblNome").GetComponent<UILabel>().text = desafio.Element("nome_anfitriao").Value;
 						
-						if (CrtXobject.Element("anfitriaoVencedor").Value == "1")
+						if (desafio.Element("anfitriaoVencedor").Value == "1")
 						{
-							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVocePerdeu").GetComponent<script_text>().texto.Replace("{n}", CrtXobject.Element("nome_anfitriao").Value);
+							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVocePerdeu").GetComponent<script_text>().texto.Replace("{n}", desafio.Element("nome_anfitriao").Value);
 							instancia.Find("lblMensagem").GetComponent<UILabel>().color = instancia.Find("lblCorDerrota").GetComponent<UILabel>().color;
 						}
 						else
 						{
-							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVoceVenceu").GetComponent<script_text>().texto.Replace("{n}", CrtXobject.Element("nome_anfitriao").Value);
+							instancia.Find("lblMensagem").GetComponent<UILabel>().text = GameObject.Find("txtVoceVenceu").GetComponent<script_text>().texto.Replace("{n}", desafio.Element("nome_anfitriao").Value);
 							instancia.Find("lblMensagem").GetComponent<UILabel>().color = instancia.Find("lblCorVitoria").GetComponent<UILabel>().color;
 						}
 					}

@@ -144,11 +144,7 @@ public partial class script_btnClick  : MonoBehaviour {
 	}
 
 	public void atualizarListaAmigosServidor(){
-		bool ignorarComandoPDescarteRestoTudo_atualizarListaAmigosServidor = true;
-
-		if(ignorarComandoPDescarteRestoTudo_atualizarListaAmigosServidor){
-			StartCoroutine(atualizarListaAmigosServidor_coroutine());
-		}
+		StartCoroutine(atualizarListaAmigosServidor_coroutine());
 	}
 
 	public IEnumerator atualizarListaAmigosServidor_coroutine(){

@@ -274,14 +274,14 @@ public partial class script_btnClick : MonoBehaviour
     	print(this.transform.parent);
     	print(this.transform.parent.Find("lblNome"));
     	print(this.transform.parent.Find("lblNome").GetComponent<UILabel>());
-    	string fastCampoNome = this.transform.parent.Find("lblNome").GetComponent<UILabel>().text;
-		string fastUsuarioId = this.transform.parent.Find("usuarioId").GetComponent<script_text>().texto;
-		string fastCampoRedeSocialId = this.transform.parent.Find("redeSocialId").GetComponent<script_text>().texto;
-		string fastCampoImagemEstiloId = this.transform.parent.Find("imagemEstiloId").GetComponent<script_text>().texto;
-		string fastCampoUsuarioOrigemId = this.transform.parent.Find("usuarioOrigemId").GetComponent<script_text>().texto;
-		Texture fastImagem = this.transform.parent.Find("imagem").GetComponent<UITexture>().material.mainTexture;
-		StartCoroutine(abrirPerfilPessoaClick_coroutine(false,fastUsuarioId,fastCampoNome,fastCampoImagemEstiloId,fastCampoUsuarioOrigemId,
-			fastCampoRedeSocialId,fastImagem,string.Empty));
+    	string nome = this.transform.parent.Find("lblNome").GetComponent<UILabel>().text;
+		string usuarioId = this.transform.parent.Find("usuarioId").GetComponent<script_text>().texto;
+		string redeSocialId = this.transform.parent.Find("redeSocialId").GetComponent<script_text>().texto;
+		string imagemEstiloId = this.transform.parent.Find("imagemEstiloId").GetComponent<script_text>().texto;
+		string usuarioOrigemId = this.transform.parent.Find("usuarioOrigemId").GetComponent<script_text>().texto;
+		Texture imagem = this.transform.parent.Find("imagem").GetComponent<UITexture>().material.mainTexture;
+		StartCoroutine(abrirPerfilPessoaClick_coroutine(false,usuarioId,nome,imagemEstiloId,usuarioOrigemId,
+			redeSocialId,imagem,string.Empty));
     }
 	
 	// COMPARTILHAMENTO

@@ -98,16 +98,16 @@ public partial class script_btnClick : MonoBehaviour
 
 
         //se qdo entreou na partida para fazer esta conversa estava na lista de melhores... imagem ficou salvo no objeto
-        Texture imagemunicode = null;
+        Texture iconeDonoPerfil = null;
         if (panel.Find("panelPerfilOnline", "informacoesAdicionais_acabouDeDisputarUmaPartida").GetComponent<script_text>().texto == "0")
         {
-            imagemunicode = panel.Find("panelPerfilOnline", "iconeDonoPerfil").GetComponent<UITexture>().mainTexture;
+            iconeDonoPerfil = panel.Find("panelPerfilOnline", "iconeDonoPerfil").GetComponent<UITexture>().mainTexture;
         }
 		
 		panel.abrir("panelPessoaConversa", 4); 
 		
 		StartCoroutine(abrirPanelConversa(string.Empty, 
-			imagemunicode /* nao tem dados na lista de melhores */,
+			iconeDonoPerfil /* nao tem dados na lista de melhores */,
 			nome, 
 			Usuario.id /* meu id */, 		
 			usuarioId, 
@@ -181,11 +181,11 @@ public partial class script_btnClick : MonoBehaviour
 		//excluir amigo
 		Transform tbl = panel.Find("panelPerfilAmigos", "panelPerfilAmigosScrollView/table");
 		
-		int __totalLinhas = tbl.childCount;
+		int totalLinhas = tbl.childCount;
 		string usuarioIdAmigo = panel.Find("panelPerfilOnline", "usuarioId_donoPerfil").GetComponent<script_text>().texto;
 		
 		//faz o loop ao contrário, pois fica mais fácil remover os elementos. caso fizesse na ordem normal, teria que subtrair 1, pois os elementos em cascada vão 1 posição para cima qdo o item é removido
-		for (int iLinha = __totalLinhas - 1; iLinha >= 0; iLinha--)
+		for (int iLinha = totalLinhas - 1; iLinha >= 0; iLinha--)
 			if (tbl.GetChild(iLinha).Find("usuarioId").GetComponent<script_text>().texto == usuarioIdAmigo)
 			{
 				GameObject.Destroy(tbl.GetChild(iLinha).gameObject);
@@ -312,7 +312,7 @@ public partial class script_btnClick : MonoBehaviour
 		string nome = transform.Find("nome").GetComponent<script_text>().texto;
 		string redeSocialId = transform.Find("redeSocialId").GetComponent<script_text>().texto;
 		string imagemEstiloId = transform.Find("imagemEstiloId").GetComponent<script_text>().texto;
-		string uploaded_picture = string.Empty;
+		string usuarioOrigemId = string.Empty;
 		
 		Texture iconeUsuario = transform.Find("icone").GetComponent<UITexture>().mainTexture;
 
@@ -320,7 +320,7 @@ public partial class script_btnClick : MonoBehaviour
 			donoUsuarioId,
 			nome,
 			imagemEstiloId,
-			uploaded_picture,
+			usuarioOrigemId,
 			redeSocialId,
 			iconeUsuario,
 			string.Empty));
@@ -337,11 +337,11 @@ public partial class script_btnClick : MonoBehaviour
 		string nome = transform.parent.Find("lblNome").GetComponent<UILabel>().text;
 		string redeSocialId = transform.parent.Find("redeSocialId").GetComponent<script_text>().texto;
 		string imagemEstiloId = transform.parent.Find("imagemEstiloId").GetComponent<script_text>().texto;
-		string uploaded_picture = string.Empty;
+		string usuarioOrigemId = string.Empty;
 
         if (transform.parent.Find("usuarioOrigemId"))
         {
-            uploaded_picture = transform.parent.Find("usuarioOrigemId").GetComponent<script_text>().texto;
+            usuarioOrigemId = transform.parent.Find("usuarioOrigemId").GetComponent<script_text>().texto;
         }
 
 
@@ -361,7 +361,7 @@ public partial class script_btnClick : MonoBehaviour
 			donoUsuarioId,
 			nome,
 			imagemEstiloId,
-			uploaded_picture,
+			usuarioOrigemId,
 			redeSocialId,
 			iconeUsuario,
 			string.Empty));

@@ -229,18 +229,18 @@ public class script_customPlayer : MonoBehaviour {
 	}
 	public string configuracaoPadraoMasculina()
 	{
-		string configuração= "pele=pele;pele:cor/217,143,118";
-			configuração+= " corpo/camisa=0001;camisa:cor/122,1,10";
-			configuração+= " corpo/camisa2=0000;camisa2:cor/41,41,41";
-			configuração+= " corpo/calca=0001;p1_1:cor/26,59,128";
-			configuração+= " corpo/calcado=0001;p1_1:cor/41,41,41|p1_2:cor/179,179,179|p1_3:cor/238,238,238|p1_4:cor/219,219,219";
-			configuração+= " cabeca/cabelo=0001;Plane:cor/64,36,35";
-			configuração+= " cabeca/olho=0001;Plane:cor/0,0,0";
-			configuração+= " cabeca/sobrancelha=0001;Plane:cor/0,0,0";
-			configuração+= " cabeca/boca=0001;Plane:cor/255,139,150";
-			configuração+= " cabeca/nariz=0001;cabeca:cor/255,255,255";
-			configuração+= " cabeca/barba=0000;Plane:cor/64,36,35";
-		return configuração;
+		string configuracao= "pele=pele;pele:cor/217,143,118";
+			configuracao+= " corpo/camisa=0001;camisa:cor/122,1,10";
+			configuracao+= " corpo/camisa2=0000;camisa2:cor/41,41,41";
+			configuracao+= " corpo/calca=0001;p1_1:cor/26,59,128";
+			configuracao+= " corpo/calcado=0001;p1_1:cor/41,41,41|p1_2:cor/179,179,179|p1_3:cor/238,238,238|p1_4:cor/219,219,219";
+			configuracao+= " cabeca/cabelo=0001;Plane:cor/64,36,35";
+			configuracao+= " cabeca/olho=0001;Plane:cor/0,0,0";
+			configuracao+= " cabeca/sobrancelha=0001;Plane:cor/0,0,0";
+			configuracao+= " cabeca/boca=0001;Plane:cor/255,139,150";
+			configuracao+= " cabeca/nariz=0001;cabeca:cor/255,255,255";
+			configuracao+= " cabeca/barba=0000;Plane:cor/64,36,35";
+		return configuracao;
 	}
 	public void recuperarPersonagemPadrao(){
 		configuracao= configuracaoPadrao();
@@ -959,7 +959,7 @@ public class script_customPlayer : MonoBehaviour {
 	#region Mobile
 	public void configurarMenuCustomizacao(){
 		string barbaTemp= string.Empty;
-		Transform lastCorpoCenar= null;
+		Transform icone2= null;
 		//CHANGEICONE PELE
 		panel.Find("panelInicio", "btnInicioPersonalizar_01_CorPele_Click/cor").GetComponent<UISprite>().color= corPele;
 		//INICIO PAINEL
@@ -986,17 +986,17 @@ public class script_customPlayer : MonoBehaviour {
 		panel.Find("panelInicio", "btnInicioPersonalizar_05_Nariz_Click/icone2").GetComponent<UISprite>().spriteName= "nariz_"+ fac_valorDaChave("cabeca/nariz");
 		//barba
 		barbaTemp= fac_valorDaChave("cabeca/barba");
-		lastCorpoCenar= panel.Find("panelInicio", "btnInicioPersonalizar_06_Barba_Click/icone2").transform;
+		icone2= panel.Find("panelInicio", "btnInicioPersonalizar_06_Barba_Click/icone2").transform;
 		if(barbaTemp=="0000"){
-			lastCorpoCenar.transform.localScale= new Vector3(0.8f, 0.8f, 1);
-			lastCorpoCenar.transform.localPosition= new Vector3(-10, 10, -10);
-			lastCorpoCenar.GetComponent<UISprite>().spriteName= "barba_0002";
+			icone2.transform.localScale= new Vector3(0.8f, 0.8f, 1);
+			icone2.transform.localPosition= new Vector3(-10, 10, -10);
+			icone2.GetComponent<UISprite>().spriteName= "barba_0002";
 			panel.Find("panelInicio", "btnInicioPersonalizar_06_Barba_Click/iconeVazio").GetComponent<UISprite>().enabled= true;
 		} else
 		{
-			lastCorpoCenar.transform.localScale= new Vector3(1, 1, 1);
-			lastCorpoCenar.transform.localPosition= new Vector3(0, 0, -10);
-			lastCorpoCenar.GetComponent<UISprite>().spriteName= "barba_"+ barbaTemp;
+			icone2.transform.localScale= new Vector3(1, 1, 1);
+			icone2.transform.localPosition= new Vector3(0, 0, -10);
+			icone2.GetComponent<UISprite>().spriteName= "barba_"+ barbaTemp;
 			panel.Find("panelInicio", "btnInicioPersonalizar_06_Barba_Click/iconeVazio").GetComponent<UISprite>().enabled= false;
 		}
 		//calçado
@@ -1006,17 +1006,17 @@ public class script_customPlayer : MonoBehaviour {
 		//camisa
 		panel.Find("panelInicio", "btnInicioPersonalizar_07_Camisa_Click/icone2").GetComponent<UISprite>().spriteName= "camisa_"+ fac_valorDaChave("corpo/camisa");
 		barbaTemp= fac_valorDaChave("corpo/camisa2");
-		lastCorpoCenar= panel.Find("panelInicio", "btnInicioPersonalizar_07b_Camisa2_Click/icone2").transform;
+		icone2= panel.Find("panelInicio", "btnInicioPersonalizar_07b_Camisa2_Click/icone2").transform;
 		if(barbaTemp=="0000"){
-			lastCorpoCenar.transform.localScale= new Vector3(0.8f, 0.8f, 1);
-			lastCorpoCenar.transform.localPosition= new Vector3(-10, 10, -10);
-			lastCorpoCenar.GetComponent<UISprite>().spriteName= "camisa2_0010";
+			icone2.transform.localScale= new Vector3(0.8f, 0.8f, 1);
+			icone2.transform.localPosition= new Vector3(-10, 10, -10);
+			icone2.GetComponent<UISprite>().spriteName= "camisa2_0010";
 			panel.Find("panelInicio", "btnInicioPersonalizar_07b_Camisa2_Click/iconeVazio").GetComponent<UISprite>().enabled= true;
 		} else
 		{
-			lastCorpoCenar.transform.localScale= new Vector3(1, 1, 1);
-			lastCorpoCenar.transform.localPosition= new Vector3(0, 0, -10);
-			lastCorpoCenar.GetComponent<UISprite>().spriteName= "camisa2_"+ barbaTemp;
+			icone2.transform.localScale= new Vector3(1, 1, 1);
+			icone2.transform.localPosition= new Vector3(0, 0, -10);
+			icone2.GetComponent<UISprite>().spriteName= "camisa2_"+ barbaTemp;
 			panel.Find("panelInicio", "btnInicioPersonalizar_07b_Camisa2_Click/iconeVazio").GetComponent<UISprite>().enabled= false;
 		}
 	}

@@ -87,8 +87,8 @@ public class script_gerenciadorInput : MonoBehaviour {
 	 
 
 	private void tratarDeslocamento(Transform p, parametrosInputPlayer param) {
-        bool p1_gesticulando = false;
-        bool p2_gestiulando = false;
+        bool deslocando = false;
+        bool girar = false;
         float rotacao = 0f;
 		
         // X
@@ -106,8 +106,8 @@ public class script_gerenciadorInput : MonoBehaviour {
             }
 			p.parent.Translate(x, 0, 0);
 
-            p2_gestiulando = true;
-            p1_gesticulando = true;
+            girar = true;
+            deslocando = true;
 		}
         // Z
         if (Input.GetAxis(param.eixoY_tradicional) > 0f || Input.GetAxis(param.eixoY_tradicional) < 0f) {
@@ -124,10 +124,10 @@ public class script_gerenciadorInput : MonoBehaviour {
             }
 			p.parent.Translate(0, 0, -z);
 
-            p2_gestiulando = true;
-            p1_gesticulando = true;
+            girar = true;
+            deslocando = true;
 		}
-		if (p1_gesticulando) {
+		if (deslocando) {
 			Transform trans = p.Find("base3");
 			if (p.Find("base3")) {
 				float cameraAngleY = GameObject.Find ("_animacoes/Main Camera").transform.eulerAngles.y;
@@ -185,13 +185,13 @@ public class script_gerenciadorInput : MonoBehaviour {
             }
             else
             {
-                p2_gestiulando = false;
+                girar = false;
             }
         }
         
 
         // rotacao
-        if (p2_gestiulando)
+        if (girar)
         {
 
             if (GameObject.Find("_animacoes/Main Camera").GetComponent<script_olharPara>().destino == null)

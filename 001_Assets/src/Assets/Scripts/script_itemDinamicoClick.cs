@@ -350,9 +350,9 @@ public class script_itemDinamicoClick : MonoBehaviour {
 	}
 
 	public void apresentarOpcoesCorTextura(bool habilitarOpcaoCor2, bool habilitarOpcaoTextura2) {
-		Transform backup = GameObject.Find("panelDinamico/clip/instancias").transform;
-		for (int i = 0; i <= backup.childCount - 1; i++) {
-			Transform btn = backup.GetChild(i);
+		Transform instancias = GameObject.Find("panelDinamico/clip/instancias").transform;
+		for (int i = 0; i <= instancias.childCount - 1; i++) {
+			Transform btn = instancias.GetChild(i);
 			if (btn.GetComponent<script_itemDinamicoClick>().tipoItem == itemDinamico.cor ||
 			    btn.GetComponent<script_itemDinamicoClick>().tipoItem == itemDinamico.textura) {
 				DestroyImmediate(btn.gameObject);

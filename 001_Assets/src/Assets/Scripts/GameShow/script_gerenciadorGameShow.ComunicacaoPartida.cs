@@ -283,15 +283,15 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
     {
         
 
-        Transform tblock = GameObject.Find("rpo_p" + indiceJogador.ToString() + "_icone" + n.ToString()).transform;
-        iTween.PunchScale(tblock.gameObject, iTween.Hash("amount", new Vector3(1, 1, 1), "time", 1));
-        tblock.GetComponent<UISprite>().enabled = true;
+        Transform iconeResultado = GameObject.Find("rpo_p" + indiceJogador.ToString() + "_icone" + n.ToString()).transform;
+        iTween.PunchScale(iconeResultado.gameObject, iTween.Hash("amount", new Vector3(1, 1, 1), "time", 1));
+        iconeResultado.GetComponent<UISprite>().enabled = true;
 
         if (acertou)
         {
-            tblock.GetComponent<UISprite>().spriteName = "icone_acerto";
+            iconeResultado.GetComponent<UISprite>().spriteName = "icone_acerto";
 
-            efeito("efeitoArcaneExplosionGreen", tblock, "NGUI");
+            efeito("efeitoArcaneExplosionGreen", iconeResultado, "NGUI");
             GameObject.Find("aplausos").GetComponent<AudioSource>().volume = panel.Find("panelVolume", "sliderEfeitos").GetComponent<UISlider>().value;
             GameObject.Find("aplausos").GetComponent<AudioSource>().Play();
             GameObject.Find("acerto").GetComponent<AudioSource>().Play();
@@ -319,16 +319,16 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
             {
                 if (partidaOnline_JogadorAdversarioDemaisOpcoes == 1)
                 {
-                    tblock.GetComponent<UISprite>().spriteName = "relogio";
+                    iconeResultado.GetComponent<UISprite>().spriteName = "relogio";
                 }
                 else if (partidaOnline_JogadorAdversarioDemaisOpcoes == 2)
                 {
-                    tblock.GetComponent<UISprite>().spriteName = "iconeDesistir";
+                    iconeResultado.GetComponent<UISprite>().spriteName = "iconeDesistir";
                 }
             }
             else
             {
-                tblock.GetComponent<UISprite>().spriteName = "icone_erro";
+                iconeResultado.GetComponent<UISprite>().spriteName = "icone_erro";
             }
 
 

@@ -405,8 +405,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
         }
 		
 		
-		int rndDelay = 8;
-        yield return new WaitForSeconds(rndDelay);
+        yield return new WaitForSeconds(8);
 		 
         if(panel.visivel("panelProcurandoParticipantesCampeonato")){
 		    panel.Find("panelProcurandoParticipantesCampeonato","btnCPU_ref").GetComponent<script_itemReferencia>().item.gameObject.SetActive(true);
