@@ -209,7 +209,7 @@ public partial class script_btnClick : MonoBehaviour
 				tr.parent = GameObject.Find("clipClassificacaoOutrasTemporadas/Table").transform;
 				tr.localScale = btnRef.localScale;
 				tr.name = "db_btnClassificacao_SelecaoTemporadaClick";
-				tr.Find("Label").GetComponent<UILabel>().text = GameObject.Find("txtTemporada").GetComponent<script_text>().texto + " " + (int.Parse(iString) + 2014);
+				tr.Find("Label").GetComponent<UILabel>().text = GameObject.Find("txtTemporada").GetComponent<script_text>().texto + " " + (i + 2014);
 				tr.GetComponent<script_text>().texto = iString;
 
 			}

@@ -428,12 +428,9 @@ public partial class script_btnClick : MonoBehaviour
 		panel.abrir("panelAguarde", 1);
 		panel.fechar("panelPerfilLoginFacebookAlterar", 1);
 		
-		int dia2 = GameObject.Find("seletorAlterarDiaMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue;
-		string dia = dia2.ToString("00");
-		int mes2 = GameObject.Find("seletorAlterarMesMaxQuiz").GetComponent<IPTextPicker>().SelectedIndex + 1;
-		string mes = mes2.ToString("00");
-		int ano2 = GameObject.Find("seletorAlterarAnoMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue;
-		string ano = ano2.ToString();
+		string dia = GameObject.Find("seletorAlterarDiaMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue.ToString("00");
+		string mes = (GameObject.Find("seletorAlterarMesMaxQuiz").GetComponent<IPTextPicker>().SelectedIndex + 1).ToString("00");
+		string ano = GameObject.Find("seletorAlterarAnoMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue.ToString();
 		
 		
 		

@@ -371,12 +371,9 @@ public partial class script_btnClick:MonoBehaviour
         string sobrenome = GameObject.Find("txtLoginNovoSobreNome").GetComponent<UIInput>().value.Replace(";", string.Empty).Replace("=", string.Empty);
         string senha = GameObject.Find("txtLoginNovoSenha").GetComponent<UIInput>().value;
         string senhaRepeat = GameObject.Find("txtLoginNovoSenhaRepeat").GetComponent<UIInput>().value;
-        string dia;
-        string mes;
-        string ano;
-        dia = GameObject.Find("seletorDiaMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue.ToString("00");
-        mes = (GameObject.Find("seletorMesMaxQuiz").GetComponent<IPTextPicker>().SelectedIndex + 1).ToString("00");
-        ano = GameObject.Find("seletorAnoMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue.ToString();
+        string dia = GameObject.Find("seletorDiaMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue.ToString("00");
+        string mes = (GameObject.Find("seletorMesMaxQuiz").GetComponent<IPTextPicker>().SelectedIndex + 1).ToString("00");
+        string ano = GameObject.Find("seletorAnoMaxQuiz").GetComponent<IPNumberPicker>().CurrentValue.ToString();
         bool masculino = GameObject.Find("checkPanelLoginNovoMasculinoClick").GetComponent<UIToggle>().value;
 
         if (nome.Length == 0 || sobrenome.Length == 0 || senha.Length == 0 || senhaRepeat.Length == 0 ||

@@ -194,18 +194,16 @@ public partial class script_btnClick : MonoBehaviour
         }
 
 
-        string urlYoutubeLogin = url;
-
         script_tecla.adicionarVolta(panel.Find("panelPopupWebVoltar", "btnPopupWebVoltarClick").transform);
 
         GameObject.Find("NGUI/Camera").GetComponent<Camera>().depth = 5f;
 
-        print(urlYoutubeLogin);
+        print(url);
 
         if (Usuario.parametroPlataforma.Element("promocaoCanalYoutube_ativada").Value == "1")
         {
             GameObject.FindGameObjectWithTag("UniWebViewPopup").GetComponent<UniWebView>().zoomEnable = true;
-            GameObject.FindGameObjectWithTag("UniWebViewPopup").GetComponent<UniWebView>().url = urlYoutubeLogin;
+            GameObject.FindGameObjectWithTag("UniWebViewPopup").GetComponent<UniWebView>().url = url;
             GameObject.FindGameObjectWithTag("UniWebViewPopup").GetComponent<UniWebView>().Load(); //setar endereco
             GameObject.FindGameObjectWithTag("UniWebViewPopup").GetComponent<UniWebView>().Show();
 

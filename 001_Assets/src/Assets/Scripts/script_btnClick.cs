@@ -50,8 +50,7 @@ public partial class script_btnClick : MonoBehaviour {
 
 	string retornaPanelEquipeAtual ()
 	{
-		string panelEquipe="panelEquipeAtual";
-		return panelEquipe;
+		return "panelEquipeAtual";
 	}
 
 	void db_btnEquipeAtual_VoltarClick()
@@ -203,14 +202,13 @@ public partial class script_btnClick : MonoBehaviour {
 			url+="http://gameserver.example/db2.aspx?mtd=94&i=" + systemLanguage + "&appId="+ appId;
 			Application.OpenURL (url);
 		} else {
-			string YoutubeWebView = yURL;
-			print (YoutubeWebView);
+			print (yURL);
 
 			if (Usuario.parametroPlataforma.Element ("promocaoCanalYoutube_ativada").Value == "1") {
 				GameObject.Find ("NGUI/Camera").GetComponent<Camera> ().depth = 5;
 
 				GameObject.FindGameObjectWithTag ("UniWebViewPopup").GetComponent<UniWebView> ().zoomEnable = true;
-				GameObject.FindGameObjectWithTag ("UniWebViewPopup").GetComponent<UniWebView> ().url = YoutubeWebView;
+				GameObject.FindGameObjectWithTag ("UniWebViewPopup").GetComponent<UniWebView> ().url = yURL;
 				GameObject.FindGameObjectWithTag ("UniWebViewPopup").GetComponent<UniWebView> ().Load ();
 				GameObject.FindGameObjectWithTag ("UniWebViewPopup").GetComponent<UniWebView> ().Show();
 

@@ -60,16 +60,13 @@ public class script_compra : MonoBehaviour {
 		string produtoId = string.Empty;
 		if (productIdentifier.EndsWith(".prod1")) {
 			produtoId = "1";
-			DateTime dtTemp = System.DateTime.Now;
-			dt = dtTemp.AddDays(30);
+			dt = System.DateTime.Now.AddDays(30);
 		} else if (productIdentifier.EndsWith(".prod2")) {
 			produtoId = "2";
-			DateTime dtTemp = System.DateTime.Now;
-			dt = dtTemp.AddYears(1);
+			dt = System.DateTime.Now.AddYears(1);
 		} else if (productIdentifier == "com.lordanix.maxquiz.prod3") {
 			produtoId = "0";
-			DateTime dtTemp = System.DateTime.Now;
-			dt = dtTemp.AddYears(1);
+			dt = System.DateTime.Now.AddYears(1);
 		} else if (productIdentifier.EndsWith(".unlimitedsub")) {
 			assinatura = true;
 		}

@@ -218,7 +218,7 @@ public class script_customPlayer : MonoBehaviour {
 			retorno= configuracaoPadraoFeminina();
 		} else
 		{
-			retorno= retorno= configuracaoPadraoMasculina();
+			retorno= configuracaoPadraoMasculina();
 		}				
 		return retorno;
 	}

@@ -314,7 +314,7 @@ public class script_downloadMidia : MonoBehaviour
 				www = cd.www;
 			}
 			#endregion
-			else if ((di.tipo == midiaTipo.imagemEstatica) || (di.tipo == 0))
+			else if ((di.tipo == midiaTipo.imagemEstatica) || (di.tipo == midiaTipo.animacaoGif))
 			{
 				bool imagemValida = true;
 
@@ -369,7 +369,7 @@ public class script_downloadMidia : MonoBehaviour
 		{
 			if((!di.erro) && (di.tipo == _di.tipo))
 			{
-				if(_di.tipo == 0)
+				if(_di.tipo == midiaTipo.animacaoGif)
 				{
 					_di.byteArray = www.bytes;
 				}

@@ -112,7 +112,7 @@ public class script_gerenciadorCustomPlayer : MonoBehaviour {
 	}
 	
 	public void abrirPanelDinamico(Transform btnAbertura, GameObject pnlRef, string txtTitulo, string chave, bool habilitarOpcaoCor, bool habilitarOpcaoTextura){
-		base.StartCoroutine(abrirPanel(pnlRef, txtTitulo, chave));
+		StartCoroutine(abrirPanel(pnlRef, txtTitulo, chave));
 		GameObject.Find("db_btnPersonalizarVoltarClick/Label").GetComponent<UILabel>().text = GameObject.Find("txtVoltar").GetComponent<script_text>().texto;
 		print(chave);
 		
@@ -226,7 +226,7 @@ public class script_gerenciadorCustomPlayer : MonoBehaviour {
 	
 	
 	public void abrirPanelDinamico2(GameObject pnlRef, string txtTitulo, string chave, bool habilitarOpcaoCor, bool habilitarOpcaoTextura){
-		base.StartCoroutine(abrirPanel(pnlRef, txtTitulo, chave));
+		StartCoroutine(abrirPanel(pnlRef, txtTitulo, chave));
 		
 		
 		string valorDaChave = customPlayer.fac_valorDaChave(chave);

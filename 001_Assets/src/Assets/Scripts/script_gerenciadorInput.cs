@@ -473,11 +473,11 @@ public class script_gerenciadorInput : MonoBehaviour {
         {
             if (p.name == "player1" || p.name == "apresentador")
             {
-                p.GetComponent<HeadLookController>().targetObjeto = p.GetComponent<HeadLookController>().targetObjeto = GameObject.Find("player2/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck").transform;
+                p.GetComponent<HeadLookController>().targetObjeto = GameObject.Find("player2/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck").transform;
             }
             else if (p.name == "player2")
             {
-                p.GetComponent<HeadLookController>().targetObjeto = p.GetComponent<HeadLookController>().targetObjeto = GameObject.Find("player1/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck").transform;
+                p.GetComponent<HeadLookController>().targetObjeto = GameObject.Find("player1/base3/Armature/Hips/Waist/spine1/spine2/spine3/Neck").transform;
             }
         }
         else if (Input.GetKey(param.botao_l2))

@@ -236,7 +236,7 @@ public class script_gerenciadorPropaganda : MonoBehaviour {
 
 	}
 
-	/* União da Google */
+	/* AdMob (Google) */
 	//Opcional
 	public void admobHandleInterstitialLoaded(object sender, System.EventArgs args) {
 		InterstitialAd_Loaded ("admob");
@@ -270,14 +270,14 @@ public class script_gerenciadorPropaganda : MonoBehaviour {
 		MonoBehaviour.print("HandleInterstitialLeftApplication event received");
 	}
 	
-	/* Fim União da Google */
+	/* Fim AdMob (Google) */
 
 
-	/* Inicio da Uniaed de APPNEXT */
+	/* Inicio do APPNEXT */
 	public void appnextPopupClosed() {
 		InterstitialAd_Closed ("appnext");
 	}
-	/* Fim da Uniaed de APPNEXT */
+	/* Fim do APPNEXT */
 	
 	public void videoAdCancelado() {
 		panel.fechar ("panelAguarde",1);

@@ -387,7 +387,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
     float calcularTempoApresentacaoTextoPergunta(string txt)
     {
         float tempo = 0f;
-        for (int i = 1, loopTo = txt.Length; i <= loopTo; i++)
+        for (int i = 1; i <= txt.Length; i++)
         {
             string caracter = txt.Substring(i - 1, 1);
             if (caracter == "." || caracter == "!")
@@ -565,7 +565,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
     {
 	    string txt = string.Empty;
 
-	    for (int i = 0, loopTo = perguntasPartida.Length - 1; i <= loopTo; i++)
+	    for (int i = 0; i <= perguntasPartida.Length - 1; i++)
 	    {
 		    if (txt != string.Empty)
 		    {
@@ -592,8 +592,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
         {
             ordem = perguntaNumero - 1;
         }
-        string[] posicoes3 = posicoes2[ordem].Split(","[0]);
-		return posicoes3;
+		return posicoes2[ordem].Split(","[0]);
     }
 
 

@@ -94,8 +94,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 	public IEnumerator configurarQuestoesEquivalentes(string questoes)
 	{
 		int usuarioIdCod = fug.codificarId(int.Parse(Usuario.id));
-		System.Guid guidf = System.Guid.NewGuid();
-		string guid = guidf.ToString();
+		string guid = System.Guid.NewGuid().ToString();
 	
 		string url = fug.retornarUrlComunicacaoExterna();
 		url = url + "db2.aspx?mtd=35&s=" + Seguranca.Encrypt(Usuario.id.ToString()) + "&s2=" + Seguranca.Encrypt(usuarioIdCod.ToString()) + "&c=" + Seguranca.Encrypt(Usuario.categoriaId.ToString()) + "&i=" + Seguranca.Encrypt(Usuario.idiomaUtilizado()) + "&cl=" + Seguranca.Encrypt(downloadMidia.conexaoLimitada().ToString())

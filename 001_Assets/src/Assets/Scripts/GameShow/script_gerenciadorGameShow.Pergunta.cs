@@ -102,9 +102,7 @@ IEnumerator apresentarPerguntaMidia(string momento) {
 							
 							
 							Debug.Log("[pn]:"+pn+" ("+momento+") - APRESENTANDO animacaoGif:"+di.url);
-							string s = "di.byteArray.Length:";
-							int l = di.byteArray.Length;
-							print(s+l);
+							print("di.byteArray.Length:"+di.byteArray.Length);
 							var stream = new System.IO.MemoryStream(di.byteArray); //converter o bytearray pra stream
 
 							telaoMidiaVideo.GetComponent<zneGifComponent>().LoadGifClipByStream(stream);
@@ -156,8 +154,7 @@ IEnumerator apresentarPerguntaMidia(string momento) {
 
 					}
 					tentativas = 11;
-				} catch (Exception er) {
-					Exception ex = er;
+				} catch (Exception ex) {
 					Debug.Log("ERRO AO CARREGAR, TENTANDO NOVAMENTE...."+ex.StackTrace);
 				}
 					if (tentativas!=11) {
@@ -253,7 +250,7 @@ IEnumerator apresentarPergunta() {
 		partidaOnline_JogadorAdversarioAcertou=false;
 		Vector3 posApresentadorCampeonato = new Vector3(0,1.4f,-12);
 		if (containerApresentador.localPosition != posApresentadorCampeonato) { //movimenta o robo apresentador apenas uma vez em cima do data
-			containerApresentador.localPosition = new Vector3(0,1.4f,-12);
+			containerApresentador.localPosition = posApresentadorCampeonato;
 			containerApresentador.eulerAngles = new Vector3(0,180,0);
 		
 			CancelInvoke("apresentadorOlharPara");

@@ -45,8 +45,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour
 			modo = modoJogo.campeonatoComRobo;
 			perguntasPartidaString = Seguranca.Decrypt(fug.valorChave(retornoWeb, "questoes", "=", ";").Replace("!", "="));
 			perguntasPartida = perguntasPartidaString.Split('^');
-			string pgdados;
-			pgdados = perguntasPartidaString = Seguranca.Decrypt(fug.valorChave(retornoWeb, "pgdados", "=", ";").Replace("!", "="));
+			string pgdados = perguntasPartidaString = Seguranca.Decrypt(fug.valorChave(retornoWeb, "pgdados", "=", ";").Replace("!", "="));
 			GameObject.Find("_jogadorPartidaGravada").GetComponent<script_jogadorPartidaGravada>().configurar(pgdados);
 
 		}

@@ -196,7 +196,6 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 	 *
 	 ********************************************************************************/
 	public IEnumerator apresentarResultadoPartida_pontosGanhos(){
-		string teste = "teste";
 
 		panel.abrir("panelRelatorioPontosGanhos",1);
 		
@@ -274,7 +273,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		//EFEITO CONTADOR PONTOS
 		if(apresentarContadorPontos){
 			for(i=10;i>0;i--){
-				lbl(lblMsgResumo).text = msgResumo_ref.Replace("{p}",int.Parse((pontosGanhos/i).ToString()).ToString());
+				lbl(lblMsgResumo).text = msgResumo_ref.Replace("{p}",(pontosGanhos/i).ToString());
 				GameObject.Find("drop").GetComponent<AudioSource>().Play();
 				yield return new WaitForSeconds(0.04f);
 			}
@@ -306,8 +305,8 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		int.TryParse(lbl("lblVitoriaOnlineMsgRelatorio_semanaPontos").text, out v2);
 		
 		for(i=10;i>0;i--){
-			lbl("lblVitoriaOnlineMsgRelatorio_semanaClassificacao").text = int.Parse((v1/i).ToString()).ToString();
-			lbl("lblVitoriaOnlineMsgRelatorio_semanaPontos").text = int.Parse((v2/i).ToString()).ToString();
+			lbl("lblVitoriaOnlineMsgRelatorio_semanaClassificacao").text = (v1/i).ToString();
+			lbl("lblVitoriaOnlineMsgRelatorio_semanaPontos").text = (v2/i).ToString();
 			GameObject.Find("drop").GetComponent<AudioSource>().Play();
 			yield return new WaitForSeconds(0.04f);
 		}
@@ -329,8 +328,8 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		int.TryParse(lbl("lblVitoriaOnlineMsgRelatorio_temporadaPontos").text, out v2);
 		
 		for(i=10;i>0;i--){
-			lbl("lblVitoriaOnlineMsgRelatorio_temporadaClassificacao").text = int.Parse((v1/i).ToString()).ToString();
-			lbl("lblVitoriaOnlineMsgRelatorio_temporadaPontos").text = int.Parse((v2/i).ToString()).ToString();
+			lbl("lblVitoriaOnlineMsgRelatorio_temporadaClassificacao").text = (v1/i).ToString();
+			lbl("lblVitoriaOnlineMsgRelatorio_temporadaPontos").text = (v2/i).ToString();
 			GameObject.Find("drop").GetComponent<AudioSource>().Play();
 			yield return new WaitForSeconds(0.04f);
 		}
@@ -387,7 +386,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		iTween.PunchScale(GameObject.Find("db_btnHMGS_FinalPartidaSimples_SairClick"), iTween.Hash("amount", new Vector3(1,1,1), "easetype", "easeOutBounce", "time", 2));
 		
 		GameObject.Find("bump2").GetComponent<AudioSource>().Play();
-		UnityEngine.MonoBehaviour.print("9");
+		print("9");
 	}
 	
 	/*********************************************************************************
@@ -419,7 +418,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 	
 	/*********************************************************************************
 	 *
-	 *                         CYVOVO CARREGAMENTO TELAO
+	 *                         GIF CARREGAMENTO TELAO
 	 *
 	 ********************************************************************************/
 	void zneGifLoadComplete(){

@@ -2,7 +2,6 @@ using UnityEngine;
 using System; 
 using System.Collections; 
 using System.Collections.Generic; 
-using System.Collections; 
 using System.Timers; 
 using System.Security.Cryptography;
 

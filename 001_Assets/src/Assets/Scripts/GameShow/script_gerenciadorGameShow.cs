@@ -24,7 +24,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 	}
 	
 	private IEnumerator apresentarPergunta_alternativas() {
-		//--SignalizaÃ§Ã£o de retorno de resposta Campeonato
+		//--Signalização de retorno de resposta Campeonato
 		respostaCampeonatoProcessada = false;
 
 		if(GameObject.Find("musicaPergunta").GetComponent<AudioSource>().volume == 0 
@@ -41,7 +41,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		
 		containerApresentador.Find("apresentador").GetComponent<script_expressao>().pararDeFalar();
 		
-		//--SaÃ­da da pergunta / Entrada do tempo
+		//--Saída da pergunta / Entrada do tempo
 		panel.abrir("panelAlternativas",1);
 		
 		if(!modoGravaocaoVideo){
@@ -323,7 +323,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 		//--Para o tempo preventivamente
 		GameObject.Find ("tempoCircular").GetComponent<script_tempoCircular>().parar();	
 		
-		//--Posiciona as variÃ¡veis para tratar a remoÃ§Ã£o dos botÃµes
+		//--Posiciona as variáveis para tratar a remoção dos botões
 		int alternativaCorreta = int.Parse( dbMan.campoValor(perguntaDados,"correta"));
 		Transform btnSelecionado = panel.Find("panelAlternativas","db_btnHMGSResposta"+ botaoNumero.ToString() +"Click");
 		int btnCorreto = 0;
@@ -447,12 +447,12 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 			//--SFX Acerto
 			GameObject.Find("acerto").GetComponent<AudioSource>().Play();
 			
-			//--Pinta o botÃ£o
+			//--Pinta o botão
 			btnSelecionado.Find("Label").GetComponent<UILabel>().color = new Color(0.75f,1f,0.75f);
 		}else{
 			GameObject.Find("db_btnHMGSResposta" + btnCorreto.ToString() + "Click/Label").GetComponent<UILabel>().color = new Color(0.5f,1f,0.5f);		
 			
-			//--Pinta o botÃ£o
+			//--Pinta o botão
 			btnSelecionado.Find("Label").GetComponent<UILabel>().color = new Color(1,0.75f,0.75f);
 
 			//--Exibe a simbolo de erro
@@ -539,7 +539,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 			);
 		}
 		
-		//--Pula para prÃ³xima pergunta
+		//--Pula para próxima pergunta
 		yield return new WaitForSeconds(2f);
 
 		GameObject.Find("aplausos").GetComponent<AudioSource>().volume = panel.Find("panelVolume","sliderEfeitos").GetComponent<UISlider>().value;			
@@ -566,7 +566,7 @@ public partial class script_gerenciadorGameShow : MonoBehaviour {
 			comunicarFinalPartida_enviarDesafio();							
 		}
 		
-		//--Posiciona as variÃ¡veis para tratar a remoÃ§Ã£o dos botÃµes
+		//--Posiciona as variáveis para tratar a remoção dos botões
 		int alternativaCorreta = int.Parse( dbMan.campoValor(perguntaDados,"correta"));
 		Transform btnSelecionado = panel.Find("panelAlternativas","db_btnHMGSResposta"+ botaoNumero.ToString() +"Click");
 		int btnCorreto = 0;
